@@ -1,0 +1,8 @@
+#!/bin/bash
+# Install step for a new machine: mono, a virtual X display, and the settings an installer would write.
+set -e
+cd "$(dirname "$0")"
+if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null || ! command -v xauth >/dev/null; then
+	apt-get update
+	DEBIAN_FRONTEND=noninteractive apt-get install -y mono-complete xvfb xauth
+fi
