@@ -387,7 +387,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			// nv_CounterValue
 			// 
 			this.nv_CounterValue.BinaryValue = "00000000000000000000000000000000";
-			this.nv_CounterValue.DisplayCoding = Agilent.BRARENIA.ALDEREL.Components.NUMERIC_VALUE_TEXTBOX_CODING.NVT_HEXADECIMAL;
+			this.nv_CounterValue.DisplayCoding = Agilent.BRARENIA.ALDEREL.Components.NUMERIC_VALUE_TEXTBOX_CODING.HEX;
 			this.nv_CounterValue.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.nv_CounterValue.Location = new System.Drawing.Point(24, 0);
 			this.nv_CounterValue.Name = "nv_CounterValue";
