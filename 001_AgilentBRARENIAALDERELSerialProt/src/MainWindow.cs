@@ -604,16 +604,16 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 								{
 									try
 									{
-										Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.AutoPolarityDetect, int.Parse(HardwareSettings.GetValue("AutoPolarityDetect").ToString()));
-										Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.ClockSource, int.Parse(HardwareSettings.GetValue("ClockSource").ToString()));
-										Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.DUTConnectivity, int.Parse(HardwareSettings.GetValue("DUTConnectivity").ToString()));
-										Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.LaneReversal, int.Parse(HardwareSettings.GetValue("LaneReversal").ToString()));
-										Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.LinkWidth, int.Parse(HardwareSettings.GetValue("LinkWidth").ToString()));
-										Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.Polarity, int.Parse(HardwareSettings.GetValue("Polarity").ToString()));
-										Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.Scramble, int.Parse(HardwareSettings.GetValue("Scramble").ToString()));
-										Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.SpecRevision, int.Parse(HardwareSettings.GetValue("SpecRevision").ToString()));
-										Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.TracememoryDepth, int.Parse(HardwareSettings.GetValue("TracememoryDepth").ToString()));
-										Analyzer.ProbeBoardWrite(PortHandle, AnalyzerCOMWrapper.ProbeBoard.Upper, int.Parse(HardwareSettings.GetValue("CaptureMode").ToString()));
+										Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.AUTO_POLARITY_DETECT, int.Parse(HardwareSettings.GetValue("AutoPolarityDetect").ToString()));
+										Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.CLOCK_SOURCE, int.Parse(HardwareSettings.GetValue("ClockSource").ToString()));
+										Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.DUT_CONNECTIVITY, int.Parse(HardwareSettings.GetValue("DUTConnectivity").ToString()));
+										Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.LANE_REVERSAL, int.Parse(HardwareSettings.GetValue("LaneReversal").ToString()));
+										Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.LINKWIDTH, int.Parse(HardwareSettings.GetValue("LinkWidth").ToString()));
+										Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.POLARITY, int.Parse(HardwareSettings.GetValue("Polarity").ToString()));
+										Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.SCRAMBLE, int.Parse(HardwareSettings.GetValue("Scramble").ToString()));
+										Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.SPEC_REVISION, int.Parse(HardwareSettings.GetValue("SpecRevision").ToString()));
+										Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.TRACEMEMORY_DEPTH, int.Parse(HardwareSettings.GetValue("TracememoryDepth").ToString()));
+										Analyzer.ProbeBoardWrite(PortHandle, AnalyzerCOMWrapper.ProbeBoard.FAST_SYNC_MODE, int.Parse(HardwareSettings.GetValue("CaptureMode").ToString()));
 									}
 									catch (System.NullReferenceException)
 									{
@@ -826,13 +826,13 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					int tmpinfo;
 					int tmpinfo_major;
 					int tmpinfo_minor;
-					tmpinfo = Analyzer.FPGAInfoGet(PortHandle, 0, AnalyzerCOMWrapper.FPGAInfo.Major);
+					tmpinfo = Analyzer.FPGAInfoGet(PortHandle, 0, AnalyzerCOMWrapper.FPGAInfo.FPGA_VERSION_NUM);
 					// Bits 8..23 hold the major number and bits 0..7 the minor. Example: 0x000102
 					// 03 gives 258.3; 0x00010203 gives major 0x0102 = 258, minor 3.
 					tmpinfo_major = ((tmpinfo & 0x00ffff00) >> 8);
 					tmpinfo_minor = (tmpinfo & 0x000000ff);
 					DetectedFPGA0Version = "" + tmpinfo_major + "." + tmpinfo_minor + " ";
-					tmpinfo = Analyzer.FPGAInfoGet(PortHandle, 1, AnalyzerCOMWrapper.FPGAInfo.Major);
+					tmpinfo = Analyzer.FPGAInfoGet(PortHandle, 1, AnalyzerCOMWrapper.FPGAInfo.FPGA_VERSION_NUM);
 					tmpinfo_major = ((tmpinfo & 0x00ffff00) >> 8);
 					tmpinfo_minor = (tmpinfo & 0x000000ff);
 					DetectedFPGA1Version = "" + tmpinfo_major + "." + tmpinfo_minor + " ";
@@ -849,8 +849,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				Analyzer.StatusChanged += new AnalyzerCOMWrapper.StatusChangedEventHandler(this.HardwareStatusChangedHandler);
 				Analyzer.TriggerSequencerStateChanged += new AnalyzerCOMWrapper.TriggerSequencerStateChangedEventHandler(this.TriggerStateChangedHandler);
 				TriggerStatePanel.Text = "TriggerSequencer: " + Analyzer.TriggerSequencerStateGet(PortHandle);
-				CounterStatusPanel.Text = "C1: " + Analyzer.StatusRead(PortHandle, AnalyzerCOMWrapper.AnalyzerStatus.Counter1) + ", C2: " + Analyzer.StatusRead(PortHandle, AnalyzerCOMWrapper.AnalyzerStatus.Counter2);
-				if (Analyzer.StatusRead(PortHandle, AnalyzerCOMWrapper.AnalyzerStatus.Running) != 0)
+				CounterStatusPanel.Text = "C1: " + Analyzer.StatusRead(PortHandle, AnalyzerCOMWrapper.AnalyzerStatus.COUNTER1) + ", C2: " + Analyzer.StatusRead(PortHandle, AnalyzerCOMWrapper.AnalyzerStatus.COUNTER2);
+				if (Analyzer.StatusRead(PortHandle, AnalyzerCOMWrapper.AnalyzerStatus.IS_RUNNING) != 0)
 				{
 					IsRunningPanel.Text="Running";
 					menuStop.Enabled = true;
@@ -870,7 +870,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					menuReload.Enabled = true;
 					tbReload.Enabled = true;
 				}
-				if (Analyzer.StatusRead(PortHandle, AnalyzerCOMWrapper.AnalyzerStatus.Trigger) != 0)
+				if (Analyzer.StatusRead(PortHandle, AnalyzerCOMWrapper.AnalyzerStatus.HAS_TRIGGERED) != 0)
 				{
 					IsTriggeredPanel.Text="Triggered";
 				}
@@ -910,17 +910,17 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             }
             switch (prop)
 			{
-				case AnalyzerCOMWrapper.AnalyzerStatus.Counter1:
-				case AnalyzerCOMWrapper.AnalyzerStatus.Counter2:
-					CounterStatusPanel.Text = "C1: " + Analyzer.StatusRead(PortHandle, AnalyzerCOMWrapper.AnalyzerStatus.Counter1) + ", C2: " + Analyzer.StatusRead(PortHandle, AnalyzerCOMWrapper.AnalyzerStatus.Counter2);
+				case AnalyzerCOMWrapper.AnalyzerStatus.COUNTER1:
+				case AnalyzerCOMWrapper.AnalyzerStatus.COUNTER2:
+					CounterStatusPanel.Text = "C1: " + Analyzer.StatusRead(PortHandle, AnalyzerCOMWrapper.AnalyzerStatus.COUNTER1) + ", C2: " + Analyzer.StatusRead(PortHandle, AnalyzerCOMWrapper.AnalyzerStatus.COUNTER2);
 					break;
-				case AnalyzerCOMWrapper.AnalyzerStatus.Trigger:
+				case AnalyzerCOMWrapper.AnalyzerStatus.HAS_TRIGGERED:
 					if (val != 0)
 						IsTriggeredPanel.Text="Triggered";
 					else
 						IsTriggeredPanel.Text="";
 					break;
-				case AnalyzerCOMWrapper.AnalyzerStatus.Running:
+				case AnalyzerCOMWrapper.AnalyzerStatus.IS_RUNNING:
 					// Stopping is recognised only when Stop was enabled, i.e. on a
 					// running-to-stopped transition seen by this window. The whole capture is then
 					// parsed on a separate thread. Start and Reload stay disabled until
@@ -1028,7 +1028,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 						IsRunningPanel.Text="Stopped";
 					}
 					break;
-				case AnalyzerCOMWrapper.AnalyzerStatus.FilledPercentage:
+				case AnalyzerCOMWrapper.AnalyzerStatus.PERCENT_FULL:
 				case AnalyzerCOMWrapper.AnalyzerStatus.BufferSize:
 				case AnalyzerCOMWrapper.AnalyzerStatus.BufferIndex:
 				case AnalyzerCOMWrapper.AnalyzerStatus.BufferError:
@@ -1980,7 +1980,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		private void menuColorChoose_Click(object sender, System.EventArgs e)
 		{
 			foreach (AnalyzerControl b in analyzerControls)
-				b.SendEvent(this,new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.PickColor,null));
+				b.SendEvent(this,new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.ShowColorChooser,null));
 		}
 
 		private void menuTrigger_Click(object sender, System.EventArgs e)
@@ -2009,7 +2009,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		private void menuFilterField_Click(object sender, System.EventArgs e)
 		{
 			foreach (AnalyzerControl b in analyzerControls)
-				b.SendEvent(this,new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.FilterField, null));
+				b.SendEvent(this,new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.ShowHideChooser, null));
 		}
 
 		private void SearchFirstHandler(object sender, SearchConditions[] search,SearchArgumentLink link)
@@ -2059,8 +2059,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			{
 				foreach (AnalyzerControl b in analyzerControls)
 				{
-					b.SendEvent(this,new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SetPacketNr, Wrapper.GetPacketNr(CurrentPacket)));
-					b.SendEvent(this,new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.ScrollPacketIntoView, new long[1]{Wrapper.GetPacketNr(CurrentPacket)}));
+					b.SendEvent(this,new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SetCursorToPacketNr, Wrapper.GetPacketNr(CurrentPacket)));
+					b.SendEvent(this,new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SelectPackets, new long[1]{Wrapper.GetPacketNr(CurrentPacket)}));
 				}
 			}
 			else
@@ -2093,7 +2093,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		private void menuColumnChoose_Click(object sender, System.EventArgs e)
 		{
-			AnalyzerEventHandler(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.ListFields, null));
+			AnalyzerEventHandler(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.ShowColumnChooser, null));
 		}
 
 		private void AnalyzerEventHandler(object sender, AnalyzerControlEventArgs e)
@@ -2104,10 +2104,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 			switch (e.Type)
 			{
-        case AnalyzerControlEventArgs.AnalyzerControlEventType.SetPacketNr:
+        case AnalyzerControlEventArgs.AnalyzerControlEventType.SetCursorToPacketNr:
   				CurrentPacket = Wrapper.GetIndexForPacketNr((long)e.Arguments);
           break;
-        case AnalyzerControlEventArgs.AnalyzerControlEventType.NewColor:
+        case AnalyzerControlEventArgs.AnalyzerControlEventType.ConfigurationChanged:
           if (Preferences != null && !Preferences.IsDisposed)
             Preferences.SettingsChanged(e.Arguments.ToString());
           break;
@@ -2485,21 +2485,21 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			foreach (AnalyzerControl b in analyzerControls)
 			{
-				b.SendEvent(this,new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SetPacketNr, 0L));
-				b.SendEvent(this,new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.ScrollPacketIntoView, new long[1]{0}));
+				b.SendEvent(this,new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SetCursorToPacketNr, 0L));
+				b.SendEvent(this,new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SelectPackets, new long[1]{0}));
 			}
 		}
 
 		private void menuNextError_Click(object sender, System.EventArgs e)
 		{
 			foreach (AnalyzerControl b in analyzerControls)
-				b.SendEvent(this,new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.NextError,null));
+				b.SendEvent(this,new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SearchNextError,null));
 		}
 
 		private void menuPrevError_Click(object sender, System.EventArgs e)
 		{
 			foreach (AnalyzerControl b in analyzerControls)
-				b.SendEvent(this,new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.PrevError,null));
+				b.SendEvent(this,new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SearchPrevError,null));
 		}
 
 		private void menuGotoPacket_Click(object sender, System.EventArgs e)
@@ -2509,8 +2509,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			gp.PacketNr = CurrentPacket;
 			if (gp.ShowDialog(Form.ActiveForm) == DialogResult.OK)
 			{
-				AnalyzerControlEventArgs abc = new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SetPacketNr, gp.PacketNr);
-				AnalyzerControlEventArgs xyz = new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.ScrollPacketIntoView, new long[]{gp.PacketNr});
+				AnalyzerControlEventArgs abc = new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SetCursorToPacketNr, gp.PacketNr);
+				AnalyzerControlEventArgs xyz = new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SelectPackets, new long[]{gp.PacketNr});
 				foreach (AnalyzerControl c in analyzerControls)
 				{
 					c.SendEvent(this, abc);
@@ -3058,8 +3058,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			{
 				foreach (AnalyzerControl b in analyzerControls)
 				{
-					b.SendEvent(this,new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SetPacketNr, Wrapper.GetPacketNr(start)));
-					b.SendEvent(this,new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.ScrollPacketIntoView, new long[1]{Wrapper.GetPacketNr(start)}));
+					b.SendEvent(this,new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SetCursorToPacketNr, Wrapper.GetPacketNr(start)));
+					b.SendEvent(this,new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SelectPackets, new long[1]{Wrapper.GetPacketNr(start)}));
 				}
 			}
 			else 
@@ -3072,8 +3072,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			{
 				foreach (AnalyzerControl b in analyzerControls)
 				{
-					b.SendEvent(this,new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SetPacketNr, Wrapper.GetPacketNr(start)));
-					b.SendEvent(this,new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.ScrollPacketIntoView, new long[1]{Wrapper.GetPacketNr(start)}));
+					b.SendEvent(this,new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SetCursorToPacketNr, Wrapper.GetPacketNr(start)));
+					b.SendEvent(this,new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SelectPackets, new long[1]{Wrapper.GetPacketNr(start)}));
 				}
 			}
 			else
