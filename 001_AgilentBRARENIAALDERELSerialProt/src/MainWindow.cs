@@ -3099,7 +3099,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		private void menuSetMarker_Click(object sender, System.EventArgs e)
 		{
-			Wrapper.MarkerSetTimePosition(Wrapper.MarkerAdd(ProtocolWrapper.EAgtMarkerType.EAgtMarkerTypeBase, ProtocolWrapper.EAgtMarkerSubType.EAgtMarkerSubtypeLocation, "M5"), CurrentPacket);
+			Wrapper.MarkerSetTimePosition(Wrapper.MarkerAdd(ProtocolWrapper.EAgtMarkerType.TYPE_GLOBAL, ProtocolWrapper.EAgtMarkerSubType.SUBTYPE_GENERAL, "M5"), CurrentPacket);
 		}
 
 		private void menuDeleteMarker_Click(object sender, System.EventArgs e)
