@@ -10,7 +10,7 @@ using Crownwood.DotNetMagic.Controls;
 using Crownwood.DotNetMagic.Docking;
 using Crownwood.DotNetMagic.Menus;
 using Crownwood.DotNetMagic.Common;
-using ProtocolInterface;
+using static Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite.ProtocolInterface;
 using System.Threading;
 using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
@@ -586,7 +586,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				}
 				else
 				{
-					ConnectionChooser connectionChooser = new ConnectionChooser(ConnectionChooser.SESSION_REQUESTOR.MAIN_WINDOW);
+					ConnectionChooser connectionChooser = new ConnectionChooser(ConnectionChooser.SESSION_REQUESTOR.PCIEAnalyzer);
 					if (connectionChooser.ShowDialog(Form.ActiveForm) == System.Windows.Forms.DialogResult.OK)
 					{
 						switch (connectionChooser.OnlineType)
@@ -597,7 +597,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 								menuHelpSessionInfo.Enabled = false;
 								IsTriggeredPanel.Text="";
 								break;
-							case ConnectionChooser.OnlineTypes.OnlineNoReset:
+							case ConnectionChooser.OnlineTypes.New:
 								ConnectToSession(connectionChooser.ServerName, connectionChooser.SessionNumber);
 								RegistryKey HardwareSettings = rk.OpenSubKey("HardwareSettings");
 								if (HardwareSettings != null)
@@ -620,7 +620,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 									}
 								}
                                 break;
-							case ConnectionChooser.OnlineTypes.Online:
+							case ConnectionChooser.OnlineTypes.Existing:
 								ConnectToSession(connectionChooser.ServerName, connectionChooser.SessionNumber);
 								break;
 						}
@@ -725,7 +725,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			string hostver;
 			hostManager.GetVersion(out hostver);
 			DetectedFrameworkVersion_Controller = hostver;
-			Marshal.ReleaseComObject(hostManager);
+			if (Marshal.IsComObject(hostManager)) Marshal.ReleaseComObject(hostManager);
 			string hostversnotused = DetectedFrameworkVersion_Controller;
 			string [] stringParts;
 			char [] stringSeparators = new char[1]{'.'};
@@ -781,8 +781,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					menuHelpSessionInfo.Enabled = false;
 					IsTriggeredPanel.Text="";
 
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(session);
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(sessionManager);
+					if (System.Runtime.InteropServices.Marshal.IsComObject(session)) System.Runtime.InteropServices.Marshal.ReleaseComObject(session);
+					if (System.Runtime.InteropServices.Marshal.IsComObject(sessionManager)) System.Runtime.InteropServices.Marshal.ReleaseComObject(sessionManager);
 					return;
 				}
 
