@@ -1,4 +1,3 @@
-    using Agilent.ZalnoVik.PA.EDA3.Serial_Protocol_Suite.Controls;
     using antlr.collections;
 
 namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite {

@@ -1198,7 +1198,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			{
                 // A failed set is checked against the run status so that the common case of a
                 // trace that is running gets its own message.
-                if ( analyzer.StatusRead(portHandle, AnalyzerCOMWrapper.AnalyzerStatus.ASTAT_RUN) != 0 )
+                if ( analyzer.StatusRead(portHandle, AnalyzerCOMWrapper.AnalyzerStatus.IS_RUNNING) != 0 )
                 {
                     string caption = "Error applying Trigger Setup!";
                     string message = "Trigger Setup cannot be applied while a trace is running!";
