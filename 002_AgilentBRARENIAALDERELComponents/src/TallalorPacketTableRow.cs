@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Data;
 using System.Text.RegularExpressions;
 using Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite;
-using Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite.ProtocolInterface;
+using static Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite.ProtocolInterface;
 
 namespace Agilent.BRARENIA.ALDEREL.Components
 {

@@ -1300,7 +1300,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			if (this.LoadPacketByIndex(packetIdx))
 				return this.ActiveProtocol.GetDirection();
-			return ProtocolInterface.Direction.Any;
+			return ProtocolInterface.Direction.DIR_BOTH;
 		}
 
 		private bool LoadPacketByIndex(UInt32 packetIdx)
@@ -1942,12 +1942,12 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		/// </returns>
 		public ProtocolInterface.DisplayTypes GetDisplayFormat(string fieldName, int layer)
 		{
-			ProtocolInterface.DisplayTypes dt = (ProtocolInterface.DisplayTypes.Invalid);
+			ProtocolInterface.DisplayTypes dt = (ProtocolInterface.DisplayTypes.INVALID);
 
 			foreach (ProtocolInterface tempProt in Protocols)
 			{
 				dt = tempProt.GetDisplayFormat(fieldName, 0);
-				if (dt != ProtocolInterface.DisplayTypes.Invalid)
+				if (dt != ProtocolInterface.DisplayTypes.INVALID)
 					break;
 			}
 
