@@ -164,7 +164,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             // Each width is enabled on its own when the licensed maximum reaches it, so the order
             // of these checks does not matter. A maximum of 4 enables x1, x2 and x4. A value below
             // 1 enables none, and Apply then sends no link width to the hardware.
-            int info = analyzer.ModuleInfoGet(portHandle, AnalyzerCOMWrapper.ModuleInfo.MaxLinkWidth);
+            int info = analyzer.ModuleInfoGet(portHandle, AnalyzerCOMWrapper.ModuleInfo.MAXIMUM_LINKWIDTH_SUPPORTED);
             if (info >= 1)
             {
                 License1x.CheckState = CheckState.Checked;
@@ -191,38 +191,38 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             // built further down.
             PropChangedHandler(
                 PortHandle,
-                AnalyzerCOMWrapper.AnalyzerProperty.AutoPolarityDetect,
-                Analyzer.PropertyGet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.AutoPolarityDetect));
+                AnalyzerCOMWrapper.AnalyzerProperty.AUTO_POLARITY_DETECT,
+                Analyzer.PropertyGet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.AUTO_POLARITY_DETECT));
             PropChangedHandler(
                 PortHandle,
-                AnalyzerCOMWrapper.AnalyzerProperty.LaneReversal,
-                Analyzer.PropertyGet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.LaneReversal));
+                AnalyzerCOMWrapper.AnalyzerProperty.LANE_REVERSAL,
+                Analyzer.PropertyGet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.LANE_REVERSAL));
             PropChangedHandler(
                 PortHandle,
-                AnalyzerCOMWrapper.AnalyzerProperty.LinkWidth,
-                Analyzer.PropertyGet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.LinkWidth));
+                AnalyzerCOMWrapper.AnalyzerProperty.LINKWIDTH,
+                Analyzer.PropertyGet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.LINKWIDTH));
             PropChangedHandler(
                 PortHandle,
-                AnalyzerCOMWrapper.AnalyzerProperty.Polarity,
-                Analyzer.PropertyGet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.Polarity));
+                AnalyzerCOMWrapper.AnalyzerProperty.POLARITY,
+                Analyzer.PropertyGet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.POLARITY));
             PropChangedHandler(
                 PortHandle,
-                AnalyzerCOMWrapper.AnalyzerProperty.Scrambling,
-                Analyzer.PropertyGet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.Scrambling));
+                AnalyzerCOMWrapper.AnalyzerProperty.SCRAMBLE,
+                Analyzer.PropertyGet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.SCRAMBLE));
             PropChangedHandler(
                 PortHandle,
-                AnalyzerCOMWrapper.AnalyzerProperty.SpecRevision,
-                Analyzer.PropertyGet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.SpecRevision));
+                AnalyzerCOMWrapper.AnalyzerProperty.SPEC_REVISION,
+                Analyzer.PropertyGet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.SPEC_REVISION));
             PropChangedHandler(
                 PortHandle,
-                AnalyzerCOMWrapper.AnalyzerProperty.ClockSource,
-                Analyzer.PropertyGet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.ClockSource));
+                AnalyzerCOMWrapper.AnalyzerProperty.CLOCK_SOURCE,
+                Analyzer.PropertyGet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.CLOCK_SOURCE));
             PropChangedHandler(
                 PortHandle,
-                AnalyzerCOMWrapper.AnalyzerProperty.DUTConnectivity,
-                Analyzer.PropertyGet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.DUTConnectivity));
+                AnalyzerCOMWrapper.AnalyzerProperty.DUT_CONNECTIVITY,
+                Analyzer.PropertyGet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.DUT_CONNECTIVITY));
             // Any value other than FastSync shows as Standard.
-            int res = Analyzer.ProbeBoardRead(PortHandle, AnalyzerCOMWrapper.ProbeBoard.CaptureMode);
+            int res = Analyzer.ProbeBoardRead(PortHandle, AnalyzerCOMWrapper.ProbeBoard.FAST_SYNC_MODE);
             if (res == (int)AnalyzerCOMWrapper.CaptureMode.FastSync)
                 captureModeBox.SelectedIndex = 1;
             else
@@ -244,9 +244,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             }
 
 
-            ulong maxMemoryDepth = (ulong)(Analyzer.PropertyGet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.MaxtraceMemoryDepth));
+            ulong maxMemoryDepth = (ulong)(Analyzer.PropertyGet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.MAX_TRACEMEMORY_DEPTH));
                        
-            ulong currentMemDepth = (ulong)(Analyzer.PropertyGet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.tracememoryDepth));
+            ulong currentMemDepth = (ulong)(Analyzer.PropertyGet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.TRACEMEMORY_DEPTH));
             
             // Offers every power of two from 1 kB up to the hardware maximum. A maximum of 4194304
             // gives 13 entries, "1 kB" through "4 MB". Apply_Button_Click parses this "number
@@ -2494,7 +2494,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 if (settingsKey == null)
                     settingsKey = swKey.CreateSubKey("HardwareSettings");
 
-                Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.SpecRevision, specRevBox.SelectedIndex);
+                Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.SPEC_REVISION, specRevBox.SelectedIndex);
                 settingsKey.SetValue("SpecRevision", specRevBox.SelectedIndex);
 
                 // Bit 0 is upstream and bit 8 downstream, so both directions automatic gives
@@ -2510,7 +2510,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                     autoPol |= 1 << 8;
                 }
 
-                Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.AutoPolarityDetect, autoPol);
+                Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.AUTO_POLARITY_DETECT, autoPol);
                 settingsKey.SetValue("AutoPolarityDetect", autoPol);
 
                 // Each width code repeats the lane count in both bytes; 0x404 holds 4 in the low
@@ -2539,7 +2539,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 // registry.
                 if (linkWidth != 0x000)
                 {
-                    Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.LinkWidth, linkWidth);
+                    Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.LINKWIDTH, linkWidth);
                 }
                 settingsKey.SetValue("LinkWidth", linkWidth);
                 
@@ -2553,7 +2553,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 {    
                     laneReversal |= 0x100;
                 }
-                Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.LaneReversal, laneReversal);
+                Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.LANE_REVERSAL, laneReversal);
                 settingsKey.SetValue("LaneReversal", laneReversal);
 
 
@@ -2569,7 +2569,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                         polarity |= (1 << (i + 8));
                 }
 
-                Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.Polarity, polarity);
+                Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.POLARITY, polarity);
                 settingsKey.SetValue("Polarity", polarity);
 
                 int scrambling = 0;
@@ -2582,7 +2582,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 {
                     scrambling |= 0x100;
                 }
-                Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.Scrambling, scrambling);
+                Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.SCRAMBLE, scrambling);
                 settingsKey.SetValue("Scramble", scrambling);
 
                 // Reverses the list text. "4 MB" splits into "4" and "MB" and gives 4 * 1024 *
@@ -2603,18 +2603,18 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
                 }
 
-                Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.tracememoryDepth, memDepth);
+                Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.TRACEMEMORY_DEPTH, memDepth);
                 settingsKey.SetValue("TracememoryDepth", memDepth);
 
                 //clocksource
                 if (ExternalClockButton.Checked)
                 {
-                    Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.ClockSource, 1);
+                    Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.CLOCK_SOURCE, 1);
                     settingsKey.SetValue("ClockSource", 1);
                 }
                 else
                 {
-                    Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.ClockSource, 0);
+                    Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.CLOCK_SOURCE, 0);
                     settingsKey.SetValue("ClockSource", 0);
                 }
                 // Matched on item text because the list order ("Platform", "Bench") differs from
@@ -2622,11 +2622,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 switch (dutConnectivityBox.SelectedItem.ToString())
                 {
                     case "Bench":
-                        Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.DUTConnectivity, 0);
+                        Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.DUT_CONNECTIVITY, 0);
                         settingsKey.SetValue("DUTConnectivity", 0);
                         break;
                     case "Platform":
-                        Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.DUTConnectivity, 1);
+                        Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.DUT_CONNECTIVITY, 1);
                         settingsKey.SetValue("DUTConnectivity", 1);
                         break;
                     default:
@@ -2636,11 +2636,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 switch (captureModeBox.SelectedItem.ToString())
                 {
                     case "Standard":
-                        Analyzer.ProbeBoardWrite(PortHandle, AnalyzerCOMWrapper.ProbeBoard.CaptureMode, (int)AnalyzerCOMWrapper.CaptureMode.Standard);
+                        Analyzer.ProbeBoardWrite(PortHandle, AnalyzerCOMWrapper.ProbeBoard.FAST_SYNC_MODE, (int)AnalyzerCOMWrapper.CaptureMode.Standard);
                         settingsKey.SetValue("CaptureMode", (int)AnalyzerCOMWrapper.CaptureMode.Standard);
                         break;
                     case "Fast Sync":
-                        Analyzer.ProbeBoardWrite(PortHandle, AnalyzerCOMWrapper.ProbeBoard.CaptureMode, (int)AnalyzerCOMWrapper.CaptureMode.FastSync);
+                        Analyzer.ProbeBoardWrite(PortHandle, AnalyzerCOMWrapper.ProbeBoard.FAST_SYNC_MODE, (int)AnalyzerCOMWrapper.CaptureMode.FastSync);
                         settingsKey.SetValue("CaptureMode", (int)AnalyzerCOMWrapper.CaptureMode.FastSync);
                         break;
                     default:
@@ -2681,7 +2681,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 int loByte, hiByte;
                 switch (prop)
                 {
-                    case AnalyzerCOMWrapper.AnalyzerProperty.LaneReversal:
+                    case AnalyzerCOMWrapper.AnalyzerProperty.LANE_REVERSAL:
                         {
                             // The low byte is upstream and the high byte downstream. Any nonzero
                             // byte counts as On.
@@ -2718,7 +2718,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                         break;
 
 
-                    case AnalyzerCOMWrapper.AnalyzerProperty.LinkWidth:
+                    case AnalyzerCOMWrapper.AnalyzerProperty.LINKWIDTH:
                         {
                             Link1x.Checked = false;
                             Link2x.Checked = false;
@@ -2737,7 +2737,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                         }
                         break;
 
-                    case AnalyzerCOMWrapper.AnalyzerProperty.Polarity:
+                    case AnalyzerCOMWrapper.AnalyzerProperty.POLARITY:
                         {
                             loByte = val & 0xff;
                             hiByte = (val >> 8) & 0xff;
@@ -2785,7 +2785,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                         }
                         break;
                    
-                    case AnalyzerCOMWrapper.AnalyzerProperty.Scrambling:
+                    case AnalyzerCOMWrapper.AnalyzerProperty.SCRAMBLE:
                         {
                             loByte = val & 0xff;
                             hiByte = (val >> 8) & 0xff;
@@ -2818,7 +2818,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                         }
                         break;
-                    case AnalyzerCOMWrapper.AnalyzerProperty.ClockSource:
+                    case AnalyzerCOMWrapper.AnalyzerProperty.CLOCK_SOURCE:
                         // Zero is internal and anything else external, matching the 0 and 1 that
                         // Apply writes.
                         if (val == 0)
@@ -2830,7 +2830,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             ExternalClockButton.Checked = true;
                         }
                         break;
-                    case AnalyzerCOMWrapper.AnalyzerProperty.DUTConnectivity:
+                    case AnalyzerCOMWrapper.AnalyzerProperty.DUT_CONNECTIVITY:
                         switch (val)
                         {
                             case 0:
@@ -2844,12 +2844,12 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                                 break;
                         }
                         break;
-                    case AnalyzerCOMWrapper.AnalyzerProperty.SpecRevision:
+                    case AnalyzerCOMWrapper.AnalyzerProperty.SPEC_REVISION:
                         // val must be 0 or 1 to index the two revisions. An index outside the list
                         // makes the ComboBox throw.
                         specRevBox.SelectedIndex = val;
                         break;
-                    case AnalyzerCOMWrapper.AnalyzerProperty.tracememoryDepth:
+                    case AnalyzerCOMWrapper.AnalyzerProperty.TRACEMEMORY_DEPTH:
                         string tmp;
                         // Builds the same text as the constructor's list, so 8388608 gives "8 MB".
                         // A depth not in the list cannot be matched.
@@ -2861,7 +2861,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             tmp = (val / 1024 / 1024 / 1024) + " GB";
                         memDepthBox.SelectedItem = tmp;
                         break;
-                    case AnalyzerCOMWrapper.AnalyzerProperty.AutoPolarityDetect:
+                    case AnalyzerCOMWrapper.AnalyzerProperty.AUTO_POLARITY_DETECT:
                         {
                             loByte = val & 0xff;
                             hiByte = (val >> 8) & 0xff;
@@ -2901,7 +2901,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         {
             try
             {
-                Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.ResetReceiver, 0x101);
+                Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.RX_RESET, 0x101);
             }
             catch (System.Runtime.InteropServices.COMException)
             {

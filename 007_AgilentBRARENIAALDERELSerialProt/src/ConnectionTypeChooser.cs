@@ -150,7 +150,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		private void type_button_pressed(object sender, ConnectionTypeChooserPanel.CONNECTIONTYPES ctype)
 		{
 			// Any type other than downstream becomes upstream.
-			if (ctype == ConnectionTypeChooserPanel.CONNECTIONTYPES.PCIE_EXERCISER_TO_DOWNSTREAM)
+			if (ctype == ConnectionTypeChooserPanel.CONNECTIONTYPES.DOWNSTREAM)
 				this.type = ConnectionChooser.SESSION_TYPES.PCIEExerciserToDownstream;
 			else
 				this.type = ConnectionChooser.SESSION_TYPES.PCIEExerciserToUpstream;

@@ -79,7 +79,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             // 
             // pb_todownstream
             // 
-            this.pb_todownstream.ArrowDirection = Agilent.BRARENIA.ALDEREL.Components.PictureButton_ArrowDirection.RIGHT;
+            this.pb_todownstream.ArrowDirection = Agilent.BRARENIA.ALDEREL.Components.PictureButton_ArrowDirection.Right;
             this.pb_todownstream.Font2 = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.pb_todownstream.Image = ((System.Drawing.Image)(resources.GetObject("pb_todownstream.Image")));
             this.pb_todownstream.ImageAlign = System.Drawing.ContentAlignment.BottomCenter;
@@ -94,7 +94,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             // 
             // pb_toupstream
             // 
-            this.pb_toupstream.ArrowDirection = Agilent.BRARENIA.ALDEREL.Components.PictureButton_ArrowDirection.RIGHT;
+            this.pb_toupstream.ArrowDirection = Agilent.BRARENIA.ALDEREL.Components.PictureButton_ArrowDirection.Right;
             this.pb_toupstream.Font2 = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.pb_toupstream.Image = ((System.Drawing.Image)(resources.GetObject("pb_toupstream.Image")));
             this.pb_toupstream.ImageAlign = System.Drawing.ContentAlignment.BottomCenter;
