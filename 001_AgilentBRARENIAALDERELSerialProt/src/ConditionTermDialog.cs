@@ -362,8 +362,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			
 						// The candidates are other pattern terms whose direction differs from this
 						// term's. A term is also a candidate when either direction is undefined.
-						if ((currentDirection == ProtocolInterface.Direction.direction_undefined) ||
-							(termDirection == ProtocolInterface.Direction.direction_undefined))
+						if ((currentDirection == ProtocolInterface.Direction.DIR_BOTH) ||
+							(termDirection == ProtocolInterface.Direction.DIR_BOTH))
 						{
 							cobDynPatternSource.Items.Add(current.TermName);
 							

@@ -92,7 +92,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				int comma = data.IndexOf(',');
 				int dir;
 				if (colon < 0 || comma < colon || !int.TryParse(data.Substring(colon + 1, comma - colon - 1), out dir))
-					return (ProtocolInterface.Direction)2;
+					return ProtocolInterface.Direction.DIR_BOTH;
 				return (ProtocolInterface.Direction)dir;
 			}
 			set
