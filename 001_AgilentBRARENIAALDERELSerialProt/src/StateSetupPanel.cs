@@ -136,8 +136,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 }
 
                 // Enable/Disable Add button
-                if (_triggerSequencer.AllStates.Length >= 8)
-                    buAdd.Enabled = false;
+                buAdd.Enabled = _triggerSequencer.AllStates.Length < 8;
                 
                 
                 this.gbMain.ResumeLayout();

@@ -198,6 +198,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			UpdateEventHandlers();
 			Changed = true;
 			fireAllStatesChanged();
+			fireUpdateNeeded(this, UpdateNeededEventType.FullUpdateNeeded);
 		}
 
 		/// <summary>
@@ -208,7 +209,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			if (!states.Contains(state)) return;
 			states.Remove(state);
-			state.Owner = null;
+			detachState(state);
 			if (entryState == state)
 				entryState = (states.Count > 0) ? (State)states[0] : null;
 			foreach (State s in states)
@@ -222,6 +223,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			UpdateEventHandlers();
 			Changed = true;
 			fireAllStatesChanged();
+			fireUpdateNeeded(this, UpdateNeededEventType.FullUpdateNeeded);
 		}
 
 		/// <summary>
@@ -233,7 +235,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			foreach (State s in states)
 			{
-				s.Owner = null;
+				detachState(s);
 				if (s.SetupPanel != null)
 				{
 					s.SetupPanel.Dispose();
@@ -506,6 +508,36 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			if (UpdateNeededEvent != null)
 				UpdateNeededEvent(sender, eventType);
 			Invalidate();
+		}
+
+		/// <summary>
+		/// A state leaving the sequence takes its panel, transitions and rows off the
+		/// sequencer's events, so they no longer redraw or relist.
+		/// </summary>
+		private void detachState(State state)
+		{
+			state.Owner = null;
+			state.Selected = false;
+			UpdateNeededEvent = (UpdateNeededEventHandler)removeHandlersOf(UpdateNeededEvent, state);
+			AllStatesChangedEvent = (EventHandler)removeHandlersOf(AllStatesChangedEvent, state);
+			AllConditionTermsChangedEvent = (EventHandler)removeHandlersOf(AllConditionTermsChangedEvent, state);
+		}
+
+		private static Delegate removeHandlersOf(Delegate handlers, State state)
+		{
+			if (handlers == null) return null;
+			foreach (Delegate d in handlers.GetInvocationList())
+			{
+				bool ofState = d.Target != null && d.Target == state.SetupPanel;
+				foreach (Transition t in state.AllTransitions)
+				{
+					if (d.Target == t || (d.Target is Control && t.Contains((Control)d.Target)))
+						ofState = true;
+				}
+				if (ofState)
+					handlers = Delegate.Remove(handlers, d);
+			}
+			return handlers;
 		}
 
 		private void fireAllStatesChanged()
