@@ -255,8 +255,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
                         packetEditor.SetWrapper(currentWrapper);					
 
-                        _analyzerControlEventDispatcher.SendEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.ShowPacketLaneView, 0));	
-                        _analyzerControlEventDispatcher.SendEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.ShowPacketViewStartingWithPacket, 0L));
+                        _analyzerControlEventDispatcher.SendEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SetLayer, 0));	
+                        _analyzerControlEventDispatcher.SendEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SetCursorToPacketNr, 0L));
 
                         packetEditor.Visible = true;
 
@@ -275,8 +275,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                         // An empty wrapper replaces the previous term's pattern in the editor, so
                         // it is not shown under this term's name.
                         packetEditor.SetWrapper(new ProtocolWrapper());
-                        _analyzerControlEventDispatcher.SendEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.ShowPacketLaneView, 0));	
-                        _analyzerControlEventDispatcher.SendEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.ShowPacketViewStartingWithPacket, 0L));
+                        _analyzerControlEventDispatcher.SendEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SetLayer, 0));	
+                        _analyzerControlEventDispatcher.SendEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SetCursorToPacketNr, 0L));
                         packetEditor.Visible = false;
                     }
 
@@ -1089,8 +1089,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                     currentWrapper.DataChangedEvent +=new ProtocolWrapper.DataChangedEventHandler(currentWrapper_DataChangedEvent);
                     packetEditor.SetWrapper(currentWrapper);	
 
-                    _analyzerControlEventDispatcher.SendEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.ShowPacketLaneView, 0));	
-                    _analyzerControlEventDispatcher.SendEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.ShowPacketViewStartingWithPacket, 0L));
+                    _analyzerControlEventDispatcher.SendEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SetLayer, 0));	
+                    _analyzerControlEventDispatcher.SendEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SetCursorToPacketNr, 0L));
 
                     packetEditor.Visible = true; 
                 }
@@ -1138,8 +1138,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                     currentWrapper.DataChangedEvent +=new ProtocolWrapper.DataChangedEventHandler(currentWrapper_DataChangedEvent);
                     packetEditor.SetWrapper(currentWrapper);	
 
-                    _analyzerControlEventDispatcher.SendEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.ShowPacketLaneView, 0));	
-                    _analyzerControlEventDispatcher.SendEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.ShowPacketViewStartingWithPacket, 0L));
+                    _analyzerControlEventDispatcher.SendEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SetLayer, 0));	
+                    _analyzerControlEventDispatcher.SendEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SetCursorToPacketNr, 0L));
 
                     packetEditor.Visible = true; 
                 }
