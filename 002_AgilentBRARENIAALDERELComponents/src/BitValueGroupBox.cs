@@ -9,7 +9,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components {
 	/// Shows a value as text plus one checkbox per named bit. A per-bit mask, marked writable or
 	/// default from each checkbox's context menu, is shown by colour.
 	/// </summary>
-	public class BitValueGroupBox : TallalorGroupBox {
+	public class BitValueGroupBox : AgtGroupBox {
 		#region control events
 		/// <summary>
 		/// occures when stored numeric value has changed

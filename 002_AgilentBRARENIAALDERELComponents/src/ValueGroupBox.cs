@@ -10,7 +10,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 	/// <summary>
 	/// Summary description for NumericValueEditPanel.
 	/// </summary>
-	public class ValueGroupBox : TallalorGroupBox
+	public class ValueGroupBox : AgtGroupBox
 	{
 		#region class globals
 		/// <summary>

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace Agilent.BRARENIA.ALDEREL.Components
 {
-	public class TallalorNumericUpDown : NumericUpDown
+	public class AgtNumericUpDown : NumericUpDown
 	{
 		protected override void OnLeave(EventArgs e)
 		{

@@ -7,7 +7,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 	/// <summary>
 	/// Summary description for TallalorGroupbox.
 	/// </summary>
-	public class TallalorGroupBox : GroupBox
+	public class AgtGroupBox : GroupBox
 	{
 		private Color _borderColor = Color.Black;
 		private bool _borderColorSet = false;
@@ -49,7 +49,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 		}
 
 		#region Constructors
-		public TallalorGroupBox() 
+		public AgtGroupBox() 
 		{
 			this.SetStyle(ControlStyles.ResizeRedraw, true);
 			this.SetStyle(ControlStyles.UserPaint, true);
@@ -111,5 +111,5 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 			labelBackBrush.Dispose();
 		}
 		#endregion
-	} // TallalorGroupBox
+	} // AgtGroupBox
 } // Agilent.BRARENIA.ALDEREL.Components
