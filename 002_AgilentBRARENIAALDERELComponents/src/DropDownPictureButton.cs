@@ -19,6 +19,13 @@ namespace Agilent.BRARENIA.ALDEREL.Components {
 		private EventHandler menuCommand_ClickHandler;
 		private ArrayList _menuItems = null;
 
+		public DropDownPictureButton()
+		{
+			_menuItems = new ArrayList();
+			menuCommand_ClickHandler = new EventHandler(MenuCommand_ClickHandler);
+			this.MouseDown += new MouseEventHandler(DropDownPictureButton_MouseDown);
+		}
+
 		public ArrayList MenuItems
 		{
 			set {_menuItems = value;}
