@@ -115,15 +115,34 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 			}
 		}
 
+		/// <summary>
+		/// The value in binary, masked bits shown as 'X' and 'Y' while mask characters are
+		/// supported.
+		/// </summary>
 		public string BinaryValue
 		{
 			get
 			{
-				return textBox.BinaryValue;
+				return NumericValueTextBox.GetDisplayString(textBox.BinaryValue, textBox.NormalMaskArray,
+					textBox.DynamicMaskArray, textBox.SupportsMaskChars, NUMERIC_VALUE_TEXTBOX_CODING.BIN,
+					textBox.SignificantBits);
 			}
 			set
 			{
-				textBox.BinaryValue = value;
+				// Read in the binary coding, which takes the mask characters, then shown again in
+				// the coding chosen.
+				NUMERIC_VALUE_TEXTBOX_CODING coding = textBox.DisplayCoding;
+				switchingCoding = true;
+				try
+				{
+					textBox.DisplayCoding = NUMERIC_VALUE_TEXTBOX_CODING.BIN;
+					textBox.BinaryValue = value;
+				}
+				finally
+				{
+					textBox.DisplayCoding = coding;
+					switchingCoding = false;
+				}
 			}
 		}
 
@@ -230,8 +249,17 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 			}
 		}
 
+		/// <summary>
+		/// Set while BinaryValue passes through the binary coding, which is no change of coding.
+		/// </summary>
+		private bool switchingCoding = false;
+
 		private void textBox_DisplayCodingChanged(object sender, EventArgs e)
 		{
+			if (switchingCoding)
+			{
+				return;
+			}
 			showCoding();
 			if (DisplayCodingChanged != null)
 			{

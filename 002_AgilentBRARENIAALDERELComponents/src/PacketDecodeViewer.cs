@@ -377,7 +377,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components {
 			DataTransport data) {
             ArrayList nodes = new ArrayList();
 			// Unknown nodes add no rows and do not advance the bit position.
-			if (data.TransportType == DataTransport.TransportTypes.Unknown)
+			if (data.TransportType == DataTransport.TransportTypes.Invalid)
 				return new TallalorTreeViewNode[0];
 
 			TallalorTreeViewNode fieldNode = null;
@@ -398,7 +398,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components {
 			string stringField = wrapper.GetField(
 				_packetIdx,
 				data.ID,
-				ProtocolInterface.DisplayTypes.Binary).Trim();
+				ProtocolInterface.DisplayTypes.BINARY).Trim();
 			// removes all occurences of " " from string
 			if (stringField != null)
 			{
@@ -437,18 +437,17 @@ namespace Agilent.BRARENIA.ALDEREL.Components {
 							typeof(TallalorTreeViewNode));
 			
 			switch (data.TransportType) {
-				case DataTransport.TransportTypes.Lists:
-				case DataTransport.TransportTypes.Composite:
-				case DataTransport.TransportTypes.CompositePointer:
-				case DataTransport.TransportTypes.ListCounter:
+				case DataTransport.TransportTypes.Protocol:
+				case DataTransport.TransportTypes.Layer:
+				case DataTransport.TransportTypes.Visualisation:
 					// recursivly process the child elements
 					foreach(DataTransport childElem in data.ChildElems)
 						nodes.AddRange(
 							createPacketNodeRepresentation(childElem));
 					break;
-				// Choice rows are never editable and are shown only when at least one child
+				// Group rows are never editable and are shown only when at least one child
 				// produced a row.
-				case DataTransport.TransportTypes.Choice:
+				case DataTransport.TransportTypes.Group:
 					tableRow = new TallalorPacketTableRow(
 						this.Font, tallalorTable, data,
 						wrapper, _packetIdx, false, false);

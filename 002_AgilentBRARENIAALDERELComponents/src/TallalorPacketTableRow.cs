@@ -174,6 +174,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 			valuePanel.DisplayCoding = displayCoding;
 			valuePanel.FieldInfo = _fieldInfo;
 			valuePanel.SupportsMaskChars = _supportsMaskChars;
+			_field.PacketNr = _packetIdx;
 			valuePanel.Field = _field;
 			valuePanel.Dock = DockStyle.Fill;
 
