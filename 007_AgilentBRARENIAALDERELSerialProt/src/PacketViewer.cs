@@ -920,7 +920,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 					graphic.FillClosedCurve(Brushes.Yellow, points1);
 				
-					graphic.DrawString(Wrapper.MarkerPropGetString(marker, ProtocolWrapper.EAgtMarkerPropString.eNameString),
+					graphic.DrawString(Wrapper.MarkerPropGetString(marker, ProtocolWrapper.EAgtMarkerPropString.MARKER_NAME),
 						new Font(FontFamily.GenericMonospace, 8),
 						Brushes.Black, 1, y+2);
 				}
@@ -1140,7 +1140,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			if (Wrapper == null)
 				return;
 
-			MouseClickedX = e.X+StartX;
+			MouseClickedX = (int)(e.X+StartX*scaleFactor);
 			MouseClickedY = e.Y;
 
 			for(uint i = 0; i < FieldStart.Length; i++)
@@ -1307,8 +1307,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 						if(MouseClickedY<FieldStart[i]*scaleFactor && i > 0)
 						{
 							Wrapper.MarkerSetTimePosition(Wrapper.MarkerAdd(
-																			ProtocolWrapper.EAgtMarkerType.eTypeCursor, 
-																			ProtocolWrapper.EAgtMarkerSubType.eSubTypeCursor, 
+																			ProtocolWrapper.EAgtMarkerType.TYPE_GLOBAL, 
+																			ProtocolWrapper.EAgtMarkerSubType.SUBTYPE_GENERAL, 
 																			"M5"), 
 																			FirstPacket[Layer]+(uint)i-1);
 							return;
@@ -1419,11 +1419,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 						i--;
 						int marker = Wrapper.MarkerGet((uint)(i+FirstPacket[Layer]));
 						if(marker != -1)
-							value += Wrapper.MarkerPropGetString(marker, ProtocolWrapper.EAgtMarkerPropString.eNameString) + "@" + Wrapper.MarkerGetTimePosition(marker) + ": " + Wrapper.MarkerPropGetString(marker, ProtocolWrapper.EAgtMarkerPropString.eDescString);
+							value += Wrapper.MarkerPropGetString(marker, ProtocolWrapper.EAgtMarkerPropString.MARKER_NAME) + "@" + Wrapper.MarkerGetTimePosition(marker) + ": " + Wrapper.MarkerPropGetString(marker, ProtocolWrapper.EAgtMarkerPropString.MARKER_COMMENT);
 						value+=GetAllErrors((uint)(i+FirstPacket[Layer]), Layer);
 						if(((ushort)PacketExpansionStatus[Layer][FirstPacket[Layer]+i]&1)==1)
 							foreach(FieldPosition fp in FieldPositions)
-								if(fp.Position.Contains((int)(e.X* scaleFactor), (int)(e.Y* scaleFactor)) && fp.Error != "")
+								if(fp.Position.Contains((int)(e.X/scaleFactor+StartX), (int)(e.Y/scaleFactor)) && fp.Error != "")
 									value = fp.Error;
 					}
 					if(toolTip.GetToolTip(this) != value)
@@ -1628,8 +1628,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 							new MarkerPropertiesDialog(Wrapper, marker).ShowDialog();
 						else
 							Wrapper.MarkerSetTimePosition(Wrapper.MarkerAdd(
-							ProtocolWrapper.EAgtMarkerType.eTypeCursor,
-							ProtocolWrapper.EAgtMarkerSubType.eSubTypeCursor,
+							ProtocolWrapper.EAgtMarkerType.TYPE_GLOBAL,
+							ProtocolWrapper.EAgtMarkerSubType.SUBTYPE_GENERAL,
 							"M5"), 
 							(uint)(idx+FirstPacket[Layer]));
 					}
@@ -1994,13 +1994,13 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			int y = PointToClient(Cursor.Position).Y;
 			int x = PointToClient(Cursor.Position).X;
-			if(y < FieldStart[0])
+			if(y < FieldStart[0]*scaleFactor)
 				return false;
-			if(x < 40)
+			if(x < 40*scaleFactor)
 				return false;
 
 			for(int idx = 1; idx < FieldStart.Length; idx++)
-				if(y < FieldStart[idx])
+				if(y < FieldStart[idx]*scaleFactor)
 					return true;
 
 			return false;
