@@ -12,7 +12,7 @@ namespace Crownwood.DotNetMagic.Docking
 
 		private readonly Content content;
 		private readonly Panel caption = new Panel();
-		private readonly Button closeButton = new Button();
+		private readonly EventHandler close;
 		internal Zone zone;
 
 		internal WindowContent(Content content, EventHandler close)
@@ -22,14 +22,9 @@ namespace Crownwood.DotNetMagic.Docking
 			caption.Height = CaptionHeight;
 			caption.BackColor = SystemColors.InactiveCaption;
 			caption.Paint += Caption_Paint;
-			closeButton.Text = "x";
-			closeButton.FlatStyle = FlatStyle.Flat;
-			closeButton.FlatAppearance.BorderSize = 0;
-			closeButton.Dock = DockStyle.Right;
-			closeButton.Width = CaptionHeight;
-			closeButton.TabStop = false;
-			closeButton.Click += close;
-			caption.Controls.Add(closeButton);
+			caption.Resize += delegate { caption.Invalidate(); };
+			caption.MouseClick += Caption_MouseClick;
+			this.close = close;
 			if (content.Control != null)
 			{
 				content.Control.Dock = DockStyle.Fill;
@@ -48,11 +43,30 @@ namespace Crownwood.DotNetMagic.Docking
 			get { return zone; }
 		}
 
+		/// <summary>The close box at the right end of the caption.</summary>
+		private Rectangle CloseBox
+		{
+			get { return new Rectangle(caption.Width - CaptionHeight, 0, CaptionHeight, CaptionHeight); }
+		}
+
 		private void Caption_Paint(object sender, PaintEventArgs e)
 		{
-			Rectangle textRect = new Rectangle(2, 0, Math.Max(0, caption.Width - closeButton.Width - 2), caption.Height);
+			Rectangle textRect = new Rectangle(2, 0, Math.Max(0, caption.Width - CaptionHeight - 2), caption.Height);
 			TextRenderer.DrawText(e.Graphics, content.Title, Font, textRect, SystemColors.InactiveCaptionText,
 				TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis);
+			Rectangle box = CloseBox;
+			box.Inflate(-5, -5);
+			using (Pen pen = new Pen(SystemColors.InactiveCaptionText, 2))
+			{
+				e.Graphics.DrawLine(pen, box.Left, box.Top, box.Right, box.Bottom);
+				e.Graphics.DrawLine(pen, box.Left, box.Bottom, box.Right, box.Top);
+			}
+		}
+
+		private void Caption_MouseClick(object sender, MouseEventArgs e)
+		{
+			if (e.Button == MouseButtons.Left && CloseBox.Contains(e.Location))
+				close(this, EventArgs.Empty);
 		}
 	}
 }
