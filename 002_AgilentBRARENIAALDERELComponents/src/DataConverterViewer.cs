@@ -3,8 +3,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Collections;
-using Agilent.BRARENIA.ALDEREL.Components.DataConverters;
-using Agilent.BRARENIA.ALDEREL.Utilities;
 
 namespace Agilent.BRARENIA.ALDEREL.Components
 {

@@ -313,7 +313,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 			// 
 			this.b_Calculator.Dock = System.Windows.Forms.DockStyle.Right;
 			this.b_Calculator.Name = "b_Calculator";
-			this.b_Calculator.Size = new System.Drawing.Size(22, 21);
+			this.b_Calculator.Size = new System.Drawing.Size(24, 21);
 			this.b_Calculator.TabIndex = 2;
 			this.b_Calculator.Text = "...";
 			// 

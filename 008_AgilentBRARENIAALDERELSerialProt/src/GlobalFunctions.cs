@@ -277,7 +277,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			for (int i = 0; i < 4; i++)
 			{
 				int shift = bigEndian ? 8 * (3 - i) : 8 * i;
-				result |= (uint)data[offset + i] << shift;
+				// bytes past the end of data (the last word of a short buffer) count as 0
+				if (offset + i < data.Length)
+					result |= (uint)data[offset + i] << shift;
 			}
 			return result;
 		}
