@@ -14,7 +14,7 @@ public class TriggerSequencerTests : IDisposable
 {
 	const string Sequence =
 		"TSVersion = \"1.0\"\r\nDescription = \"Two states\"\r\n" +
-		"CounterTerm \"Counter1\" { C1 >= 5; }\r\n" +
+		"CounterTerm \"Counter1\" { C1 >= 12; }\r\n" +
 		"PatternTerm \"Write\" { \"BIN:0,11111011\" }\r\n" +
 		"PatternTerm \"Read\" { DynamicPatternSource = \"Write\" Lane0Pattern \"BIN:1,1111101122\" }\r\n" +
 		"DefaultAction = (StoreUpstream);\r\nTriggerPosition = 30;\r\n" +
@@ -81,6 +81,18 @@ public class TriggerSequencerTests : IDisposable
 		timer.Start();
 	}
 
+	/// <summary>Clicks the button with this text inside c, as the user does.</summary>
+	static void Press(Control c, string text)
+	{
+		foreach (Control b in c.Controls)
+		{
+			if (b is Button && b.Text == text)
+				((Button)b).PerformClick();
+			else
+				Press(b, text);
+		}
+	}
+
 	string Write(string name, string text)
 	{
 		string path = Path.Combine(dir, name);
@@ -100,9 +112,17 @@ public class TriggerSequencerTests : IDisposable
 		return File.ReadAllText(path);
 	}
 
-	static TriggerSequencerWindow Open(string path)
+	/// <summary>An offline window on screen: rows write AND/OR only while their selector is visible.</summary>
+	static TriggerSequencerWindow Shown()
 	{
 		TriggerSequencerWindow w = new TriggerSequencerWindow(null, -1);
+		w.Show();
+		return w;
+	}
+
+	static TriggerSequencerWindow Open(string path)
+	{
+		TriggerSequencerWindow w = Shown();
 		Call(w, "loadDataFromFile", path);
 		return w;
 	}
@@ -122,7 +142,9 @@ public class TriggerSequencerTests : IDisposable
 			Transition elif = (Transition)Assert.Single(start.ElseIfTransitions);
 			Assert.Equal("ELSE IF Counter1 OR Protocol Error ", elif.ConditionText());
 			Assert.Equal("DefaultAction", start.ElseTransition.ActionSequenceStrings());
-			Assert.Equal(5u, ((CounterTerm)seq.GetConditionTerm("Counter1")).Count);
+			Assert.Equal(12u, ((CounterTerm)seq.GetConditionTerm("Counter1")).Count);
+			object counterRow = Field<System.Collections.ArrayList>(elif, "_conditionList")[0];
+			Assert.Equal(12u, Field<Agilent.BRARENIA.ALDEREL.Components.NumericValueEditPanel>(counterRow, "nv_CounterValue").UInt32Value);
 			PatternTerm read = (PatternTerm)seq.GetConditionTerm("Read");
 			Assert.True(read.LaneZeroPattern);
 			Assert.Same(seq.GetConditionTerm("Write"), read.DynamicPatternSource);
@@ -157,10 +179,8 @@ public class TriggerSequencerTests : IDisposable
 			Assert.Equal(2, control.WizardPages.Count);
 			Field<NumericUpDown>(control.WizardPages[0].Controls[0], "nudValue").Value = 77;
 			Field<ComboBox>(control.WizardPages[1].Controls[0], "cobPacketType").SelectedItem = preset;
-			foreach (Control c in control.Controls)
-				foreach (Control b in c.Controls)
-					if (b is Button && b.Text == "Finish")
-						((Button)b).PerformClick();
+			Press(control, "Next >");
+			Press(control, "Finish");
 		});
 		using (TriggerSequencerWindow w = Open(Write("template.trg", template)))
 		{
@@ -177,7 +197,7 @@ public class TriggerSequencerTests : IDisposable
 	[Fact]
 	public void EditingStatesRowsTargetsAndDefaultActionChangesTheSavedFile()
 	{
-		using (TriggerSequencerWindow w = new TriggerSequencerWindow(null, -1))
+		using (TriggerSequencerWindow w = Shown())
 		{
 			Call(w, "miNewFile_Click", null, EventArgs.Empty);
 			TriggerSequencer seq = Seq(w);

@@ -136,7 +136,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					{
 						this.pCounter.Visible = true;
 						this.pChannel.Visible = false;
-						this.nv_CounterValue.Value = ((CounterTerm)term).Count.ToString();
+						this.nv_CounterValue.UInt32Value = ((CounterTerm)term).Count;
 						((CounterTerm)term).CountChanged+=new EventHandler(CounterTerm_CountChanged);
 					}
 					else
@@ -666,7 +666,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		private void CounterTerm_CountChanged(object sender, EventArgs e)
 		{
-			nv_CounterValue.Value = ((CounterTerm)term).Count.ToString();
+			nv_CounterValue.UInt32Value = ((CounterTerm)term).Count;
 			if(_UpdateNeededEvent!=null)
 			{
 				_UpdateNeededEvent(this,UpdateNeededEventType.RepaintNeeded);
