@@ -87,6 +87,12 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite {
             COUNTER1 = 7,
 
             COUNTER2 = 8,
+
+            BufferSize = 9,
+
+            BufferIndex = 10,
+
+            BufferError = 11,
         }
 
         public enum FPGAInfo {
@@ -104,6 +110,13 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite {
         public enum ProbeBoard {
 
             FAST_SYNC_MODE = 0,
+        }
+
+        public enum CaptureMode {
+
+            Standard = 0,
+
+            FastSync = 1,
         }
 
         public delegate void PropertyChangedEventHandler(int portHandle, Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite.AnalyzerCOMWrapper.AnalyzerProperty prop, int value);

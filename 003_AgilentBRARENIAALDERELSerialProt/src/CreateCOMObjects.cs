@@ -65,13 +65,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite {
 
         // Get session manager 
         public static AgtSessionManager GetSessionManager(string host) {
-            Type type;
             AgtSessionManager mgr;
 
             try {
-                type = Type.GetTypeFromProgID("Agt.AgtSessionManager", host, true);
-                object o = Activator.CreateInstance(type);
-                mgr = (AgtSessionManager)Marshal.CreateWrapperOfType(o, type);
+                mgr = (AgtSessionManager)Microsoft.VisualBasic.Interaction.CreateObject("Agt.AgtSessionManager", host);
             } catch (Exception) {
                 return null;
             }
@@ -81,13 +78,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite {
 
         // Get host manager - not used but might be useful in the future
         public static AgtHostManager GetHostManager(string host) {
-            Type type;
-            object o;
-
             AgtHostManager hostmgr;
-            type = Type.GetTypeFromProgID("Agt.AgtHostManager", host, true);
-            o = Activator.CreateInstance(type);
-            hostmgr = (AgtHostManager)Marshal.CreateWrapperOfType(o, type);
+            hostmgr = (AgtHostManager)Microsoft.VisualBasic.Interaction.CreateObject("Agt.AgtHostManager", host);
 
             return hostmgr;
         }
@@ -97,9 +89,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite {
             AgtModuleManager mgr = null;
 
             try {
-                Type type = Type.GetTypeFromProgID("Agt.AgtModuleManager", host, true);
-                object o = Activator.CreateInstance(type);
-                mgr = (AgtModuleManager)Marshal.CreateWrapperOfType(o, type);
+                mgr = (AgtModuleManager)Microsoft.VisualBasic.Interaction.CreateObject("Agt.AgtModuleManager", host);
             } catch (Exception) {}
 
             return mgr;

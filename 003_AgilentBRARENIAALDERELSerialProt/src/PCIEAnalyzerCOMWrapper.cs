@@ -38,6 +38,20 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         //**************************************************************************************
         //  PCIEAnalyzerCOMWrapper()
         //**************************************************************************************
+        public PCIEAnalyzerCOMWrapper(string host, int sessionHandle)
+        {
+            Analyzer = CreateCOMObjects.GetAnalyzer(host, sessionHandle);
+            Control = CreateCOMObjects.GetControl(host, sessionHandle);
+
+            Analyzer.AnalyzerPropChanged += new AnalyzerPropChangedHandler(Analyzer_AnalyzerPropChanged);
+            Analyzer.StatusChanged += new StatusChangedHandler(Analyzer_StatusChanged);
+            Analyzer.TrigSeqChanged += new TrigSeqValueHandler(Analyzer_TrigSeqChanged);
+            Analyzer.TrigSeqStateChanged += new TrigSeqStateHandler(Analyzer_TrigSeqStateChanged);
+        }
+
+        //**************************************************************************************
+        //  PCIEAnalyzerCOMWrapper()
+        //**************************************************************************************
         ~PCIEAnalyzerCOMWrapper()
         {
 
@@ -48,8 +62,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             {
                 // If Analyzer fails with a COMException, Control is skipped and never released
                 // here, because both calls share one try.
-                Marshal.ReleaseComObject(Analyzer);
-                Marshal.ReleaseComObject(Control);
+                if (Marshal.IsComObject(Analyzer))
+                    Marshal.ReleaseComObject(Analyzer);
+                if (Marshal.IsComObject(Control))
+                    Marshal.ReleaseComObject(Control);
             }
             catch (COMException)
             {

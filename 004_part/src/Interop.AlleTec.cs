@@ -6,7 +6,7 @@
   [System.Runtime.InteropServices.ClassInterfaceAttribute(System.Runtime.InteropServices.ClassInterfaceType.None)]
   [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FCanCreate)]
   [System.Runtime.InteropServices.GuidAttribute("60E4FA8F-0562-4EB8-B396-B56FDECB1DA1")]
-  public class ExerciserPortAccess : IExerciserPortAccess, IPortDiagnostics {
+  public class ExerciserPortAccess : IExerciserPortAccess, AgtPCIE.AgtPCIEControl {
     
     /// <summary>
     /// DispIds are hexadecimal in disguise: 1610743808 is 0x60020000, and later members count up
@@ -75,6 +75,22 @@
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
     [System.Runtime.InteropServices.DispIdAttribute(1610743821)]
     public virtual extern int ProbeBoardModeRead([System.Runtime.InteropServices.In] int portHandle);
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+    [System.Runtime.InteropServices.DispIdAttribute(1610743818)]
+    public virtual extern int FPGAInfoGet([System.Runtime.InteropServices.In] int portHandle, [System.Runtime.InteropServices.In] int fpgaNum, [System.Runtime.InteropServices.In] AgtPCIE.EPCIEFPGAInfo info);
+    
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+    [System.Runtime.InteropServices.DispIdAttribute(1610743822)]
+    public virtual extern int ModuleInfoGet([System.Runtime.InteropServices.In] int portHandle, [System.Runtime.InteropServices.In] AgtPCIE.EPCIEModuleInfo info);
+    
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+    [System.Runtime.InteropServices.DispIdAttribute(1610743823)]
+    public virtual extern int ProbeBoardRead([System.Runtime.InteropServices.In] int portHandle, [System.Runtime.InteropServices.In] AgtPCIE.EPCIEProbeBoard prop);
+    
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+    [System.Runtime.InteropServices.DispIdAttribute(1610743824)]
+    public virtual extern void ProbeBoardWrite([System.Runtime.InteropServices.In] int portHandle, [System.Runtime.InteropServices.In] AgtPCIE.EPCIEProbeBoard prop, [System.Runtime.InteropServices.In] int val);
   }
   
   /// <summary>
@@ -142,6 +158,22 @@
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
     [System.Runtime.InteropServices.DispIdAttribute(1610743821)]
     int ProbeBoardModeRead([System.Runtime.InteropServices.In] int portHandle);
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+    [System.Runtime.InteropServices.DispIdAttribute(1610743818)]
+    int FPGAInfoGet([System.Runtime.InteropServices.In] int portHandle, [System.Runtime.InteropServices.In] int fpgaNum, [System.Runtime.InteropServices.In] AgtPCIE.EPCIEFPGAInfo info);
+    
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+    [System.Runtime.InteropServices.DispIdAttribute(1610743822)]
+    int ModuleInfoGet([System.Runtime.InteropServices.In] int portHandle, [System.Runtime.InteropServices.In] AgtPCIE.EPCIEModuleInfo info);
+    
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+    [System.Runtime.InteropServices.DispIdAttribute(1610743823)]
+    int ProbeBoardRead([System.Runtime.InteropServices.In] int portHandle, [System.Runtime.InteropServices.In] AgtPCIE.EPCIEProbeBoard prop);
+    
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+    [System.Runtime.InteropServices.DispIdAttribute(1610743824)]
+    void ProbeBoardWrite([System.Runtime.InteropServices.In] int portHandle, [System.Runtime.InteropServices.In] AgtPCIE.EPCIEProbeBoard prop, [System.Runtime.InteropServices.In] int val);
   }
   
   /// <summary>
@@ -153,7 +185,11 @@
   [System.Runtime.InteropServices.ClassInterfaceAttribute(System.Runtime.InteropServices.ClassInterfaceType.None)]
   [System.Runtime.InteropServices.GuidAttribute("D750E687-E969-4FA8-9E61-9A668D51D65D")]
   [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FCanCreate)]
-  public class PcieExerciser : IPortController, IExerciserEvents, IPcieExerciser {
+  public class PcieExerciser : IPortController, AgtPCIE.AgtPCIEExerciser, IPcieExerciser {
+    public virtual extern event ExerciserErrorHandler ConfigSpaceChanged;
+    public virtual extern event LaneSkewChangedHandler LaneSkewChanged;
+    public virtual extern event TriggerOutStatusChangedHandler TriggerOutStatusChanged;
+
     
     /// <summary>
     /// Members take the handle of the port they act on. They follow the same DispId and signature
@@ -358,6 +394,5 @@
   /// Signature of the error event. Hidden from the type library and not exposed to COM itself; the
   /// interop layer invokes it.
   /// </summary>
-  [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
   [System.Runtime.InteropServices.ComVisibleAttribute(false)]
   public delegate void ExerciserErrorHandler([System.Runtime.InteropServices.In] int portHandle, [System.Runtime.InteropServices.In] int offset, [System.Runtime.InteropServices.In] int value, [System.Runtime.InteropServices.In] int mask, [System.Runtime.InteropServices.In] int lostEvents);

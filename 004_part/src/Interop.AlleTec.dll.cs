@@ -30,6 +30,10 @@ public interface IAnalyzerStatusEvents
 [ComImport, InterfaceType(ComInterfaceType.InterfaceIsDual), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), Guid("F374AA89-2DB8-4C13-9EBE-6F13A6EFB246")]
 public interface IPacketCapture
 {
+    [DispId(1610743808)]
+    int AnalyzerPropGet([In] int portHandle, [In] AgtPCIE.EPCIEAnalyzerProp prop);
+    [DispId(1610743809)]
+    void AnalyzerPropSet([In] int portHandle, [In] AgtPCIE.EPCIEAnalyzerProp prop, [In] int value);
     [DispId(1610743810)]
     void TrigSeqSet([In] int portHandle, [MarshalAs(UnmanagedType.BStr), In] string value);
     [DispId(1610743811)]
@@ -65,6 +69,8 @@ public interface IPacketCapture
     void Run([In] int portHandle);
     [DispId(1610743820)]
     void Stop([In] int portHandle);
+    [DispId(1610743821)]
+    int StatusRead([In] int portHandle, [In] AgtPCIE.EPCIEAnalyzerStatus status);
     [DispId(1610743822)]
     void PacketGetMultiple([In] int ptr, out Array packetData);
 }
@@ -78,8 +84,21 @@ public interface IPacketCapture
 [ComSourceInterfaces("AlleTec.IAlleTecAnalyzerEvents\0\0")]
 [ClassInterface(ClassInterfaceType.None)]
 [TypeLibType(TypeLibTypeFlags.FCanCreate)]
-public class PacketAnalyzer : IPacketCapture, IAnalyzerEvents, IAnalyzer
+public class PacketAnalyzer : IPacketCapture, AgtPCIE.AgtPCIEAnalyzer, IAnalyzer
 {
+    public virtual extern event TrigSeqStateHandler TrigSeqStateChanged;
+    public virtual extern event TrigSeqValueHandler TrigSeqChanged;
+    public virtual extern event StatusChangedHandler StatusChanged;
+    public virtual extern event AnalyzerPropChangedHandler AnalyzerPropChanged;
+
+    [MethodImpl(MethodImplOptions.InternalCall)]
+    [DispId(1610743808)]
+    public virtual extern int AnalyzerPropGet([In] int portHandle, [In] AgtPCIE.EPCIEAnalyzerProp prop);
+
+    [MethodImpl(MethodImplOptions.InternalCall)]
+    [DispId(1610743809)]
+    public virtual extern void AnalyzerPropSet([In] int portHandle, [In] AgtPCIE.EPCIEAnalyzerProp prop, [In] int value);
+
     /// <summary>
     /// Each DispId here must equal the one on the matching IPacketCapture member, or late-bound
     /// calls reach a different method.
@@ -131,6 +150,10 @@ public class PacketAnalyzer : IPacketCapture, IAnalyzerEvents, IAnalyzer
     public virtual extern void Stop([In] int portHandle);
 
     [MethodImpl(MethodImplOptions.InternalCall)]
+    [DispId(1610743821)]
+    public virtual extern int StatusRead([In] int portHandle, [In] AgtPCIE.EPCIEAnalyzerStatus status);
+
+    [MethodImpl(MethodImplOptions.InternalCall)]
     [DispId(1610743822)]
     public virtual extern void PacketGetMultiple([In] int ptr, out Array packetData);
 }
@@ -139,11 +162,9 @@ public class PacketAnalyzer : IPacketCapture, IAnalyzerEvents, IAnalyzer
 /// Hidden, non-COM-visible handler type with the same signature as
 /// ITrigSeqEvents.TrigSeqStateChanged.
 /// </summary>
-[TypeLibType(TypeLibTypeFlags.FHidden)]
 [ComVisible(false)]
 public delegate void TrigSeqStateHandler([In] int portHandle, [In, MarshalAs(UnmanagedType.BStr)] string state);
 
-[TypeLibType(TypeLibTypeFlags.FHidden)]
 [ComVisible(false)]
 public delegate void TrigSeqValueHandler([In] int portHandle, [In, MarshalAs(UnmanagedType.BStr)] string value);
 
@@ -159,6 +180,10 @@ public interface ITrigSeqEvents
     void TrigSeqStateChanged([In] int portHandle, [In, MarshalAs(UnmanagedType.BStr)] string state);
 
     void TrigSeqChanged([In] int portHandle, [In, MarshalAs(UnmanagedType.BStr)] string value);
+
+    void StatusChanged([In] int portHandle, [In] AgtPCIE.EPCIEAnalyzerStatus status, [In] int value);
+
+    void AnalyzerPropChanged([In] int portHandle, [In] AgtPCIE.EPCIEAnalyzerProp prop, [In] int value);
 }
 
 /// <summary>

@@ -31,6 +31,9 @@ public interface ISessionManager : IInterfaceCatalog {
     /// Dispatch ids must match the type library exactly. Renumbering one sends late-bound calls to
     /// a different member even though the early-bound path still works.
     /// </summary>
+    [System.Runtime.InteropServices.DispIdAttribute(1610809344)]
+    int OpenSession([System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string SessionType, [System.Runtime.InteropServices.In()] TaldeTec.EAgtSessionMode Mode);
+
     [System.Runtime.InteropServices.DispIdAttribute(1610809345)]
     void CloseSession([System.Runtime.InteropServices.In()] int SessionHandle);
 
@@ -66,7 +69,7 @@ public interface ISessionManager : IInterfaceCatalog {
     /// </summary>
     [System.Runtime.InteropServices.DispIdAttribute(1610809353)]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)]
-    ISessionManager2 GetSessionInterface([System.Runtime.InteropServices.In()] int SessionHandle);
+    TaldeTec.IAgtTestSession GetSessionInterface([System.Runtime.InteropServices.In()] int SessionHandle);
 
     [System.Runtime.InteropServices.DispIdAttribute(1610809354)]
     void SetSessionLabel([System.Runtime.InteropServices.In()] int SessionHandle, [System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string SessionLabel);
@@ -160,7 +163,6 @@ public interface ISessionManager : IInterfaceCatalog {
 /// They only describe the shape of handlers on the managed side.
 /// </summary>
 [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-[System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]
 public delegate void SessionHandleHandler([System.Runtime.InteropServices.In()] int Handle);
 
 /// <summary>
@@ -168,22 +170,18 @@ public delegate void SessionHandleHandler([System.Runtime.InteropServices.In()] 
 /// must be of the exact type its event declares.
 /// </summary>
 [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-[System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]
 public delegate void SessionHandleNotifier([System.Runtime.InteropServices.In()] int Handle);
 
 [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-[System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]
 public delegate void SessionHandleListener([System.Runtime.InteropServices.In()] int Handle);
 
 /// <summary>
 /// Matches PendingSessionClosed, which also carries no session handle.
 /// </summary>
 [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-[System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]
 public delegate void PendingSessionClosedHandler();
 
 [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-[System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]
 public delegate void SessionHandleCallback([System.Runtime.InteropServices.In()] int Handle);
 
 /// <summary>
@@ -191,14 +189,12 @@ public delegate void SessionHandleCallback([System.Runtime.InteropServices.In()]
 /// if either changes.
 /// </summary>
 [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-[System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]
 public delegate void FatalSessionErrorHandler([System.Runtime.InteropServices.In()] int SessionHandle, [System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string Message);
 
 /// <summary>
 /// Carries the GUI type and the limit, the same pair that SetMaxGuiConnections takes.
 /// </summary>
 [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-[System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]
 public delegate void GuiConnectionLimitHandler([System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string GuiType, [System.Runtime.InteropServices.In()] int MaxGuiConnections);
 
 /// <summary>
@@ -228,7 +224,15 @@ public interface IInterfaceCatalog {
 [System.Runtime.InteropServices.ClassInterfaceAttribute(((short)(0)))]
 [System.Runtime.InteropServices.ComSourceInterfacesAttribute("TaldeTec.ITallalorSessionManagerEvents\0\0")]
 [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(2)))]
-public class SessionManagerClass : ISessionManager, ISessionManagerDispatch, ISessionManagerEvents {
+public class SessionManagerClass : ISessionManager, TaldeTec.AgtSessionManager, ISessionManagerEvents {
+    public virtual extern event SessionHandleHandler SessionOpened;
+    public virtual extern event SessionHandleNotifier SessionClosed;
+    public virtual extern event SessionHandleListener SessionLabelChanged;
+    public virtual extern event PendingSessionClosedHandler SessionManagerBeingDestroyed;
+    public virtual extern event SessionHandleCallback Connection;
+    public virtual extern event FatalSessionErrorHandler SessionDying;
+    public virtual extern event GuiConnectionLimitHandler MaxGuiConnectionsChanged;
+
 
     /// <summary>
     /// InternalCall extern methods have no managed body. The runtime routes each call to the
@@ -248,6 +252,10 @@ public class SessionManagerClass : ISessionManager, ISessionManagerDispatch, ISe
     /// Each class member repeats the dispatch id and marshaling of its interface counterpart.
     /// Changing one side only leaves the class and interface out of step.
     /// </summary>
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+    [System.Runtime.InteropServices.DispIdAttribute(1610809344)]
+    public virtual extern int OpenSession([System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string SessionType, [System.Runtime.InteropServices.In()] TaldeTec.EAgtSessionMode Mode);
+
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
     [System.Runtime.InteropServices.DispIdAttribute(1610809345)]
     public virtual extern void CloseSession([System.Runtime.InteropServices.In()] int SessionHandle);
@@ -284,7 +292,7 @@ public class SessionManagerClass : ISessionManager, ISessionManagerDispatch, ISe
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
     [System.Runtime.InteropServices.DispIdAttribute(1610809353)]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)]
-    public virtual extern ISessionManager2 GetSessionInterface([System.Runtime.InteropServices.In()] int SessionHandle);
+    public virtual extern TaldeTec.IAgtTestSession GetSessionInterface([System.Runtime.InteropServices.In()] int SessionHandle);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
     [System.Runtime.InteropServices.DispIdAttribute(1610809354)]

@@ -74,7 +74,7 @@ public class TestSessionManager : ITestSessionManager, ITestSessionControl
     /// calls all take. The session object is marshalled as a COM interface pointer.
     /// </summary>
     [MethodImpl(MethodImplOptions.InternalCall)]
-    public virtual extern int RegisterSession([In] [MarshalAs(UnmanagedType.Interface)] ISessionManager2 pTestSession,
+    public virtual extern int RegisterSession([In] [MarshalAs(UnmanagedType.Interface)] TaldeTec.IAgtTestSession pTestSession,
                                               [In] [MarshalAs(UnmanagedType.BStr)] string SessionType,
                                               [In] int ProcessId);
 
@@ -126,7 +126,7 @@ public class TestSessionManager : ITestSessionManager, ITestSessionControl
 public interface ITestSessionManager
 {
     [MethodImpl(MethodImplOptions.InternalCall)]
-    int RegisterSession([In] [MarshalAs(UnmanagedType.Interface)] ISessionManager2 pTestSession,
+    int RegisterSession([In] [MarshalAs(UnmanagedType.Interface)] TaldeTec.IAgtTestSession pTestSession,
                         [In] [MarshalAs(UnmanagedType.BStr)] string SessionType,
                         [In] int ProcessId);
 
@@ -166,7 +166,7 @@ public interface ITestSessionManager
 [Guid("7C74909F-E3E5-11D3-8E75-0060B0FC8312")]
 [ClassInterface(ClassInterfaceType.None)]
 [TypeLibType(TypeLibTypeFlags.FCanCreate)]
-public class HostFileBrowser : IHostFileBrowser, IHostInfo
+public class HostFileBrowser : IHostFileBrowser, TaldeTec.AgtHostManager
 {
     /// <summary>
     /// Both outputs are BStr out-parameters filled by the callee, so any caller-side value is

@@ -32,8 +32,12 @@ public interface IInterfaceRestoreNotifier
 [ComImport]
 [ClassInterface(ClassInterfaceType.None)]
 [Guid("EE58B3CB-57DE-11D2-8AE3-0060B067A57C")]
-public class ModulePortSelector : IModulePortRegistry, IPortSelector, IPortSelectorEvents
+public class ModulePortSelector : AgtSession.IAgtPortSelector, AgtSession.AgtPortSelector, IPortSelectorEvents
 {
+	public virtual extern event PortHandleHandler PortAdded;
+	public virtual extern event PortHandleCallback PortRemoved;
+	public virtual extern event StartupMessageHandler ApplicationStartup;
+
 	/// <summary>
 	/// Count and ModuleNumbers are both in/out. The array comes back as a SAFEARRAY, so a caller
 	/// should read only the first Count entries.
@@ -247,11 +251,9 @@ public class ModulePortSelector : IModulePortRegistry, IPortSelector, IPortSelec
 /// These delegates are hidden from the type library and not COM-visible. They are used only on the
 /// managed side for event wiring.
 /// </summary>
-[TypeLibType(TypeLibTypeFlags.FHidden)]
 [ComVisible(false)]
 public delegate void PortHandleHandler([In] int handle);
 
-[TypeLibType(TypeLibTypeFlags.FHidden)]
 [ComVisible(false)]
 public delegate void PortHandleCallback([In] int handle);
 
@@ -259,5 +261,4 @@ public delegate void PortHandleCallback([In] int handle);
 /// The startup text is marshalled as a BSTR.
 /// </summary>
 [ComVisible(false)]
-[TypeLibType(TypeLibTypeFlags.FHidden)]
 public delegate void StartupMessageHandler([In][MarshalAs(UnmanagedType.BStr)] string StartupMessage);

@@ -1,4 +1,5 @@
 #pragma warning disable CS1591
+namespace AgtSession {
 
 /// <summary>
 /// TypeLibType 4160 combines the dual and dispatchable flags, so the component can be called
@@ -9,7 +10,7 @@
 [System.Runtime.InteropServices.TypeLibTypeAttribute((System.Int16)(4160))]
 [System.Runtime.InteropServices.GuidAttribute("EE58B3CA-57DE-11D2-8AE3-0060B067A57C")]
 [System.Runtime.InteropServices.ComImport()]
-public interface IModulePortRegistry
+public interface IAgtPortSelector
 {
     /// <summary>
     /// DispIds start at 0x60020000, the usual base for methods of a dual interface, and each must
@@ -460,5 +461,6 @@ public interface IModulePortRegistry
         [System.Runtime.InteropServices.InAttribute()]
         [System.Runtime.InteropServices.OutAttribute()]
         ref System.Array PortHandles);
+}
 }
 #pragma warning restore CS1591

@@ -11,7 +11,7 @@ namespace TaldeTec
 	[Guid("07DACDD2-ABA5-11D5-867C-0010B5484553")]
 	[TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
 	[ComImport]
-	public interface ISessionManager2 : IInterfaceCatalog
+	public interface IAgtTestSession : IInterfaceCatalog
 	{
 		/// <summary>
 		/// The two members before the large DispId jump follow the inherited interface's slots.

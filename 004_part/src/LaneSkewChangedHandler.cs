@@ -1,0 +1,5 @@
+using System;
+using System.Runtime.InteropServices;
+
+[ComVisible(false)]
+public delegate void LaneSkewChangedHandler([In] int portHandle, [In] int lane, [In] int value);

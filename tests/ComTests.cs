@@ -1,0 +1,153 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite;
+using AgtComServers;
+using Xunit;
+
+/// <summary>
+/// The online plumbing as the program uses it: CreateCOMObjects on localhost, a session of the
+/// stand-in controller and PCIEAnalyzerCOMWrapper, behind the software-package check.
+/// </summary>
+public class ComTests
+{
+	/// <summary>A new analyzer session on localhost with one port added (module 1, port number).</summary>
+	internal static int OpenSessionWithPort(int portNumber, out int port)
+	{
+		TaldeTec.AgtSessionManager manager = CreateCOMObjects.GetSessionManager("localhost");
+		int session = manager.OpenSession("PCIEAnalyzer", TaldeTec.EAgtSessionMode.eAgtOpenNormal);
+		port = CreateCOMObjects.GetPortSelector("localhost", session).AddPort(1, portNumber);
+		return session;
+	}
+
+	internal static void CloseSession(int session)
+	{
+		CreateCOMObjects.GetSessionManager("localhost").CloseSession(session);
+	}
+
+	[Fact]
+	public void ComIsInitialisedThroughTheNativeStandIn()
+	{
+		CreateCOMObjects.InitializeCOM();
+	}
+
+	[Fact]
+	public void SessionIsOpenedListedAndItsPortsDescribed()
+	{
+		int port;
+		int session = OpenSessionWithPort(0, out port);
+		try
+		{
+			TaldeTec.AgtSessionManager manager = CreateCOMObjects.GetSessionManager("localhost");
+			int count = 0;
+			Array sessions = null, ports = null;
+			manager.ListOpenSessionsByType("PCIEAnalyzer", ref count, ref sessions);
+			Assert.Contains(session, (int[])sessions);
+			manager.ListSessionPorts(session, ref count, ref ports);
+			Assert.Equal(new int[] { port }, (int[])ports);
+
+			int module, portNo;
+			CreateCOMObjects.GetPortSelector(CreateCOMObjects.ConnectSession(manager, session)).GetPortDetails(port, out module, out portNo);
+			Assert.Equal("1/0", module + "/" + portNo);
+			Assert.Throws<COMException>(() => CreateCOMObjects.GetPortSelector("localhost", session).AddPort(1, 0));
+
+			manager.ConnectGui(session, "PCIEAnalyzer");
+			Assert.Equal(1, manager.GetNumGuiConnections(session, "PCIEAnalyzer"));
+			Assert.Throws<COMException>(() => manager.ConnectGui(session, "PCIEAnalyzer"));
+			manager.DisconnectGui(session, "PCIEAnalyzer");
+			Assert.Equal(0, manager.GetNumGuiConnections(session, "PCIEAnalyzer"));
+
+			string version;
+			CreateCOMObjects.GetHostManager("localhost").GetVersion(out version);
+			Assert.Equal(4, version.Split('.').Length);
+		}
+		finally
+		{
+			CloseSession(session);
+		}
+		Assert.Throws<COMException>(() => CreateCOMObjects.ConnectSession("localhost", session));
+	}
+
+	[Fact]
+	public void PropertiesAreSetReadBackAndReported()
+	{
+		int port;
+		int session = OpenSessionWithPort(1, out port);
+		try
+		{
+			PCIEAnalyzerCOMWrapper analyzer = new PCIEAnalyzerCOMWrapper("localhost", session);
+			List<string> changes = new List<string>();
+			analyzer.PropertyChanged += (p, prop, value) => changes.Add(prop + "=" + value);
+
+			analyzer.PropertySet(port, AnalyzerCOMWrapper.AnalyzerProperty.LINKWIDTH, 0x404);
+			analyzer.PropertySet(port, AnalyzerCOMWrapper.AnalyzerProperty.TRACEMEMORY_DEPTH, 4096);
+			analyzer.ProbeBoardWrite(port, AnalyzerCOMWrapper.ProbeBoard.FAST_SYNC_MODE, (int)AnalyzerCOMWrapper.CaptureMode.FastSync);
+
+			Assert.Equal(0x404, analyzer.PropertyGet(port, AnalyzerCOMWrapper.AnalyzerProperty.LINKWIDTH));
+			Assert.Equal(4096, analyzer.PropertyGet(port, AnalyzerCOMWrapper.AnalyzerProperty.TRACEMEMORY_DEPTH));
+			Assert.Equal(new[] { "LINKWIDTH=1028", "TRACEMEMORY_DEPTH=4096" }, changes);
+			Assert.Equal((int)AnalyzerCOMWrapper.CaptureMode.FastSync, analyzer.ProbeBoardRead(port, AnalyzerCOMWrapper.ProbeBoard.FAST_SYNC_MODE));
+			Assert.Throws<COMException>(() => analyzer.PropertySet(port, AnalyzerCOMWrapper.AnalyzerProperty.TRACEMEMORY_DEPTH, 3000));
+
+			int fpga = analyzer.FPGAInfoGet(port, 0, AnalyzerCOMWrapper.FPGAInfo.FPGA_VERSION_NUM);
+			Assert.True((fpga >> 8) > 0);
+			Assert.Equal(8, analyzer.ModuleInfoGet(port, AnalyzerCOMWrapper.ModuleInfo.MAXIMUM_LINKWIDTH_SUPPORTED));
+		}
+		finally
+		{
+			CloseSession(session);
+		}
+	}
+
+	[Fact]
+	public void RunAndStopRaiseTheStatusEventsAndGuardTheTriggerSequence()
+	{
+		int port;
+		int session = OpenSessionWithPort(0, out port);
+		try
+		{
+			PCIEAnalyzerCOMWrapper analyzer = new PCIEAnalyzerCOMWrapper("localhost", session);
+			List<string> events = new List<string>();
+			analyzer.StatusChanged += (p, status, value) => events.Add(status + "=" + value);
+			analyzer.TriggerSequencerStateChanged += (p, state) => events.Add(state);
+			analyzer.TriggerSequencerChanged += (p, seq) => events.Add("seq:" + seq);
+
+			analyzer.TriggerSequencerSet(port, "sequence A");
+			Assert.Equal("sequence A", analyzer.TriggerSequencerGet(port));
+
+			analyzer.Run(port);
+			Assert.Equal(1, analyzer.StatusRead(port, AnalyzerCOMWrapper.AnalyzerStatus.IS_RUNNING));
+			Assert.Equal("Running", analyzer.TriggerSequencerStateGet(port));
+			Assert.Throws<COMException>(() => analyzer.TriggerSequencerSet(port, "sequence B"));
+			analyzer.Stop(port);
+
+			Assert.Equal(0, analyzer.StatusRead(port, AnalyzerCOMWrapper.AnalyzerStatus.IS_RUNNING));
+			Assert.Equal("sequence A", analyzer.TriggerSequencerGet(port));
+			Assert.Equal(new[] { "seq:sequence A", "IS_RUNNING=1", "Running", "IS_RUNNING=0", "Stopped" }, events);
+		}
+		finally
+		{
+			CloseSession(session);
+		}
+	}
+
+	[Fact]
+	public void SoftwarePackageCheckRefusesEveryPackage()
+	{
+		int port;
+		int session = OpenSessionWithPort(1, out port);
+		try
+		{
+			PCIEAnalyzerCOMWrapper analyzer = new PCIEAnalyzerCOMWrapper("localhost", session);
+			Assert.Equal(0, analyzer.SWPackageCheck(port, "E2961A"));
+			Assert.Equal(0, analyzer.SWPackageCheck(port, "E2948A"));
+			AgtPCIE.AgtPCIEControl control = CreateCOMObjects.GetControl("localhost", session);
+			Assert.Throws<COMException>(() => control.SWPackageInstall(port, "E2961A", "any key"));
+			Assert.Equal(0, analyzer.SWPackageCheck(port, "E2961A"));
+		}
+		finally
+		{
+			CloseSession(session);
+		}
+	}
+}
