@@ -304,10 +304,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				if (ClickedField.Name != "")
 				{
 					ProtocolInterface.DisplayTypes format = Wrapper.GetDisplayFormat(ClickedField.Name, ClickedField.Layer);
-					AddFormatCommand("Hex", format == ProtocolInterface.DisplayTypes.dHex);
-					AddFormatCommand("Binary", format == ProtocolInterface.DisplayTypes.dBinary);
-					AddFormatCommand("Decimal", format == ProtocolInterface.DisplayTypes.dDec);
-					AddFormatCommand("String", format == ProtocolInterface.DisplayTypes.dString);
+					AddFormatCommand("Hex", format == ProtocolInterface.DisplayTypes.HEX);
+					AddFormatCommand("Binary", format == ProtocolInterface.DisplayTypes.BINARY);
+					AddFormatCommand("Decimal", format == ProtocolInterface.DisplayTypes.DECIMAL);
+					AddFormatCommand("String", format == ProtocolInterface.DisplayTypes.STRING);
 					popupMenu1.MenuCommands.Add(new MenuCommand("-"));
 					popupMenu1.MenuCommands.Add(new MenuCommand("Hide Field", new EventHandler(ContextMenuHandler)));
 					popupMenu1.MenuCommands.Add(new MenuCommand("-"));

@@ -932,9 +932,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			{
 				graphic.FillRectangle(packetTypeBrush, x, y+2, (int)FieldWidths["Dir."]-1, FieldHeight);
 
-				if(fb.Direction==ProtocolInterface.Direction.dOut)
+				if(fb.Direction==ProtocolInterface.Direction.DIR_DOWNSTREAM)
 					graphic.DrawImage(RightArrows[ArrowIndex], x+((int)FieldWidths["Dir."]-LeftArrows[ArrowIndex].Width)/2, y+4, RightLeftArrows[ArrowIndex].Width, FieldHeight-3);
-				else if(fb.Direction==ProtocolInterface.Direction.dIn)
+				else if(fb.Direction==ProtocolInterface.Direction.DIR_UPSTREAM)
 					graphic.DrawImage(LeftArrows[ArrowIndex], x+((int)FieldWidths["Dir."]-LeftArrows[ArrowIndex].Width)/2, y+4, RightLeftArrows[ArrowIndex].Width, FieldHeight-3);
 				else
 					graphic.DrawImage(RightLeftArrows[ArrowIndex], x+((int)FieldWidths["Dir."]-RightLeftArrows[ArrowIndex].Width)/2, y+4, RightLeftArrows[ArrowIndex].Width, FieldHeight-3);
@@ -978,14 +978,13 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			ArrayList retVal = new ArrayList();
 			switch(data.TransportType)
 			{
-				case DataTransport.TransportTypes.container:
-				case DataTransport.TransportTypes.padding:
-				case DataTransport.TransportTypes.raw:
-				case DataTransport.TransportTypes.vertical:
+				case DataTransport.TransportTypes.Protocol:
+				case DataTransport.TransportTypes.Layer:
+				case DataTransport.TransportTypes.Visualisation:
 					foreach(DataTransport child in data.ChildElems)
 						retVal.AddRange(PreprocessPacket(child, packetIdx, pExpansion));
 					break;
-				case DataTransport.TransportTypes.horizontal:
+				case DataTransport.TransportTypes.Group:
 					ArrayList children = new ArrayList();
 					NextFreeGroupNr++;
 					short NewGroupID=NextFreeGroupNr;
@@ -1015,7 +1014,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 						}
 					}
 					break;
-				case DataTransport.TransportTypes.leaf:
+				case DataTransport.TransportTypes.Field:
 				{
 					if(!hiddenFields.Contains(data.Name))
 					{
@@ -1325,16 +1324,16 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					return;
 
 				case "Hex":
-					Wrapper.SetDisplayFormat(ClickedField.Name, ProtocolInterface.DisplayTypes.dHex, ClickedField.Layer);
+					Wrapper.SetDisplayFormat(ClickedField.Name, ProtocolInterface.DisplayTypes.HEX, ClickedField.Layer);
 					return;
 				case "Binary":
-					Wrapper.SetDisplayFormat(ClickedField.Name, ProtocolInterface.DisplayTypes.dBinary, ClickedField.Layer);
+					Wrapper.SetDisplayFormat(ClickedField.Name, ProtocolInterface.DisplayTypes.BINARY, ClickedField.Layer);
 					return;
 				case "Decimal":
-					Wrapper.SetDisplayFormat(ClickedField.Name, ProtocolInterface.DisplayTypes.dDec, ClickedField.Layer);
+					Wrapper.SetDisplayFormat(ClickedField.Name, ProtocolInterface.DisplayTypes.DECIMAL, ClickedField.Layer);
 					return;
 				case "String":
-					Wrapper.SetDisplayFormat(ClickedField.Name, ProtocolInterface.DisplayTypes.dString, ClickedField.Layer);
+					Wrapper.SetDisplayFormat(ClickedField.Name, ProtocolInterface.DisplayTypes.STRING, ClickedField.Layer);
 					return;
 				case "Hide Field":
 					hiddenFields.Add(ClickedField.Name);

@@ -57,9 +57,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		private InnerTreeStruct InnerTree;
 		private ProtocolWrapper Wrapper;
 		private AnalyzerControlEventHandler u;
-		private Agilent.BRARENIA.ALDEREL.Components.AgtTable agtTable1;
-		private Agilent.BRARENIA.ALDEREL.Components.AgtTableHeaderRow agtTableHeaderRow1;
-		private Agilent.BRARENIA.ALDEREL.Components.AgtTreeView agtTreeView1;
+		private Agilent.BRARENIA.ALDEREL.Components.TallalorTable agtTable1;
+		private Agilent.BRARENIA.ALDEREL.Components.TallalorTableHeaderRow agtTableHeaderRow1;
+		private Agilent.BRARENIA.ALDEREL.Components.TallalorTreeView agtTreeView1;
 		public event AnalyzerControlEventHandler AnalyzerControlEvent
 		{
 			add {u+=new AnalyzerControlEventHandler(value);}
@@ -88,9 +88,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.agtTable1 = new Agilent.BRARENIA.ALDEREL.Components.AgtTable();
-			this.agtTableHeaderRow1 = new Agilent.BRARENIA.ALDEREL.Components.AgtTableHeaderRow();
-			this.agtTreeView1 = new Agilent.BRARENIA.ALDEREL.Components.AgtTreeView();
+			this.agtTable1 = new Agilent.BRARENIA.ALDEREL.Components.TallalorTable();
+			this.agtTableHeaderRow1 = new Agilent.BRARENIA.ALDEREL.Components.TallalorTableHeaderRow();
+			this.agtTreeView1 = new Agilent.BRARENIA.ALDEREL.Components.TallalorTreeView();
 			this.agtTable1.SuspendLayout();
 			this.SuspendLayout();
 			// 
@@ -226,7 +226,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		private void Filter_Start()
 		{
-			Wrapper.SetFilter((ProtocolInterface.SearchConditions[])(SubThreadParam), ProtocolInterface.SearchArgumentLink.AND, 0);
+			Wrapper.SetFilter((ProtocolInterface.SearchConditions[])(SubThreadParam), ProtocolInterface.SearchArgumentLink.and, 0);
 		}
 
 		private void UncheckAllParents(InnerTreeStruct it)
@@ -275,7 +275,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			EnableHandler();
 			if(this.InnerTree.Child != null)
 			{
-				if(link == ProtocolInterface.SearchArgumentLink.AND)
+				if(link == ProtocolInterface.SearchArgumentLink.and)
 				{
 					foreach(InnerTreeStruct n in this.InnerTree.Child)
 					{
@@ -505,7 +505,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		/// The Tag links each checkbox to its InnerTreeStruct so the check handler can find the
 		/// node's conditions and relatives.
 		/// </summary>
-		private Agilent.BRARENIA.ALDEREL.Components.AgtTreeViewNode AddSubtree(ProtocolWrapper.StatisticStruct s, InnerTreeStruct it)
+		private Agilent.BRARENIA.ALDEREL.Components.TallalorTreeViewNode AddSubtree(ProtocolWrapper.StatisticStruct s, InnerTreeStruct it)
 		{
 			Label l = new Label();
 			l.Text = s.Name;
@@ -524,11 +524,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			// A type with no filter conditions or a zero count cannot be filtered.
 			if (s.FilterCond.Length == 0 || s.Val == 0)
 				f.Enabled = false;
-			Agilent.BRARENIA.ALDEREL.Components.AgtTableRow r = new Agilent.BRARENIA.ALDEREL.Components.AgtTableRow();
+			Agilent.BRARENIA.ALDEREL.Components.TallalorTableRow r = new Agilent.BRARENIA.ALDEREL.Components.TallalorTableRow();
 			r.Controls.AddRange(new Control[] {l, c, f});
 			it.Elem = f;
 			it.Conds = s.FilterCond;
-			Agilent.BRARENIA.ALDEREL.Components.AgtTreeViewNode mn = new Agilent.BRARENIA.ALDEREL.Components.AgtTreeViewNode(r);
+			Agilent.BRARENIA.ALDEREL.Components.TallalorTreeViewNode mn = new Agilent.BRARENIA.ALDEREL.Components.TallalorTreeViewNode(r);
 			// Only types that occurred start expanded.
 			mn.Expanded = s.Val > 0;
 			if(s.Child != null)
