@@ -272,7 +272,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 						Conditions.Insert(i, newSearch);
 						panel1.Controls.Add(newSearch);
 					}
-					if (Wrapper.GetAppliedFilterLink() == ProtocolInterface.SearchArgumentLink.And)
+					if (Wrapper.GetAppliedFilterLink() == ProtocolInterface.SearchArgumentLink.and)
 						linkBox.SelectedItem = "AND";
 					else
 						linkBox.SelectedItem = "OR";
@@ -370,8 +370,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			{
 				// Anything other than "OR" counts as AND.
 				if (linkBox.SelectedItem.ToString() == "OR")
-					return ProtocolInterface.SearchArgumentLink.Or;
-				return ProtocolInterface.SearchArgumentLink.And;
+					return ProtocolInterface.SearchArgumentLink.or;
+				return ProtocolInterface.SearchArgumentLink.and;
 			}
 		}
 
