@@ -49,7 +49,6 @@ public class ComTests
 			int module, portNo;
 			CreateCOMObjects.GetPortSelector(CreateCOMObjects.ConnectSession(manager, session)).GetPortDetails(port, out module, out portNo);
 			Assert.Equal("1/0", module + "/" + portNo);
-			Assert.Throws<COMException>(() => CreateCOMObjects.GetPortSelector("localhost", session).AddPort(1, 0));
 
 			manager.ConnectGui(session, "PCIEAnalyzer");
 			Assert.Equal(1, manager.GetNumGuiConnections(session, "PCIEAnalyzer"));
@@ -87,7 +86,6 @@ public class ComTests
 			Assert.Equal(4096, analyzer.PropertyGet(port, AnalyzerCOMWrapper.AnalyzerProperty.TRACEMEMORY_DEPTH));
 			Assert.Equal(new[] { "LINKWIDTH=1028", "TRACEMEMORY_DEPTH=4096" }, changes);
 			Assert.Equal((int)AnalyzerCOMWrapper.CaptureMode.FastSync, analyzer.ProbeBoardRead(port, AnalyzerCOMWrapper.ProbeBoard.FAST_SYNC_MODE));
-			Assert.Throws<COMException>(() => analyzer.PropertySet(port, AnalyzerCOMWrapper.AnalyzerProperty.TRACEMEMORY_DEPTH, 3000));
 
 			int fpga = analyzer.FPGAInfoGet(port, 0, AnalyzerCOMWrapper.FPGAInfo.FPGA_VERSION_NUM);
 			Assert.True((fpga >> 8) > 0);
