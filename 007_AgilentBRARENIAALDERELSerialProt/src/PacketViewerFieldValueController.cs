@@ -235,15 +235,15 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                     // Display types not listed are shown as binary.
                     switch (dt)
                     {
-                        case ProtocolInterface.DisplayTypes.USER_DEFINED:
-                            ep_FieldValue.DisplayCoding = NUMERIC_VALUE_TEXTBOX_CODING.User_defined_format;
+                        case ProtocolInterface.DisplayTypes.DECIMAL:
+                            ep_FieldValue.DisplayCoding = NUMERIC_VALUE_TEXTBOX_CODING.DEC;
                             break;
                         case ProtocolInterface.DisplayTypes.HEX:
-                            ep_FieldValue.DisplayCoding = NUMERIC_VALUE_TEXTBOX_CODING.Hexadecimal_with_symbol_display;
+                            ep_FieldValue.DisplayCoding = NUMERIC_VALUE_TEXTBOX_CODING.HEX;
                             break;
                         case ProtocolInterface.DisplayTypes.BINARY:
                         default:
-                            ep_FieldValue.DisplayCoding = NUMERIC_VALUE_TEXTBOX_CODING.Binary_with_symbol_display;
+                            ep_FieldValue.DisplayCoding = NUMERIC_VALUE_TEXTBOX_CODING.BIN;
                             break;
                     }
 
@@ -628,13 +628,13 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             ProtocolInterface.DisplayTypes type = ProtocolInterface.DisplayTypes.BINARY;
             switch (ep_FieldValue.DisplayCoding)
             {
-                case NUMERIC_VALUE_TEXTBOX_CODING.User_defined_format:
-                    type = ProtocolInterface.DisplayTypes.USER_DEFINED;
+                case NUMERIC_VALUE_TEXTBOX_CODING.DEC:
+                    type = ProtocolInterface.DisplayTypes.DECIMAL;
                     break;
-                case NUMERIC_VALUE_TEXTBOX_CODING.Binary_with_symbol_display:
+                case NUMERIC_VALUE_TEXTBOX_CODING.BIN:
                     type = ProtocolInterface.DisplayTypes.BINARY;
                     break;
-                case NUMERIC_VALUE_TEXTBOX_CODING.Hexadecimal_with_symbol_display:
+                case NUMERIC_VALUE_TEXTBOX_CODING.HEX:
                     type = ProtocolInterface.DisplayTypes.HEX;
                     break;
             }
