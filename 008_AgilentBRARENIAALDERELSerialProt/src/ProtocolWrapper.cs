@@ -366,7 +366,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					if (ProtocolUsed[i])
 					{
 						fs.Write(BitConverter.GetBytes(Protocols[i].ID), 0, 8);
-						Protocols[i].Save(fs, -1);
+						// the parsing instance holds the plug-in's global state (statistics)
+						(i < ParserProtos.Length ? ParserProtos[i] : Protocols[i]).Save(fs, -1);
 					}
 				}				
 
@@ -393,7 +394,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 				// Copy Indices into datafile
 				protoStart = fs.Position;
-				fs.Write(BitConverter.GetBytes(lastIndex - firstIndex + 1), 0, 4);
+				fs.Write(BitConverter.GetBytes((UInt32)(new FileInfo(filterIndexName).Length / 8)), 0, 4);
 				BinaryReader tempIndexReader = new BinaryReader(File.OpenRead(filterIndexName));
 				int rbytes;
 				while ((rbytes = tempIndexReader.Read(buffer, 0, 100)) > 0)
@@ -584,10 +585,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 						if (Protocols[hash].ID == pluginId)
 						{
 							ProtocolUsed[hash] = true;
-							if (Protocols[hash].Load(fs, -1))
+							ProtocolInterface state = hash < ParserProtos.Length ? ParserProtos[hash] : Protocols[hash];
+							if (state.Load(fs, -1))
 							{
 								Hashtable TempVariables = new Hashtable();
-								Protocols[hash].SetVariables(TempVariables, null, null, -2, null, null);
+								state.SetVariables(TempVariables, null, null, -2, null, null);
 								if (TempVariables.ContainsKey("Statistics") == false)
 									break;
 
@@ -766,14 +768,15 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				// Open new files
 
 				this.DataFileName = Path.GetTempFileName();
-				DataWriter = new System.IO.BufferedStream(File.Open(this.DataFileName, FileMode.Create, FileAccess.Write, FileShare.Read), 1024 * 1024);
+				// ReadWrite: Mono keeps the first opener's sharing mode while any handle is open, and the file is opened for writing again later
+				DataWriter = new System.IO.BufferedStream(File.Open(this.DataFileName, FileMode.Create, FileAccess.Write, FileShare.ReadWrite), 1024 * 1024);
 				DataReader = File.Open(this.DataFileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 
 				DataFiles.PacketIndexName = Path.GetTempFileName();
 				DataFiles.TransactionIndexName = Path.GetTempFileName();
 				DataFiles.UnfilteredPacketIndexName = DataFiles.PacketIndexName;
 				DataFiles.UnfilteredTransactionIndexName = DataFiles.TransactionIndexName;
-				DataFiles.IndexWriter = new BufferedStream(File.Open(DataFiles.PacketIndexName, FileMode.Create, FileAccess.Write, FileShare.Read), 1024 * 1024);
+				DataFiles.IndexWriter = new BufferedStream(File.Open(DataFiles.PacketIndexName, FileMode.Create, FileAccess.Write, FileShare.ReadWrite), 1024 * 1024);
 				DataFiles.TransIndexWriter = new BufferedStream(File.Open(DataFiles.TransactionIndexName, FileMode.Create, FileAccess.Write, FileShare.Read), 1024 * 1024);
 
 				DataFiles.PacketIndexReader = new BinaryReader(File.Open(DataFiles.PacketIndexName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
@@ -2923,7 +2926,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					this.DataWriter = new System.IO.BufferedStream(File.Open(this.DataFileName, FileMode.Append, FileAccess.Write, FileShare.Read), 1024 * 1024);
 
 					string tempIndexName = Path.GetTempFileName();
-					this.DataFiles.IndexWriter = new System.IO.BufferedStream(File.Open(tempIndexName, FileMode.Create, FileAccess.Write, FileShare.Read), 1024 * 1024);
+					this.DataFiles.IndexWriter = new System.IO.BufferedStream(File.Open(tempIndexName, FileMode.Create, FileAccess.Write, FileShare.ReadWrite), 1024 * 1024);
 
 					BinaryReader old = new BinaryReader(File.Open(this.DataFiles.PacketIndexName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
 
@@ -3017,7 +3020,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				{
 					UInt32 i;
 					string tempIndexName = Path.GetTempFileName();
-					this.DataFiles.IndexWriter = new BufferedStream(File.Open(tempIndexName, FileMode.Create, FileAccess.Write, FileShare.Read), 1024 * 1024);
+					this.DataFiles.IndexWriter = new BufferedStream(File.Open(tempIndexName, FileMode.Create, FileAccess.Write, FileShare.ReadWrite), 1024 * 1024);
 					BinaryReader old = new BinaryReader(File.Open(this.DataFiles.PacketIndexName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
 
 					for (i = 0; i < this.PacketCount; i++)
@@ -3076,7 +3079,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				{
 					uint i;
 					string tempIndexName = Path.GetTempFileName();
-					this.DataFiles.IndexWriter = new BufferedStream(File.Open(tempIndexName, FileMode.Create, FileAccess.Write, FileShare.Read), 1024 * 1024);
+					this.DataFiles.IndexWriter = new BufferedStream(File.Open(tempIndexName, FileMode.Create, FileAccess.Write, FileShare.ReadWrite), 1024 * 1024);
 					BinaryReader old = new BinaryReader(File.Open(this.DataFiles.PacketIndexName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
 
 					for (i = 0; i < this.PacketCount; i++)

@@ -1,0 +1,187 @@
+using System;
+using System.IO;
+using System.Collections;
+using Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite;
+using Xunit;
+using static Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite.ProtocolInterface;
+
+public class ProtocolTests
+{
+	private static int BinaryBits(ProtocolWrapper w, uint idx, DataTransport node)
+	{
+		int bits = w.GetField(idx, node.ID, DisplayTypes.BINARY).Length;
+		foreach (DataTransport child in node.ChildElems)
+			bits += BinaryBits(w, idx, child);
+		return bits;
+	}
+
+	private static SearchConditions TypeIs(ProtocolWrapper w, string name, bool negate)
+	{
+		SearchConditions c = new SearchConditions();
+		c.FieldName = "Type";
+		foreach (FieldInformation.KnownValueType kv in w.GetFieldType("Type", 0).KnownValues)
+			if (kv.ToString() == name)
+			{
+				c.ValueID = kv.ID;
+				c.Value = Convert.ToUInt64(kv.Number);
+			}
+		c.Negate = negate;
+		return c;
+	}
+
+	[Fact]
+	public void ImportDecodesEveryPacketWithItsFields()
+	{
+		ProtocolWrapper w = ProtocolTestData.Import();
+
+		Assert.Equal(7u, w.NumberOfPackets(0));
+		for (uint i = 0; i < 7; i++)
+		{
+			Assert.Equal(ProtocolTestData.Types[i], w.GetField(i, 0, "Type"));
+			DataTransport packet = w.GetPacket(i, 0);
+			Assert.Equal("", packet.Error);
+			// the decode pane counts each field's binary digits: the fields cover the packet's bits
+			Assert.Equal(w.CreateBitStream(i).Length, BinaryBits(w, i, packet));
+		}
+		Assert.Equal("00001000", w.GetField(0, 0, "Address"));
+		Assert.Equal("5", w.GetField(1, 0, "Tag"));
+		Assert.Equal("DEADBEEF", w.GetField(1, 0, "Data"));
+		Assert.Equal("8", w.GetField(3, 0, "HdrFC"));
+		Assert.Equal(string.Format("{0:n0}", 1100), w.GetField(1, 0, "Timestamp"));
+		Assert.Equal(Direction.DIR_DOWNSTREAM, w.GetDirection(0, 0));
+		Assert.Equal(Direction.DIR_UPSTREAM, w.GetDirection(1, 0));
+		Assert.Equal("Completion with data", w.GetPacketTypeName((byte)w.GetPacketType(1, 0), 0));
+
+		Assert.Equal(1u, w.GetTransactionCount(0));
+		Assert.Equal("Memory Read 32b, Completion with data", w.GetTransaction(0, 0).Summary);
+		ProtocolWrapper.StatisticStruct stat = w.GetStatistics();
+		Assert.Equal(7, stat.Val);
+		Assert.Equal(new[] { 2, 3, 2 }, Array.ConvertAll(stat.Child, s => s.Val));
+	}
+
+	[Fact]
+	public void SavedTraceOpensWithTheSamePacketsAllAndRange()
+	{
+		ProtocolWrapper w = ProtocolTestData.Import();
+		string all = Path.GetTempFileName(), range = Path.GetTempFileName();
+		// as File, Save does: "All" up to NumberOfPackets, a range by packet numbers
+		w.Save(all, 0, w.NumberOfPackets(0));
+		w.Save(range, w.GetIndexForPacketNr(102), w.GetIndexForPacketNr(104));
+
+		ProtocolWrapper opened = ProtocolTestData.NewWrapper();
+		opened.Load(all);
+		Assert.Equal(w.ExportToString(new uint[] { 0, 6 }), opened.ExportToString(new uint[] { 0, 6 }));
+		Assert.Equal(7u, opened.NumberOfPackets(0));
+		Assert.Equal(100, opened.GetFirstPacket());
+		Assert.Equal(2, opened.GetStatistics().Child[0].Val);
+
+		opened = ProtocolTestData.NewWrapper();
+		opened.Load(range);
+		Assert.Equal(3u, opened.NumberOfPackets(0));
+		Assert.Equal(new[] { "Ack", "UpdateFC-P", "UpdateFC-NP" }, new[] { opened.GetField(0, 0, "Type"), opened.GetField(1, 0, "Type"), opened.GetField(2, 0, "Type") });
+		Assert.Equal(102, opened.GetFirstPacket());
+		File.Delete(all);
+		File.Delete(range);
+	}
+
+	[Fact]
+	public void ExportGivesBackTheImportedText()
+	{
+		ProtocolWrapper w = ProtocolTestData.Import();
+		string file = Path.GetTempFileName();
+		w.Export(file, 0, w.NumberOfPackets(0) - 1);
+		Assert.Equal(ProtocolTestData.Trace, File.ReadAllText(file));
+		File.Delete(file);
+	}
+
+	[Fact]
+	public void SearchAndFilterOnType()
+	{
+		ProtocolWrapper w = ProtocolTestData.Import();
+		SearchConditions[] find = { TypeIs(w, "UpdateFC-P", false) };
+		Assert.Equal(3u, w.Search(0, find, SearchArgumentLink.and, 0));
+		Assert.Equal(uint.MaxValue, w.Search(4, find, SearchArgumentLink.and, 0));
+
+		// "hide Skip ordered sets": a negated Type condition
+		w.SetFilter(new[] { TypeIs(w, "Skip Ordered Set", true) }, SearchArgumentLink.and, 0);
+		Assert.Equal(6u, w.NumberOfPackets(0));
+		for (uint i = 0; i < 6; i++)
+			Assert.NotEqual("Skip Ordered Set", w.GetField(i, 0, "Type"));
+
+		// a quick filter from the statistics (DLLP), added to the applied one
+		ArrayList cond = new ArrayList(w.GetAppliedFilterConditions());
+		cond.AddRange(w.GetStatistics().Child[1].FilterCond);
+		w.SetFilter((SearchConditions[])cond.ToArray(typeof(SearchConditions)), SearchArgumentLink.and, 0);
+		Assert.Equal(3u, w.NumberOfPackets(0));
+		Assert.Equal("Ack", w.GetField(0, 0, "Type"));
+
+		// the filter is stored (serialized conditions, link as "and") and restored by a new wrapper
+		ProtocolWrapper next = ProtocolTestData.Import();
+		next.RestoreFilter();
+		Assert.Equal(3u, next.NumberOfPackets(0));
+		Assert.Equal(SearchArgumentLink.and, next.GetAppliedFilterLink());
+
+		w.ResetFilter(0);
+		Assert.Equal(7u, w.NumberOfPackets(0));
+	}
+
+	[Fact]
+	public void LinesWithBadBitsAreTreatedAsImportDoes()
+	{
+		// bad hex digits: the bits from there on stay 0; a packet whose start is lost is dropped,
+		// one that keeps its start symbol is decoded with an error
+		string trace = ProtocolTestData.Header + "\n" + ProtocolTestData.Packets[2] + "\n"
+			+ "BIN:1250,16,110,0,1,64,ZZ00000000ABCDFD\n" + "BIN:1260,16,111,0,1,64,5C00000Q01ABCDFD\n" + ProtocolTestData.Packets[3] + "\n";
+		ProtocolWrapper w = ProtocolTestData.Import(trace);
+
+		Assert.Equal(3u, w.NumberOfPackets(0));
+		Assert.Equal("111", w.GetField(1, 0, "Packet No"));
+		Assert.Equal("Ack", w.GetField(1, 0, "Type"));
+		Assert.Equal("Not an END symbol", w.GetError(1, 0, "End"));
+		Assert.Equal("", w.GetError(2, 0, "End"));
+	}
+
+	[Fact]
+	public void RecordOfAnUnknownPlugInShowsAsUnsupportedAndMatchesNothing()
+	{
+		ProtocolWrapper w = ProtocolTestData.Import();
+		string file = Path.GetTempFileName();
+		w.Save(file, 0, w.NumberOfPackets(0));
+		// overwrite the plug-in ID of the first packet record
+		byte[] data = File.ReadAllBytes(file);
+		long index = BitConverter.ToInt64(data, 30 + 8);
+		long record = BitConverter.ToInt64(data, (int)index + 4);
+		BitConverter.GetBytes(0x1234000000000000UL).CopyTo(data, (int)record);
+		File.WriteAllBytes(file, data);
+
+		ProtocolWrapper opened = ProtocolTestData.NewWrapper();
+		opened.Load(file);
+		Assert.Equal("", opened.GetField(0, 0, "Type"));
+		Assert.Empty(opened.CreateBitStream(0));
+		Assert.NotNull(opened.GetPacket(0, 0));
+		// the condition array is reused: a Result left true from packet 2 must not match packet 0
+		SearchConditions[] find = { TypeIs(opened, "Ack", false) };
+		Assert.Equal(2u, opened.Search(0, find, SearchArgumentLink.and, 0));
+		Assert.Equal(2u, opened.Search(0, find, SearchArgumentLink.and, 0));
+		File.Delete(file);
+	}
+
+	[Fact]
+	public void PatternTermKeepsItsMaskAndAFieldEditReparses()
+	{
+		string pattern = null;
+		foreach (DefaultPatternTerms.PatternTermStorage p in DefaultPatternTerms.PatternTerms)
+			if (p.Description == "DLLP Update FC-P")
+				pattern = p.Data;
+		ProtocolWrapper w = ProtocolTestData.NewWrapper();
+		w.ImportPatternTerm(0, pattern);
+
+		Assert.Equal("UpdateFC-P", w.GetField(0, 0, "Type"));
+		Assert.Equal("XXX", w.GetField(0, w.GetIDforFieldName("VC ID", 0, 0), DisplayTypes.BINARY));
+		Assert.Equal(pattern, w.ExportPatternTerm(0));
+
+		w.SetFieldValue("HdrFC", 0, 0, GlobalFunctions.BinStringToBitArray("101", 8), new bool[8], new bool[8]);
+		Assert.Equal("5", w.GetField(0, 0, "HdrFC"));
+		Assert.Equal("UpdateFC-P", w.GetField(0, 0, "Type"));
+	}
+}
