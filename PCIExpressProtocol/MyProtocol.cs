@@ -49,12 +49,12 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			foreach (string group in new string[] { "Framing", "TLP Header", "Payload", "DLLP", "Ordered Set" })
 				Define(group, 0, inv, DisplayTypes.INVALID, null).IsGroup = true;
 
-			Define("Start", 8, inv, name, Known(STP, "STP", SDP, "SDP", COM, "COM"));
-			Define("End", 8, inv, name, Known(END, "END", 0xFE, "EDB"));
+			Define("Start", 8, inv, hex, Known(STP, "STP", SDP, "SDP", COM, "COM"));
+			Define("End", 8, inv, hex, Known(END, "END", 0xFE, "EDB"));
 			Define("Reserved", 1, inv, bin, null);
 			Define("Sequence Number", 12, var, dec, null);
 			Define("LCRC", 32, hdr, hex, null);
-			Define("Fmt", 2, var, name, Known(0, "3DW no data", 1, "4DW no data", 2, "3DW with data", 3, "4DW with data"));
+			Define("Fmt", 2, var, bin, Known(0, "3DW no data", 1, "4DW no data", 2, "3DW with data", 3, "4DW with data"));
 			Define("TLP Type", 5, var, bin, null);
 			Define("TC", 3, var, dec, null);
 			Define("TD", 1, var, bin, null);
@@ -78,7 +78,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			Define("Completer Bus", 8, var, hex, null);
 			Define("Completer Device", 5, var, hex, null);
 			Define("Completer Function", 3, var, hex, null);
-			Define("Completion Status", 3, var, name, Known(0, "SC", 1, "UR", 2, "CRS", 4, "CA"));
+			Define("Completion Status", 3, var, bin, Known(0, "SC", 1, "UR", 2, "CRS", 4, "CA"));
 			Define("BCM", 1, var, bin, null);
 			Define("Byte Count", 12, var, dec, null);
 			Define("Lower Address", 7, var, hex, null);
