@@ -5,6 +5,8 @@ using Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite;
 using Xunit;
 using static Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite.ProtocolInterface;
 
+// SetFilter stores the filter in HKCU: tests that filter share this collection and so run one at a time
+[Collection("Stored filter")]
 public class ProtocolTests
 {
 	private static int BinaryBits(ProtocolWrapper w, uint idx, DataTransport node)
