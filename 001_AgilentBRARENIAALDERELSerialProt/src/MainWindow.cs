@@ -561,7 +561,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				c.SetSettings(settings);
 
 			RegistryKey sub = rk.CreateSubKey("base");
-			DisplayTypes type = DisplayTypes.bin;
+			DisplayTypes type = DisplayTypes.BINARY;
 			// Display formats are restored per layer from subkeys "0".."6" under "base". Each
 			// value name is a field and its data a DisplayTypes name, parsed case-insensitively.
 			for (int i=0;i<7;++i)
@@ -2958,7 +2958,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			{
 				// Menu check marks are rebuilt from the applied conditions only for AND-linked
 				// filters; any other link clears them all.
-				if (link == SearchArgumentLink.EAgtArgumentLinkAnd)
+				if (link == SearchArgumentLink.and)
 				{
 					foreach (InnerFilterTreeStruct itt in InnerFilterTree.Child)
 					{
