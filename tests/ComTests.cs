@@ -130,6 +130,43 @@ public class ComTests
 	}
 
 	[Fact]
+	public void PacketsOfTheTraceMemoryComeOutOfParseDecoded()
+	{
+		int port;
+		int session = OpenSessionWithPort(1, out port);
+		try
+		{
+			PCIEAnalyzerCOMWrapper analyzer = new PCIEAnalyzerCOMWrapper("localhost", session);
+			AgtComServers.PCIEAnalyzer module = ((TestSession)CreateCOMObjects.ConnectSession("localhost", session)).Analyzer;
+			analyzer.Run(port);
+			foreach (string line in ProtocolTestData.Packets)
+			{
+				// BIN:timestamp,xmitTime,packetNr,link,direction,bits,hex
+				string[] f = line.Substring(4).Split(',');
+				byte[] payload = new byte[f[6].Length / 2];
+				for (int i = 0; i < payload.Length; i++)
+					payload[i] = Convert.ToByte(f[6].Substring(2 * i, 2), 16);
+				module.AddPacket(port, 0, (byte)((int.Parse(f[3]) << 1) | int.Parse(f[4])), long.Parse(f[0]), uint.Parse(f[1]), payload);
+			}
+			analyzer.Stop(port);
+
+			ProtocolWrapper wrapper = ProtocolTestData.NewWrapper();
+			wrapper.Parse(analyzer, port);
+
+			Assert.Equal((uint)ProtocolTestData.Packets.Length, wrapper.NumberOfPackets(0));
+			for (uint i = 0; i < ProtocolTestData.Types.Length; i++)
+				Assert.Equal(ProtocolTestData.Types[i], wrapper.GetField(i, 0, "Type"));
+			Assert.Equal("DEADBEEF", wrapper.GetField(1, 0, "Data"));
+			Assert.Equal(ProtocolInterface.Direction.DIR_DOWNSTREAM, wrapper.GetDirection(0, 0));
+			Assert.Equal(ProtocolInterface.Direction.DIR_UPSTREAM, wrapper.GetDirection(1, 0));
+		}
+		finally
+		{
+			CloseSession(session);
+		}
+	}
+
+	[Fact]
 	public void SoftwarePackageCheckRefusesEveryPackage()
 	{
 		int port;
