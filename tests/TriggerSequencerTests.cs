@@ -5,6 +5,9 @@ using System.Windows.Forms;
 using Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite;
 using Xunit;
 
+// Windows Forms under Mono crashes when two test collections drive controls on two threads at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>
 /// The trigger setup window as the user drives it: files in and out, the template wizard, the
 /// state panels and their rows, the condition dialog, Apply to the analyzer.
