@@ -136,6 +136,14 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 			{
 				node.Detach();
 			}
+			// Removed one by one, so that a table around the tree hears of every row leaving;
+			// disposing alone takes them out silently.
+			if (content != null && content.Parent == this)
+			{
+				content.SizeChanged -= new EventHandler(content_SizeChanged);
+				this.Controls.Remove(content);
+				content.Dispose();
+			}
 			if (tree != null)
 			{
 				tree.Controls.Remove(this);
