@@ -161,4 +161,103 @@ public class ComponentsTests
 			Assert.Empty(tree.Controls);
 		}
 	}
+
+	/// <summary>The tree's rows in order: left edge of the row, then the text of each column.</summary>
+	static string Rows(TallalorTreeView tree)
+	{
+		string s = "";
+		foreach (TallalorTreeViewNode node in tree.Controls)
+		{
+			s += node.Content.Left;
+			if (node.Content is TallalorPacketTableRow)
+				foreach (Control column in node.Content.Controls)
+					s += "|" + column.Controls[0].Text;
+			else
+				s += "|" + node.Content.Text;
+			s += "\n";
+		}
+		return s;
+	}
+
+	[Fact]
+	public void PacketDecodeViewerShowsTheDecodeTreeOfAPacket()
+	{
+		Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite.ProtocolWrapper w = ProtocolTestData.Import();
+		using (Form form = new Form())
+		{
+			form.Size = new Size(900, 600);
+			HexEditor editor = new HexEditor();
+			editor.Dock = DockStyle.Fill;
+			editor.Columns = new HexEditor.ColumnSetup[] {
+				new HexEditor.ColumnSetup("Data", new DataConverter[] { new HexDataConverter() }),
+				new HexEditor.ColumnSetup("Decode", HexEditor.ColumnSetup.ColumnSetupType.PacketDecodeColumn) };
+			form.Controls.Add(editor);
+			form.Show();
+			PacketDecodeViewer viewer = (PacketDecodeViewer)editor.Viewers[1];
+			viewer.Wrapper = w;
+			viewer.PacketIdx = 1;
+			Application.DoEvents();
+
+			TallalorTreeView tree = (TallalorTreeView)viewer.Controls[0].Controls[0];
+			// fields indented under their groups, with value, format and length
+			string rows = Rows(tree);
+			Assert.StartsWith("16|Packet Data\n32|Type: |Completion with data", rows);
+			Assert.Contains("\n32|Payload: \n48|Data: |DEADBEEF|Hex|32 bits\n", rows);
+			Assert.Contains("\n48|Tag: |5|Dec|8 bits\n", rows);
+			// the decode viewer hands the packet's bytes to the hex editor's other columns
+			Assert.Equal("FB 00 07 4A 00 00 01 01 | 00 00 04 00 00 05 00 DE | AD BE EF 0B AD F0 0D FD", Shown(editor.Viewers[0]));
+		}
+	}
+
+	static FieldEditPanel PanelOf(TallalorTreeView tree, string field)
+	{
+		foreach (Control child in tree.Controls)
+		{
+			TallalorPacketTableRow row = ((TallalorTreeViewNode)child).Content as TallalorPacketTableRow;
+			if (row != null && row.Field.Name == field)
+				return row.Controls[1].Controls[0] as FieldEditPanel;
+		}
+		return null;
+	}
+
+	[Fact]
+	public void EditableDecodeViewerWritesFieldValuesIntoThePattern()
+	{
+		// the pattern editor's wrapper: one pattern term, the completion of the test trace
+		string[] line = ProtocolTestData.Packets[1].Split(',');
+		string bits = "";
+		for (int i = 0; i < line[6].Length; i += 2)
+			bits += System.Convert.ToString(System.Convert.ToByte(line[6].Substring(i, 2), 16), 2).PadLeft(8, '0');
+		Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite.ProtocolWrapper w = ProtocolTestData.NewWrapper();
+		w.ImportPatternTerm(0, "BIN:0," + bits.Substring(0, int.Parse(line[5])));
+		using (Form form = new Form())
+		{
+			form.Size = new Size(900, 600);
+			PacketDecodeViewer viewer = new PacketDecodeViewer("Decode", new HexEditor());
+			viewer.Dock = DockStyle.Fill;
+			form.Controls.Add(viewer);
+			form.Show();
+			viewer.Wrapper = w;
+			viewer.Editable = true;
+			viewer.SupportsMaskChars = true;
+			viewer.PacketIdx = 0;
+			TallalorTreeView tree = (TallalorTreeView)viewer.Controls[0].Controls[0];
+
+			FieldEditPanel tag = PanelOf(tree, "Tag");
+			Assert.Equal(NUMERIC_VALUE_TEXTBOX_CODING.DEC, tag.DisplayCoding);
+			Assert.Equal("5", tag.Value);
+			tag.Value = "9";
+			Assert.True(tag.ValidateValue());
+			Assert.Equal("9", w.GetField(0, 0, "Tag"));
+
+			FieldEditPanel data = PanelOf(tree, "Data");
+			Assert.Equal("DEADBEEF", data.Value);
+			data.Value = "DEADXXEF";
+			Assert.True(data.ValidateValue());
+			// masked bits go into the pattern as 2
+			Assert.Contains("10101101" + "22222222" + "11101111", w.ExportPatternTerm(0));
+			// a field that is never edited shows no edit box
+			Assert.Null(PanelOf(tree, "Type"));
+		}
+	}
 }

@@ -50,7 +50,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 		private ComboBox cb_KnownValues;
 		private ProtocolWrapper wrapper = null;
 		private ProtocolInterface.FieldInformation fieldInfo = null;
-		private DataTransport field = null;
+		private DataTransport _field = null;
 		/// <summary>
 		/// Set while the panel itself fills in the value or the list.
 		/// </summary>
@@ -124,18 +124,18 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 		{
 			set
 			{
-				field = value;
+				_field = value;
 				loading = true;
 				try
 				{
 					string bits = null;
-					if (field != null && wrapper != null)
+					if (_field != null && wrapper != null)
 					{
-						bits = wrapper.GetField((uint)field.PacketNr, field.ID, ProtocolInterface.DisplayTypes.BINARY);
+						bits = wrapper.GetField((uint)_field.PacketNr, _field.ID, ProtocolInterface.DisplayTypes.BINARY);
 					}
-					else if (field != null)
+					else if (_field != null)
 					{
-						bits = field.Value;
+						bits = _field.Value;
 					}
 					try
 					{
@@ -193,7 +193,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 			loading = true;
 			try
 			{
-				field = null;
+				_field = null;
 				fieldInfo = null;
 				cb_KnownValues.Items.Clear();
 				cb_KnownValues.Visible = false;
@@ -288,7 +288,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 		/// </summary>
 		private void writeValue()
 		{
-			if (wrapper == null || field == null)
+			if (wrapper == null || _field == null)
 			{
 				return;
 			}
@@ -301,7 +301,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 				xMask = GlobalFunctions.BinStringToMaskArray(bits, 'X', length);
 				yMask = GlobalFunctions.BinStringToMaskArray(bits, 'Y', length);
 			}
-			wrapper.SetFieldValue(field.ID, (uint)field.PacketNr, field.Layer,
+			wrapper.SetFieldValue(_field.ID, (uint)_field.PacketNr, _field.Layer,
 				GlobalFunctions.BinStringToBitArray(bits, length), xMask, yMask);
 		}
 	}
