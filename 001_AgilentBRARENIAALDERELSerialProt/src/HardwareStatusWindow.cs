@@ -197,93 +197,93 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			// 
 			// labelUp
 			// 
-			this.labelUp.Location = new System.Drawing.Point(80, 18);
+			this.labelUp.Location = new System.Drawing.Point(100, 18);
 			this.labelUp.Name = "labelUp";
-			this.labelUp.Size = new System.Drawing.Size(64, 16);
-			this.labelUp.Text = "Upstream";
+			this.labelUp.Size = new System.Drawing.Size(50, 16);
+			this.labelUp.Text = "Up";
 			// 
 			// labelDown
 			// 
-			this.labelDown.Location = new System.Drawing.Point(144, 18);
+			this.labelDown.Location = new System.Drawing.Point(152, 18);
 			this.labelDown.Name = "labelDown";
-			this.labelDown.Size = new System.Drawing.Size(64, 16);
-			this.labelDown.Text = "Downstream";
+			this.labelDown.Size = new System.Drawing.Size(56, 16);
+			this.labelDown.Text = "Down";
 			// 
 			// label4
 			// 
 			this.label4.Location = new System.Drawing.Point(8, 38);
 			this.label4.Name = "label4";
-			this.label4.Size = new System.Drawing.Size(72, 16);
+			this.label4.Size = new System.Drawing.Size(92, 16);
 			this.label4.Text = "Link width";
 			// 
 			// LinkWidthUp
 			// 
-			this.LinkWidthUp.Location = new System.Drawing.Point(80, 38);
+			this.LinkWidthUp.Location = new System.Drawing.Point(100, 38);
 			this.LinkWidthUp.Name = "LinkWidthUp";
-			this.LinkWidthUp.Size = new System.Drawing.Size(64, 16);
+			this.LinkWidthUp.Size = new System.Drawing.Size(50, 16);
 			// 
 			// LinkWidthDown
 			// 
-			this.LinkWidthDown.Location = new System.Drawing.Point(144, 38);
+			this.LinkWidthDown.Location = new System.Drawing.Point(152, 38);
 			this.LinkWidthDown.Name = "LinkWidthDown";
-			this.LinkWidthDown.Size = new System.Drawing.Size(64, 16);
+			this.LinkWidthDown.Size = new System.Drawing.Size(56, 16);
 			// 
 			// label5
 			// 
 			this.label5.Location = new System.Drawing.Point(8, 58);
 			this.label5.Name = "label5";
-			this.label5.Size = new System.Drawing.Size(72, 16);
+			this.label5.Size = new System.Drawing.Size(92, 16);
 			this.label5.Text = "Lane reversal";
 			// 
 			// LaneReversalUp
 			// 
-			this.LaneReversalUp.Location = new System.Drawing.Point(80, 58);
+			this.LaneReversalUp.Location = new System.Drawing.Point(100, 58);
 			this.LaneReversalUp.Name = "LaneReversalUp";
-			this.LaneReversalUp.Size = new System.Drawing.Size(64, 16);
+			this.LaneReversalUp.Size = new System.Drawing.Size(50, 16);
 			// 
 			// LaneReversalDown
 			// 
-			this.LaneReversalDown.Location = new System.Drawing.Point(144, 58);
+			this.LaneReversalDown.Location = new System.Drawing.Point(152, 58);
 			this.LaneReversalDown.Name = "LaneReversalDown";
-			this.LaneReversalDown.Size = new System.Drawing.Size(64, 16);
+			this.LaneReversalDown.Size = new System.Drawing.Size(56, 16);
 			// 
 			// label6
 			// 
 			this.label6.Location = new System.Drawing.Point(8, 78);
 			this.label6.Name = "label6";
-			this.label6.Size = new System.Drawing.Size(72, 16);
+			this.label6.Size = new System.Drawing.Size(92, 16);
 			this.label6.Text = "Inverted lanes";
 			// 
 			// PolarityUp
 			// 
-			this.PolarityUp.Location = new System.Drawing.Point(80, 78);
+			this.PolarityUp.Location = new System.Drawing.Point(100, 78);
 			this.PolarityUp.Name = "PolarityUp";
-			this.PolarityUp.Size = new System.Drawing.Size(64, 16);
+			this.PolarityUp.Size = new System.Drawing.Size(50, 16);
 			// 
 			// PolarityDown
 			// 
-			this.PolarityDown.Location = new System.Drawing.Point(144, 78);
+			this.PolarityDown.Location = new System.Drawing.Point(152, 78);
 			this.PolarityDown.Name = "PolarityDown";
-			this.PolarityDown.Size = new System.Drawing.Size(64, 16);
+			this.PolarityDown.Size = new System.Drawing.Size(56, 16);
 			// 
 			// label7
 			// 
 			this.label7.Location = new System.Drawing.Point(8, 98);
 			this.label7.Name = "label7";
-			this.label7.Size = new System.Drawing.Size(72, 16);
+			this.label7.Size = new System.Drawing.Size(92, 16);
 			this.label7.Text = "Scrambling";
 			// 
 			// ScramblingUp
 			// 
-			this.ScramblingUp.Location = new System.Drawing.Point(80, 98);
+			this.ScramblingUp.Location = new System.Drawing.Point(100, 98);
 			this.ScramblingUp.Name = "ScramblingUp";
-			this.ScramblingUp.Size = new System.Drawing.Size(64, 16);
+			this.ScramblingUp.Size = new System.Drawing.Size(50, 16);
 			// 
 			// ScramblingDown
 			// 
-			this.ScramblingDown.Location = new System.Drawing.Point(144, 98);
+			this.ScramblingDown.Location = new System.Drawing.Point(152, 98);
 			this.ScramblingDown.Name = "ScramblingDown";
-			this.ScramblingDown.Size = new System.Drawing.Size(64, 16);
+			this.ScramblingDown.Size = new System.Drawing.Size(56, 16);
 			// 
 			// HardwareStatusWindow
 			// 
@@ -360,7 +360,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		}
 
 		/// <summary>
-		/// Bit i set means lane i is inverted; lists those lanes, e.g. "0, 3", or "None".
+		/// Bit i set means lane i is inverted; lists those lanes, e.g. "0,3", or "None".
 		/// </summary>
 		private static string InvertedLanesText(int bits)
 		{
@@ -369,7 +369,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			{
 				if ((bits & (1 << lane)) != 0)
 				{
-					text += (text == "" ? "" : ", ") + lane;
+					text += (text == "" ? "" : ",") + lane;
 				}
 			}
 			return (text == "") ? "None" : text;
