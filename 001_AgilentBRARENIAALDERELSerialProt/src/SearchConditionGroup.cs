@@ -160,7 +160,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		#endregion
 
 		/// <summary>
-		/// Lists the fields of the protocols in use on the given layer; false when there are none.
+		/// Lists the fields of the protocols in use on the given layer, the ones all packets have
+		/// first; false when there are none.
 		/// </summary>
 		public bool SetWrapper(ProtocolWrapper wrapper, Int32 layer)
 		{
@@ -169,7 +170,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			Updating = true;
 			string selected = FieldBox.SelectedItem as string;
 			FieldBox.Items.Clear();
-			foreach (string name in wrapper.GetAllFieldNames(layer))
+			ArrayList names = new ArrayList(wrapper.GetGlobalFieldNames(layer));
+			names.AddRange(wrapper.GetAllFieldNames(layer));
+			foreach (string name in names)
 				if (Array.IndexOf(WrapperColumns, name) < 0 && !FieldBox.Items.Contains(name))
 					FieldBox.Items.Add(name);
 			if (selected != null && FieldBox.Items.Contains(selected))
