@@ -2792,8 +2792,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 							this.AppliedFilterConds.AddRange(cond);
 							this.StoredFilterConds = new ProtocolInterface.SearchConditions[this.AppliedFilterConds.Count];
 							this.AppliedFilterConds.CopyTo(this.StoredFilterConds);
-							this.StoredFilterLink = this.AppliedFilterLink;
 							this.AppliedFilterLink = link;
+							this.StoredFilterLink = this.AppliedFilterLink;
 
 							// save filter to registry
 							RegistryKey rk = Registry.CurrentUser.CreateSubKey(REGKEY_USER);
