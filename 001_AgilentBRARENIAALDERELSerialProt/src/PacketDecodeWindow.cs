@@ -204,6 +204,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			PacketIdx = packetIdx;
 			decodeViewer.PacketIdx = packetIdx;
 			hexEditor.Data = decodeViewer.PacketData;
+			PacketDecodeWindow_Resize(this, EventArgs.Empty);
 		}
 
 		/// <summary>
@@ -242,7 +243,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			int others = 0;
 			foreach (BaseViewer viewer in hexEditor.Viewers)
 				if (viewer != decodeViewer)
-					others += viewer.Width;
+					others += viewer.MinRequiredWidth;
 			decodeViewer.Width = Math.Max(150, ClientSize.Width - others - SystemInformation.VerticalScrollBarWidth - 12);
 		}
 

@@ -87,15 +87,18 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			// tabControl
 			//
 			this.tabControl.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
-			this.tabControl.Controls.AddRange(new System.Windows.Forms.Control[] {
-				this.columnsPage, this.hiddenFieldsPage, this.colorsPage, this.displayPage});
 			this.tabControl.Location = new System.Drawing.Point(8, 8);
 			this.tabControl.Name = "tabControl";
+			// the tab control and its pages are sized before controls are added: anchored
+			// controls keep the distances they have when added
 			this.tabControl.Size = new System.Drawing.Size(472, 296);
+			this.tabControl.Controls.AddRange(new System.Windows.Forms.Control[] {
+				this.columnsPage, this.hiddenFieldsPage, this.colorsPage, this.displayPage});
 			this.tabControl.TabIndex = 0;
 			//
 			// columnsPage
 			//
+			this.columnsPage.Size = new System.Drawing.Size(464, 270);
 			this.columnsPage.Controls.Add(this.columnChooser);
 			this.columnsPage.Name = "columnsPage";
 			this.columnsPage.Text = "Columns";
@@ -107,6 +110,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			//
 			// hiddenFieldsPage
 			//
+			this.hiddenFieldsPage.Size = new System.Drawing.Size(464, 270);
 			this.hiddenFieldsPage.Controls.Add(this.hiddenFieldsChooser);
 			this.hiddenFieldsPage.Name = "hiddenFieldsPage";
 			this.hiddenFieldsPage.Text = "Hidden fields";
@@ -118,6 +122,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			//
 			// colorsPage
 			//
+			this.colorsPage.Size = new System.Drawing.Size(464, 270);
 			this.colorsPage.Controls.AddRange(new System.Windows.Forms.Control[] {this.colorList, this.colorButton});
 			this.colorsPage.Name = "colorsPage";
 			this.colorsPage.Text = "Packet colours";
@@ -146,6 +151,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			//
 			// displayPage
 			//
+			this.displayPage.Size = new System.Drawing.Size(464, 270);
 			this.displayPage.Controls.Add(this.lineWrapBox);
 			this.displayPage.Name = "displayPage";
 			this.displayPage.Text = "Display";

@@ -124,11 +124,12 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			//
 			// ColumnItemChooser
 			//
+			this.Name = "ColumnItemChooser";
+			// sized before the children are added: their anchors keep these distances
+			this.Size = new System.Drawing.Size(456, 260);
 			this.Controls.AddRange(new System.Windows.Forms.Control[] {
 				this.label2, this.listBox2, this.SelectButton, this.SelectAllButton, this.DeselectButton,
 				this.DeselectAllButton, this.label1, this.listBox1, this.buttonUp, this.buttonDown});
-			this.Name = "ColumnItemChooser";
-			this.Size = new System.Drawing.Size(456, 260);
 			this.ResumeLayout(false);
 		}
 		#endregion

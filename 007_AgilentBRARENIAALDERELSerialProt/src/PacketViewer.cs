@@ -205,14 +205,15 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 			SetStyle(ControlStyles.UserMouse | ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.DoubleBuffer, true);
 
-			RightArrows = new Metafile[2];
-			LeftArrows = new Metafile[2];
-			RightLeftArrows = new Metafile[2];
+			// Bitmaps, not Metafiles: libgdiplus (Mono) records nothing drawn into a Metafile.
+			RightArrows = new Image[2];
+			LeftArrows = new Image[2];
+			RightLeftArrows = new Image[2];
 
 			Graphics metaGraph = this.CreateGraphics();
 			IntPtr metaHdc = metaGraph.GetHdc();
-			RightArrows = new Metafile[2];
-			RightArrows[0] = new Metafile(metaHdc, new RectangleF(0, 0, 27, 13), MetafileFrameUnit.Pixel, EmfType.EmfOnly);
+			RightArrows = new Image[2];
+			RightArrows[0] = new Bitmap(27, 13);
 			
 			Graphics g = System.Drawing.Graphics.FromImage(RightArrows[0]);
 			Point[] points = {new Point(18, 0),new Point(22, 0),new Point(22,6),new Point(26,6),
@@ -222,7 +223,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 			metaGraph.ReleaseHdc(metaHdc);
 			metaHdc = metaGraph.GetHdc();
-			RightArrows[1] = new Metafile(metaHdc, new RectangleF(0, 0, 27, 13), MetafileFrameUnit.Pixel, EmfType.EmfOnly);
+			RightArrows[1] = new Bitmap(27, 13);
 			
 			g = System.Drawing.Graphics.FromImage(RightArrows[1]);
 			Point[] points2 = {new Point(18, 0),new Point(22, 0),new Point(22,6),new Point(26,6),
@@ -232,7 +233,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			
 			metaGraph.ReleaseHdc(metaHdc);
 			metaHdc = metaGraph.GetHdc();
-			LeftArrows[0] = new Metafile(metaHdc, new RectangleF(0, 0, 27, 13), MetafileFrameUnit.Pixel, EmfType.EmfOnly);
+			LeftArrows[0] = new Bitmap(27, 13);
 			g = System.Drawing.Graphics.FromImage(LeftArrows[0]);
 
 			g.DrawLine(Pens.Black,6, 0, 12, 6);
@@ -246,7 +247,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				
 			metaGraph.ReleaseHdc(metaHdc);
 			metaHdc = metaGraph.GetHdc();
-			LeftArrows[1] = new Metafile(metaHdc, new RectangleF(0, 0, 27, 13), MetafileFrameUnit.Pixel, EmfType.EmfOnly);
+			LeftArrows[1] = new Bitmap(27, 13);
 			g = System.Drawing.Graphics.FromImage(LeftArrows[1]);
 			
 			g.DrawLine(Pens.White,6, 0, 12, 6);
@@ -260,7 +261,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			
 			metaGraph.ReleaseHdc(metaHdc);
 			metaHdc = metaGraph.GetHdc();
-			RightLeftArrows[0] = new Metafile(metaHdc, new RectangleF(0, 0, 27, 13), MetafileFrameUnit.Pixel, EmfType.EmfOnly);
+			RightLeftArrows[0] = new Bitmap(27, 13);
 			g = System.Drawing.Graphics.FromImage(RightLeftArrows[0]);
 			g.DrawImage(this.RightArrows[0],0,0);
 			g.DrawImage(this.LeftArrows[0],0,0);
@@ -268,7 +269,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			
 			metaGraph.ReleaseHdc(metaHdc);
 			metaHdc = metaGraph.GetHdc();
-			RightLeftArrows[1] = new Metafile(metaHdc, new RectangleF(0, 0, 27, 13), MetafileFrameUnit.Pixel, EmfType.EmfOnly);
+			RightLeftArrows[1] = new Bitmap(27, 13);
 			g = System.Drawing.Graphics.FromImage(RightLeftArrows[1]);
 			g.DrawImage(this.RightArrows[0],0,0);
 			g.DrawImage(this.LeftArrows[0],0,0);
@@ -2046,9 +2047,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 			private System.Windows.Forms.ToolTip toolTip;
 
-			Metafile[] LeftArrows;
-			Metafile[] RightArrows;
-			Metafile[] RightLeftArrows;
+			Image[] LeftArrows;
+			Image[] RightArrows;
+			Image[] RightLeftArrows;
 			private System.ComponentModel.IContainer components;
 
 			private Crownwood.DotNetMagic.Menus.PopupMenu popupMenu1;
