@@ -39,16 +39,12 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			int rows = 0;
 			uint fullyVisible = 0;
 
+			if (Wrapper != null && NumberOfPackets > 0 && FirstPacket[Layer] >= NumberOfPackets)
+				FirstPacket[Layer] = NumberOfPackets - 1;
+			if (Wrapper != null && ColumnsWithoutWidth())
+				CalculateFieldWidths(g, Layer, FirstPacket[Layer], FirstPacket[Layer] + (uint)(bottom / FieldHeight), ColWidths[Layer]);
 			if (Wrapper != null && NumberOfPackets > 0)
 			{
-				if (FirstPacket[Layer] >= NumberOfPackets)
-					FirstPacket[Layer] = NumberOfPackets - 1;
-				foreach (string field in SummaryFields[Layer])
-					if (!ColWidths[Layer].ContainsKey(field) || !ColWidths[Layer].ContainsKey("Dir."))
-					{
-						CalculateFieldWidths(g, Layer, FirstPacket[Layer], FirstPacket[Layer] + (uint)(bottom / FieldHeight), ColWidths[Layer]);
-						break;
-					}
 				if (SetCursorsLastPacket != uint.MaxValue && SetCursorsLastPacket < NumberOfPackets)
 					FirstPacket[Layer] = FirstPacketShowing(SetCursorsLastPacket, width, bottom, editMode);
 				SetCursorsLastPacket = uint.MaxValue;
@@ -83,10 +79,21 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			NumOfDisplayedPackets[Layer] = (rows > 0) ? Math.Max(1, fullyVisible) : 0;
 
 			g.FillRectangle(Brushes.White, StartX, 0, width, FieldStart[0]);
-			if (Wrapper != null && !ColWidths[Layer].ContainsKey("Dir."))
-				CalculateFieldWidths(g, Layer, 0, 0, ColWidths[Layer]);
 			DrawHeader(g, ColWidths[Layer], 0, RowStartX, 0, width, bottom);
 			UpdateScrollBars(width);
+		}
+
+		/// <summary>
+		/// Whether a column has no width yet: new columns are measured on the rows in view.
+		/// </summary>
+		bool ColumnsWithoutWidth()
+		{
+			if (!ColWidths[Layer].ContainsKey("Dir."))
+				return true;
+			foreach (string field in SummaryFields[Layer])
+				if (!ColWidths[Layer].ContainsKey(field))
+					return true;
+			return false;
 		}
 
 		/// <summary>
