@@ -66,17 +66,28 @@ public class TriggerSequencerTests : IDisposable
 	/// <summary>Runs act on the next form of type T that opens (a modal dialog), from its own message loop.</summary>
 	static void WhenOpen<T>(Action<T> act) where T : Form
 	{
+		WhenOpen(f => f is T, f => act((T)f));
+	}
+
+	/// <summary>Runs act on the next message box (a form of Windows Forms' own) that opens.</summary>
+	static void WhenMessageBox(Action<Form> act)
+	{
+		WhenOpen(f => f.GetType().Assembly == typeof(Form).Assembly, act);
+	}
+
+	static void WhenOpen(Func<Form, bool> match, Action<Form> act)
+	{
 		Timer timer = new Timer();
 		timer.Interval = 50;
 		timer.Tick += delegate
 		{
 			foreach (Form f in Application.OpenForms)
 			{
-				if (f is T && f.Visible)
+				if (f.Visible && match(f))
 				{
 					timer.Stop();
 					timer.Dispose();
-					act((T)f);
+					act(f);
 					return;
 				}
 			}
@@ -255,6 +266,98 @@ public class TriggerSequencerTests : IDisposable
 				Assert.Equal(6, Seq(w2).AllStates.Length);
 			}
 			Assert.DoesNotContain("ELIF", Save(w, "edited3.trg"));
+		}
+	}
+
+	[Fact]
+	public void OnlineApplySendsTheSequenceAndASequenceTheAnalyzerReportsIsLoaded()
+	{
+		int port;
+		int session = ComTests.OpenSessionWithPort(1, out port);
+		try
+		{
+			PCIEAnalyzerCOMWrapper analyzer = new PCIEAnalyzerCOMWrapper("localhost", session);
+			analyzer.TriggerSequencerSet(port, Sequence);
+			using (TriggerSequencerWindow w = new TriggerSequencerWindow(analyzer, port))
+			{
+				w.Show();
+				TriggerSequencer seq = Seq(w);
+				Assert.Equal(2, seq.AllStates.Length);
+				Assert.True(Field<Button>(w, "buOK").Enabled);
+				Assert.False(Field<Button>(w, "buApply").Enabled);
+
+				Field<ComboBox>(w, "cbDefaultAction").SelectedItem = "Store Downstream";
+				Assert.True(Field<Button>(w, "buApply").Enabled);
+				Click(w, "buApply");
+				Assert.Contains("DefaultAction = (StoreDownstream);", analyzer.TriggerSequencerGet(port));
+				Assert.False(seq.Changed);
+
+				// another client's sequence arrives through TriggerSequencerChanged
+				analyzer.TriggerSequencerSet(port, Sequence.Replace("\"Wait\"", "\"Hold\""));
+				Assert.NotNull(seq.GetState("Hold"));
+				Assert.Null(seq.GetState("Wait"));
+
+				// the module refuses a sequence while it runs: the user is told why
+				analyzer.Run(port);
+				string caption = null;
+				WhenMessageBox(f => { caption = f.Text; f.Close(); });
+				Field<ComboBox>(w, "cbDefaultAction").SelectedItem = "Store Upstream, Store Downstream";
+				Click(w, "buApply");
+				Assert.Equal("Error applying Trigger Setup!", caption);
+				Assert.True(seq.Changed);
+				analyzer.Stop(port);
+			}
+		}
+		finally
+		{
+			ComTests.CloseSession(session);
+		}
+	}
+
+	[Fact]
+	public void ConditionDialogAddsRenamesEditsAndRemovesAPatternAndSetsACounter()
+	{
+		TriggerSequencer seq = new TriggerSequencer();
+		using (ConditionTermDialog d = seq.ConditionTermDialog)
+		{
+			d.Show();
+			WhenOpen<ConditionTermNameDialog>(n => { n.tbName.Text = "Ack"; Field<Button>(n, "buOK").PerformClick(); });
+			Assert.Equal(DialogResult.OK, d.showConditionTermNameDialog("Memory Write"));
+			PatternTerm ack = (PatternTerm)seq.GetConditionTerm("Ack");
+			Assert.Same(ack, d.CurrentTerm);
+			Assert.True(Field<Button>(d, "buRemove").Enabled);
+
+			// a name already taken is refused (with a message), the rest of the edit applies
+			WhenOpen<ConditionTermNameDialog>(n => { n.tbName.Text = "Other"; Field<Button>(n, "buOK").PerformClick(); });
+			d.showConditionTermNameDialog(null);
+			d.CurrentTerm = ack;
+			string message = null;
+			WhenMessageBox(f => { message = f.Text; f.Close(); });
+			Field<TextBox>(d, "tbConditionName").Text = "Other";
+			Click(d, "buApply");
+			Assert.Equal("Cannot change Condition Name!", message);
+			Assert.Equal("Ack", ack.TermName);
+			Field<TextBox>(d, "tbConditionName").Text = "Ack2";
+			Click(d, "buApply");
+			Assert.Same(ack, seq.GetConditionTerm("Ack2"));
+
+			// the pattern edited in the packet editor lands in Data, direction included
+			ProtocolWrapper wrapper = Field<ProtocolWrapper>(d, "currentWrapper");
+			wrapper.SetDirection(0, 0, ProtocolInterface.Direction.DIR_UPSTREAM);
+			Click(d, "buApply");
+			Assert.Equal(ProtocolInterface.Direction.DIR_UPSTREAM, ack.Direction);
+			Assert.Equal(wrapper.ExportPatternTerm(0), ack.Data);
+
+			d.CurrentTerm = seq.GetConditionTerm("Counter2");
+			Field<Agilent.BRARENIA.ALDEREL.Components.NumericValueEditPanel>(d, "nv_CounterValue").UInt32Value = 300;
+			Click(d, "buApply");
+			Assert.Equal(300u, ((CounterTerm)seq.GetConditionTerm("Counter2")).Count);
+
+			d.CurrentTerm = ack;
+			Click(d, "buRemove");
+			Assert.Null(seq.GetConditionTerm("Ack2"));
+			Assert.NotNull(seq.GetConditionTerm("Other"));
+			Assert.Contains("PatternTerm \"Other\"", seq.ToStringRepresentation());
 		}
 	}
 }
