@@ -250,7 +250,18 @@ public class TriggerSequencerTests : IDisposable
 			Field<ComboBox>(w, "cbDefaultAction").SelectedItem = "Store Downstream";
 			Assert.True(seq.Changed);
 
+			// a predefined pattern is copied from the conditions tree into an editable one
+			TreeView tree = Field<TreeView>(w, "tvConditions");
+			tree.SelectedNode = (TreeNode)Call(w, "findNode", tree.Nodes, "Memory Write");
+			Assert.Equal("TLP Patterns", tree.SelectedNode.Parent.Text);
+			Assert.Equal("Copy", Field<Button>(w, "buConditionsDelete_Copy").Text);
+			Click(w, "buConditionsDelete_Copy");
+			PatternTerm copy = (PatternTerm)seq.GetConditionTerm("Memory Write_2");
+			Assert.True(copy.Editable && copy.Removable);
+
 			string saved = Save(w, "edited.trg");
+			Assert.Contains("PatternTerm \"Memory Write_2\" { \"BIN:2,", saved);
+			Assert.DoesNotContain("PatternTerm \"Memory Write\"", saved);
 			Assert.Contains("\tELIF \"True\" OR NOT \"External Trigger In\"\r\n\t\tTHEN (DefaultAction, Trigger)\r\n\t\tGOTO \"State2\"\r\n", saved);
 			Assert.Contains("DefaultAction = (StoreDownstream);", saved);
 			Assert.Contains("State \"State6\"", saved);

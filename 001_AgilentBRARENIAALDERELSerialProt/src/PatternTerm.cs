@@ -12,18 +12,34 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		private string data = "BIN:2,";
 		private bool laneZeroPattern = false;
 		private ConditionTerm dynamicPatternSource = null;
+		private DefaultPatternTerms.PatternTermStorage preset = null;
 
 		public event EventHandler DirectionChanged;
 
+		/// <summary>
+		/// A pattern term of the user's, listed under "Patterns".
+		/// </summary>
 		public PatternTerm()
 		{
+		}
+
+		/// <summary>
+		/// A predefined pattern term made from a preset: listed under the preset's group, shown
+		/// but not edited (the user copies it to edit), never removed.
+		/// </summary>
+		public PatternTerm(DefaultPatternTerms.PatternTermStorage preset)
+		{
+			this.preset = preset;
+			TermName = preset.Description;
+			Editable = false;
+			ResetToPreset();
 		}
 
 		public override string Group
 		{
 			get
 			{
-				return "Patterns";
+				return (preset != null) ? preset.Group : "Patterns";
 			}
 		}
 
@@ -31,8 +47,19 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			get
 			{
-				return true;
+				return preset == null;
 			}
+		}
+
+		/// <summary>
+		/// A predefined term gets its preset's pattern back (as after Clear()).
+		/// </summary>
+		internal void ResetToPreset()
+		{
+			if (preset == null) return;
+			Data = preset.Data;
+			LaneZeroPattern = preset.LaneZeroPattern;
+			DynamicPatternSource = null;
 		}
 
 		public string Data
@@ -106,8 +133,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			}
 		}
 
+		/// <summary>
+		/// A predefined term is written only where it differs from its preset (e.g. its
+		/// direction was changed in a condition row).
+		/// </summary>
 		public override string ToStringRepresentation()
 		{
+			if (preset != null && data == preset.Data && laneZeroPattern == preset.LaneZeroPattern && dynamicPatternSource == null)
+				return "";
 			string text = "PatternTerm \"" + TermName + "\" { ";
 			if (dynamicPatternSource != null)
 				text += "DynamicPatternSource = \"" + dynamicPatternSource.TermName + "\" ";

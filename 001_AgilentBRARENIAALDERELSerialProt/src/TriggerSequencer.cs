@@ -57,6 +57,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			predefinedTerms.Add(new ProtocolErrorTerm());
 			predefinedTerms.Add(new CounterTerm("Counter1", "C1"));
 			predefinedTerms.Add(new CounterTerm("Counter2", "C2"));
+			foreach (DefaultPatternTerms.PatternTermStorage preset in DefaultPatternTerms.PatternTerms)
+			{
+				predefinedTerms.Add(new PatternTerm(preset));
+			}
 			foreach (ConditionTerm ct in predefinedTerms)
 			{
 				ct.ContentChanged += termContentChanged;
@@ -256,6 +260,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			{
 				if (ct is CounterTerm)
 					((CounterTerm)ct).Count = 0;
+				else if (ct is PatternTerm)
+					((PatternTerm)ct).ResetToPreset();
 			}
 			SetDefaultActionsSilent(availableDefaultActions[0].Split(','));
 			triggerPosition = 50;
@@ -297,9 +303,20 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			return null;
 		}
 
+		/// <summary>
+		/// A pattern term named like a predefined one (a file that changed the predefined
+		/// pattern) gives the predefined term its pattern.
+		/// </summary>
 		public void AddConditionTerm(ConditionTerm term)
 		{
-			if (GetConditionTerm(term.TermName) != null)
+			ConditionTerm existing = GetConditionTerm(term.TermName);
+			if (existing is PatternTerm && term is PatternTerm && predefinedTerms.Contains(existing))
+			{
+				((PatternTerm)existing).Data = ((PatternTerm)term).Data;
+				((PatternTerm)existing).LaneZeroPattern = ((PatternTerm)term).LaneZeroPattern;
+				return;
+			}
+			if (existing != null)
 				throw new ArgumentException("A condition named \"" + term.TermName + "\" already exists");
 			conditionTerms.Add(term);
 			term.ContentChanged += termContentChanged;
