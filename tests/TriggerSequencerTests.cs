@@ -33,6 +33,8 @@ public class TriggerSequencerTests : IDisposable
 	public TriggerSequencerTests()
 	{
 		Directory.CreateDirectory(dir);
+		// each window starts without the size and docking layout an earlier one stored
+		Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(TriggerSequencerWindow.REGISTRY_KEY_NAME, false);
 	}
 
 	public void Dispose()
