@@ -2395,9 +2395,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		static void Main(string[] Args)
 		{
 			CreateCOMObjects.InitializeCOM();
-			// Sets the apartment before any form is created. It is redundant with STAThread but
-			// harmless.
-			System.Threading.Thread.CurrentThread.ApartmentState = System.Threading.ApartmentState.STA;
+			// STAThread sets the apartment before any form is created; setting it again on the
+			// running thread throws under Mono.
 			SplashScreen sp=null;
 			sp = new SplashScreen();
 			Assembly asm = Assembly.GetAssembly(typeof(MainWindow));
