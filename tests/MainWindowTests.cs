@@ -1,0 +1,192 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite;
+using Crownwood.DotNetMagic.Menus;
+using Microsoft.Win32;
+using Xunit;
+
+/// <summary>
+/// The main window started with /offline, its menu commands clicked as a user clicks them
+/// (jobs without a modal file dialog), on a text trace imported through its own import thread.
+/// </summary>
+[Collection("Stored filter")]
+public class MainWindowTests : IDisposable
+{
+	private readonly MainWindow Window;
+
+	public MainWindowTests()
+	{
+		ProtocolTestData.NewWrapper();	// points ProtocolDirectory at this checkout's plug-in
+		Registry.CurrentUser.DeleteSubKeyTree(HelperFunctions.RegKeyName, false);	// a first start
+		Window = new MainWindow(new string[] { "/offline" }, new SplashScreen());
+		Window.Show();
+		Application.DoEvents();
+	}
+
+	public void Dispose()
+	{
+		if (!Window.IsDisposed)
+			Window.Dispose();
+	}
+
+	private object Get(string name)
+	{
+		return typeof(MainWindow).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Window);
+	}
+
+	private MenuCommand Menu(string name)
+	{
+		return (MenuCommand)Get(name);
+	}
+
+	private uint CurrentPacket
+	{
+		get { return (uint)typeof(MainWindow).GetProperty("CurrentPacket", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Window); }
+	}
+
+	private ProtocolWrapper Wrapper
+	{
+		get { return (ProtocolWrapper)Get("Wrapper"); }
+	}
+
+	/// <summary>
+	/// Clicks a menu command; a modal dialog of type T it opens is answered with result.
+	/// </summary>
+	private T Click<T>(string menu, DialogResult result) where T : Form
+	{
+		T seen = null;
+		Timer timer = new Timer();
+		timer.Interval = 100;
+		timer.Tick += delegate
+		{
+			foreach (Form f in Application.OpenForms)
+				if (f is T && f.Visible)
+					seen = (T)f;
+			if (seen != null)
+			{
+				timer.Stop();
+				seen.DialogResult = result;
+			}
+		};
+		timer.Start();
+		Menu(menu).PerformClick();
+		timer.Stop();
+		Application.DoEvents();
+		return seen;
+	}
+
+	/// <summary>
+	/// File, Import: the file dialog gets the trace's name typed in and Open pressed.
+	/// </summary>
+	private void Import()
+	{
+		string file = Path.GetTempFileName() + ".txt";
+		File.WriteAllText(file, ProtocolTestData.Trace);
+		Timer timer = new Timer();
+		timer.Interval = 100;
+		timer.Tick += delegate
+		{
+			Form dialog = null;
+			foreach (Form f in Application.OpenForms)
+				if (f.Text == "Import" && f.Visible)
+					dialog = f;
+			if (dialog == null)
+				return;
+			timer.Stop();
+			foreach (Control c in dialog.Controls)
+				if (c is ComboBox && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown)
+					c.Text = file;
+			Find<Button>(dialog, "Open").PerformClick();
+		};
+		timer.Start();
+		Menu("menuImport").PerformClick();
+		Application.DoEvents();
+		File.Delete(file);
+	}
+
+	private static T Find<T>(Control parent, string text) where T : Control
+	{
+		foreach (Control c in parent.Controls)
+		{
+			if (c is T && (text == null || c.Text.Contains(text)))
+				return (T)c;
+			T inner = Find<T>(c, text);
+			if (inner != null)
+				return inner;
+		}
+		return null;
+	}
+
+	[Fact]
+	public void StartsOfflineWithListAndBothPanesShown()
+	{
+		Assert.True(Window.Visible);
+		Assert.Equal("Offline", ((Control)Get("IsOnlinePanel")).Text);
+		Assert.True(Menu("menuViewTrafficOverview").Checked);
+		Assert.True(Menu("menuViewPacketDecode").Checked);
+		Assert.False(Menu("menuStart").Enabled);
+	}
+
+	[Fact]
+	public void PanesHideAndShowWithTheirCheckMarks()
+	{
+		Menu("menuViewTrafficOverview").PerformClick();
+		Assert.False(Menu("menuViewTrafficOverview").Checked);
+		Menu("menuViewTrafficOverview").PerformClick();
+		Assert.True(Menu("menuViewTrafficOverview").Checked);
+		Menu("menuViewPacketDecode").PerformClick();
+		Assert.False(Menu("menuViewPacketDecode").Checked);
+	}
+
+	[Fact]
+	public void MarkersAreSetFoundAndDeleted()
+	{
+		Import();
+		Menu("menuTrigger").PerformClick();	// packet nr 0 is not in the trace: cursor stays
+		Menu("menuZoom150").PerformClick();
+		Assert.True(Menu("menuZoom150").Checked);
+		Assert.False(Menu("menuZoom100").Checked);
+
+		typeof(MainWindow).GetProperty("CurrentPacket", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Window, 2u);
+		Assert.True(Menu("menuSetMarker").Enabled);
+		Menu("menuSetMarker").PerformClick();
+		Assert.NotEqual(-1, Wrapper.MarkerGet(2));
+		typeof(MainWindow).GetProperty("CurrentPacket", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Window, 5u);
+		Menu("menuPreviousMarker").PerformClick();
+		Assert.Equal(2u, CurrentPacket);
+		Assert.True(Menu("menuDeleteMarker").Enabled);
+		Menu("menuDeleteMarker").PerformClick();
+		Assert.Equal(-1, Wrapper.MarkerGet(2));
+	}
+
+	[Fact]
+	public void SkipOrderedSetsAreFilteredOutAndResetBringsThemBack()
+	{
+		Import();
+		int all = (int)Wrapper.NumberOfPackets(0);
+		((Crownwood.DotNetMagic.Controls.Command.ButtonCommand)Get("tbFilterSkip")).PerformClick();
+		Assert.Equal(all - 1, (int)Wrapper.NumberOfPackets(0));
+		Menu("menuResetFilter").PerformClick();
+		Assert.Equal(all, (int)Wrapper.NumberOfPackets(0));
+	}
+
+	[Fact]
+	public void HelpDialogsShowAndClose()
+	{
+		Assert.NotNull(Click<VersionInfoDialog>("menuHelpVersionInfo", DialogResult.OK));
+		Assert.NotNull(Click<AboutBox>("menuAbout", DialogResult.OK));
+	}
+
+	[Fact]
+	public void ExitSavesTheWindowSize()
+	{
+		Window.WindowState = FormWindowState.Normal;
+		Window.Size = new System.Drawing.Size(700, 500);
+		Menu("menuExit").PerformClick();
+		RegistryKey key = Registry.CurrentUser.OpenSubKey(HelperFunctions.RegKeyName);
+		Assert.Equal(700, (int)key.GetValue("Width"));
+		Assert.Equal("False", key.GetValue("Maximized"));
+	}
+}
