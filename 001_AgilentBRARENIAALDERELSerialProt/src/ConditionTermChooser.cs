@@ -136,7 +136,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					{
 						this.pCounter.Visible = true;
 						this.pChannel.Visible = false;
-						this.nv_CounterValue.Value = ((CounterTerm)term).Count.ToString();
+						this.nv_CounterValue.UInt32Value = ((CounterTerm)term).Count;
 						((CounterTerm)term).CountChanged+=new EventHandler(CounterTerm_CountChanged);
 					}
 					else
@@ -387,7 +387,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			// nv_CounterValue
 			// 
 			this.nv_CounterValue.BinaryValue = "00000000000000000000000000000000";
-			this.nv_CounterValue.DisplayCoding = Agilent.BRARENIA.ALDEREL.Components.NUMERIC_VALUE_TEXTBOX_CODING.NVT_HEXADECIMAL;
+			this.nv_CounterValue.DisplayCoding = Agilent.BRARENIA.ALDEREL.Components.NUMERIC_VALUE_TEXTBOX_CODING.HEX;
 			this.nv_CounterValue.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.nv_CounterValue.Location = new System.Drawing.Point(24, 0);
 			this.nv_CounterValue.Name = "nv_CounterValue";
@@ -666,7 +666,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		private void CounterTerm_CountChanged(object sender, EventArgs e)
 		{
-			nv_CounterValue.Value = ((CounterTerm)term).Count.ToString();
+			nv_CounterValue.UInt32Value = ((CounterTerm)term).Count;
 			if(_UpdateNeededEvent!=null)
 			{
 				_UpdateNeededEvent(this,UpdateNeededEventType.RepaintNeeded);

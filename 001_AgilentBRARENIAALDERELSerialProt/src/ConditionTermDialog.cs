@@ -255,8 +255,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
                         packetEditor.SetWrapper(currentWrapper);					
 
-                        _analyzerControlEventDispatcher.SendEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.ShowPacketLaneView, 0));	
-                        _analyzerControlEventDispatcher.SendEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.ShowPacketViewStartingWithPacket, 0L));
+                        _analyzerControlEventDispatcher.SendEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SetLayer, 0));	
+                        _analyzerControlEventDispatcher.SendEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SetCursorToPacketNr, 0L));
 
                         packetEditor.Visible = true;
 
@@ -275,8 +275,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                         // An empty wrapper replaces the previous term's pattern in the editor, so
                         // it is not shown under this term's name.
                         packetEditor.SetWrapper(new ProtocolWrapper());
-                        _analyzerControlEventDispatcher.SendEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.ShowPacketLaneView, 0));	
-                        _analyzerControlEventDispatcher.SendEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.ShowPacketViewStartingWithPacket, 0L));
+                        _analyzerControlEventDispatcher.SendEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SetLayer, 0));	
+                        _analyzerControlEventDispatcher.SendEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SetCursorToPacketNr, 0L));
                         packetEditor.Visible = false;
                     }
 
@@ -362,8 +362,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			
 						// The candidates are other pattern terms whose direction differs from this
 						// term's. A term is also a candidate when either direction is undefined.
-						if ((currentDirection == ProtocolInterface.Direction.direction_undefined) ||
-							(termDirection == ProtocolInterface.Direction.direction_undefined))
+						if ((currentDirection == ProtocolInterface.Direction.DIR_BOTH) ||
+							(termDirection == ProtocolInterface.Direction.DIR_BOTH))
 						{
 							cobDynPatternSource.Items.Add(current.TermName);
 							
@@ -1089,8 +1089,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                     currentWrapper.DataChangedEvent +=new ProtocolWrapper.DataChangedEventHandler(currentWrapper_DataChangedEvent);
                     packetEditor.SetWrapper(currentWrapper);	
 
-                    _analyzerControlEventDispatcher.SendEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.ShowPacketLaneView, 0));	
-                    _analyzerControlEventDispatcher.SendEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.ShowPacketViewStartingWithPacket, 0L));
+                    _analyzerControlEventDispatcher.SendEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SetLayer, 0));	
+                    _analyzerControlEventDispatcher.SendEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SetCursorToPacketNr, 0L));
 
                     packetEditor.Visible = true; 
                 }
@@ -1138,8 +1138,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                     currentWrapper.DataChangedEvent +=new ProtocolWrapper.DataChangedEventHandler(currentWrapper_DataChangedEvent);
                     packetEditor.SetWrapper(currentWrapper);	
 
-                    _analyzerControlEventDispatcher.SendEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.ShowPacketLaneView, 0));	
-                    _analyzerControlEventDispatcher.SendEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.ShowPacketViewStartingWithPacket, 0L));
+                    _analyzerControlEventDispatcher.SendEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SetLayer, 0));	
+                    _analyzerControlEventDispatcher.SendEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SetCursorToPacketNr, 0L));
 
                     packetEditor.Visible = true; 
                 }
