@@ -133,7 +133,7 @@ public class OnlineScreensTests
 		string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "no-controller-" + Guid.NewGuid().ToString("N"));
 		System.IO.Directory.CreateDirectory(dir);
 		string bin = System.IO.Path.GetDirectoryName(typeof(OnlineScreensTests).Assembly.Location);
-		foreach (string file in System.IO.Directory.GetFiles(bin, "*.dll"))
+		foreach (string file in System.IO.Directory.GetFiles(bin))
 			if (System.IO.Path.GetFileName(file) != "AgtComServers.dll")
 				System.IO.File.Copy(file, System.IO.Path.Combine(dir, System.IO.Path.GetFileName(file)));
 		AppDomainSetup setup = new AppDomainSetup();

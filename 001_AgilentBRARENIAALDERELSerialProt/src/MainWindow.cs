@@ -507,8 +507,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			dockingManager.Contents.Add(TrafficOverview);
 			dockingManager.Contents.Add(PacketDecodeView);
 
-			dockingManager.AddContentWithState(PacketDecodeView, State.DockLeft);
-			dockingManager.AddContentWithState(TrafficOverview, State.DockLeft);
+			dockingManager.AddContentWithState(PacketDecodeView, Crownwood.DotNetMagic.Docking.State.DockLeft);
+			dockingManager.AddContentWithState(TrafficOverview, Crownwood.DotNetMagic.Docking.State.DockLeft);
 
 			/***************************************Printer*****************************************************/
 			PrintPageSetup = new System.Drawing.Printing.PageSettings();
@@ -2754,7 +2754,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				if (HardwareStatInitialized) dockingManager.ShowContent(HardwareStat);
 			else 
 			{
-				dockingManager.AddContentWithState(HardwareStat, State.Floating);
+				dockingManager.AddContentWithState(HardwareStat, Crownwood.DotNetMagic.Docking.State.Floating);
 				HardwareStatInitialized = true;
 			}
 		}
