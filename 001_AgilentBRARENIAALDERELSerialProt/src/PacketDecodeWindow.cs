@@ -82,7 +82,6 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			this.Controls.Add(this.hexEditor);
 			this.Name = "PacketDecodeWindow";
 			this.Size = new System.Drawing.Size(350, 200);
-			this.Resize += new System.EventHandler(this.PacketDecodeWindow_Resize);
 			this.ResumeLayout(false);
 		}
 		#endregion
@@ -156,8 +155,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		#endregion
 
 		/// <summary>
-		/// Builds the HexEditor's columns and a decode viewer with this pane's settings. The
-		/// HexEditor docks its columns right to left, so the decode comes last to be leftmost.
+		/// Builds the HexEditor's columns (address and data, then the decode) and gives the
+		/// decode viewer this pane's settings.
 		/// </summary>
 		private void SetColumns()
 		{
@@ -172,6 +171,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			foreach (BaseViewer viewer in hexEditor.Viewers)
 				if (viewer is PacketDecodeViewer)
 					decodeViewer = (PacketDecodeViewer)viewer;
+			// the decode takes the room the hex columns leave: filled last, after them
+			decodeViewer.Dock = DockStyle.Fill;
+			decodeViewer.BringToFront();
 			decodeViewer.Editable = editable;
 			decodeViewer.SupportsMaskChars = supportsMaskChars;
 			decodeViewer.HiddenFields = hiddenFields;
@@ -185,7 +187,6 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				decodeViewer.Wrapper = Wrapper;
 				ShowPacket(shown);
 			}
-			PacketDecodeWindow_Resize(this, EventArgs.Empty);
 		}
 
 		/// <summary>
@@ -204,7 +205,6 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			PacketIdx = packetIdx;
 			decodeViewer.PacketIdx = packetIdx;
 			hexEditor.Data = decodeViewer.PacketData;
-			PacketDecodeWindow_Resize(this, EventArgs.Empty);
 		}
 
 		/// <summary>
@@ -231,20 +231,6 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			}
 			if (PacketIdx != uint.MaxValue && (packetIdx == PacketIdx || packetIdx == uint.MaxValue) && PacketIdx < Wrapper.NumberOfPackets(Layer))
 				hexEditor.Data = decodeViewer.PacketData;
-		}
-
-		/// <summary>
-		/// The decode takes the room the hex columns leave.
-		/// </summary>
-		private void PacketDecodeWindow_Resize(object sender, EventArgs e)
-		{
-			if (decodeViewer == null || !showDataColumn)
-				return;
-			int others = 0;
-			foreach (BaseViewer viewer in hexEditor.Viewers)
-				if (viewer != decodeViewer)
-					others += viewer.MinRequiredWidth;
-			decodeViewer.Width = Math.Max(150, ClientSize.Width - others - SystemInformation.VerticalScrollBarWidth - 12);
 		}
 
 		#region AnalyzerControl
