@@ -27,6 +27,17 @@ namespace Crownwood.DotNetMagic.Docking
 			Splitter.Dock = Dock;
 		}
 
+		/// <summary>
+		/// The host form's auto-scaling leaves the zone at the size the layout gave it: a size
+		/// read back from a saved layout was already scaled.
+		/// </summary>
+		protected override void ScaleCore(float dx, float dy)
+		{
+			System.Drawing.Size size = Size;
+			base.ScaleCore(dx, dy);
+			Size = size;
+		}
+
 		internal State State
 		{
 			get { return state; }
