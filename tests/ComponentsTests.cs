@@ -142,6 +142,9 @@ public class ComponentsTests
 
 			// the rows were found inside the tree: the table made their two columns
 			Assert.Equal(2, table.ColumnList.Length);
+			// a row stands as tall as its labels and shows them whole
+			Assert.True(a1.Content.Height >= a1.Content.Controls[0].Controls[0].Height);
+			Assert.True(a1.Content.Controls[0].Height >= a1.Content.Controls[0].Controls[0].Height);
 			Assert.True(a21.Visible);
 			Assert.True(a.Top < a1.Top && a1.Top < a2.Top && a2.Top < a21.Top && a21.Top < b.Top);
 			Assert.True(a.Content.Left < a1.Content.Left && a1.Content.Left == a2.Content.Left && a2.Content.Left < a21.Content.Left);

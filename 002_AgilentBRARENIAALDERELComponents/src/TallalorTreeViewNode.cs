@@ -118,7 +118,11 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 					this.DockPadding.Left = Indent;
 				}
 				fitToContent();
+				// Hidden while it joins: a table row repainted before the table has laid it out
+				// squeezes its columns to its first height of 1 pixel and keeps them so.
+				content.Visible = false;
 				this.Controls.Add(content);
+				content.Visible = true;
 				content.SizeChanged += new EventHandler(content_SizeChanged);
 			}
 			foreach (TallalorTreeViewNode node in children)
