@@ -93,6 +93,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				}
 			}
 			this.Hide();
+			// Under Mono a form shown and hidden again comes up disabled in ShowDialog; a new
+			// window for the dialog avoids that.
+			this.DestroyHandle();
 		}
 
 		// Handle mode click

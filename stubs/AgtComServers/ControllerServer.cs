@@ -52,6 +52,16 @@ namespace AgtComServers
 
 		private static int nextPort = 1;
 
+		/// <summary>
+		/// The controller comes up with one analyzer session open (handle 1, no ports yet), as
+		/// another client left it, so a GUI started with "host 1" can attach to it.
+		/// </summary>
+		static ControllerServer()
+		{
+			TestSession first = new TestSession(NewSessionHandle(), SessionTypes[0]);
+			Sessions[first.Handle] = first;
+		}
+
 		internal static int NewSessionHandle()
 		{
 			return nextSession++;
