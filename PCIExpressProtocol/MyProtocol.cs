@@ -971,12 +971,18 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			return root;
 		}
 
+		/// <summary>
+		/// A statistic's filter takes its packets out ("Filter out"): the main window and the
+		/// Traffic Overview join the checked ones with AND.
+		/// </summary>
 		private static SearchConditions Condition(string fieldName, ulong value, int valueID)
 		{
 			SearchConditions c = new SearchConditions();
 			c.FieldName = fieldName;
 			c.Value = value;
 			c.ValueID = valueID;
+			c.Sign = 1;
+			c.Negate = true;
 			return c;
 		}
 

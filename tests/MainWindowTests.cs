@@ -162,7 +162,7 @@ public class MainWindowTests : IDisposable
 	}
 
 	[Fact]
-	public void SkipOrderedSetsAreFilteredOutAndResetBringsThemBack()
+	public void FiltersTakeOutTheirPacketsAndResetBringsThemBack()
 	{
 		Import();
 		int all = (int)Wrapper.NumberOfPackets(0);
@@ -170,6 +170,25 @@ public class MainWindowTests : IDisposable
 		Assert.Equal(all - 1, (int)Wrapper.NumberOfPackets(0));
 		Menu("menuResetFilter").PerformClick();
 		Assert.Equal(all, (int)Wrapper.NumberOfPackets(0));
+
+		// quick filters from the statistics: each checked type is taken out, and they add up
+		FindMenu(Menu("menuFilter"), "Ack").PerformClick();
+		FindMenu(Menu("menuFilter"), "TS1").PerformClick();
+		Assert.Equal(all - 2, (int)Wrapper.NumberOfPackets(0));
+		Assert.True(FindMenu(Menu("menuFilter"), "Ack").Checked);
+	}
+
+	private static MenuCommand FindMenu(MenuCommand parent, string text)
+	{
+		foreach (MenuCommand c in parent.MenuCommands)
+		{
+			if (c.Text == text)
+				return c;
+			MenuCommand inner = FindMenu(c, text);
+			if (inner != null)
+				return inner;
+		}
+		return null;
 	}
 
 	[Fact]
