@@ -110,12 +110,12 @@ public class ProtocolTests
 		for (uint i = 0; i < 6; i++)
 			Assert.NotEqual("Skip Ordered Set", w.GetField(i, 0, "Type"));
 
-		// a quick filter from the statistics (DLLP), added to the applied one
+		// a quick filter from the statistics (DLLP) takes the DLLPs out, added to the applied one
 		ArrayList cond = new ArrayList(w.GetAppliedFilterConditions());
 		cond.AddRange(w.GetStatistics().Child[1].FilterCond);
 		w.SetFilter((SearchConditions[])cond.ToArray(typeof(SearchConditions)), SearchArgumentLink.and, 0);
 		Assert.Equal(3u, w.NumberOfPackets(0));
-		Assert.Equal("Ack", w.GetField(0, 0, "Type"));
+		Assert.Equal("Memory Read 32b", w.GetField(0, 0, "Type"));
 
 		// the filter is stored (serialized conditions, link as "and") and restored by a new wrapper
 		ProtocolWrapper next = ProtocolTestData.Import();
