@@ -144,6 +144,9 @@ public class MainWindowTests : IDisposable
 	public void MarkersAreSetFoundAndDeleted()
 	{
 		Import();
+		// the decode of the first packet was built on the UI thread, not the import thread
+		Control tree = Find<Agilent.BRARENIA.ALDEREL.Components.TallalorTreeView>(((AnalyzerControl[])Get("analyzerControls"))[2].GetControl(), null);
+		Assert.False(tree.InvokeRequired);
 		Menu("menuTrigger").PerformClick();	// packet nr 0 is not in the trace: cursor stays
 		Menu("menuZoom150").PerformClick();
 		Assert.True(Menu("menuZoom150").Checked);

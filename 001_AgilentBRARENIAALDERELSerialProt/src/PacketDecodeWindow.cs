@@ -261,6 +261,13 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		/// </summary>
 		public void SendEvent(object sender, AnalyzerControlEventArgs e)
 		{
+			// The packet list passes the cursor on from the import thread: the decode rows are
+			// built on the UI thread, or they are never painted.
+			if (InvokeRequired)
+			{
+				BeginInvoke(new AnalyzerControlEventHandler(SendEvent), new object[] {sender, e});
+				return;
+			}
 			switch (e.Type)
 			{
 				case AnalyzerControlEventArgs.AnalyzerControlEventType.SetCursorToPacketNr:
