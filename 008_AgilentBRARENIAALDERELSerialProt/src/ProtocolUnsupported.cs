@@ -41,6 +41,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		public override void Save(Stream s, int level)
 		{
+			// it holds no state of its own to write
 		}
 
 		public override bool Load(Stream s, int level)
@@ -50,6 +51,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		public override void SetVariables(Hashtable vars, string label, TransactionBuilder tb, long packetIdx, string[] fieldLabels, string[] fieldValues)
 		{
+			// it never parses, so it takes no variables
 		}
 
 		public override void GetVariables(Hashtable vars, out byte[] validTransaction, out byte[] validPacket, out string label)
@@ -98,6 +100,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		public override void SetDirection(int level, Direction dir)
 		{
+			// the unknown record keeps the direction it was stored with
 		}
 
 		public override string GetField(string fieldName, int level)
@@ -117,10 +120,12 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		public override void SetField(string fieldName, byte[] value, byte[] mask, int level)
 		{
+			// it has no fields to set
 		}
 
 		public override void SetField(UInt64 fieldID, byte[] value, byte[] mask)
 		{
+			// it has no fields to set
 		}
 
 		public override int GetPacketType(int level)
@@ -174,6 +179,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		public override void SetDisplayFormat(string fieldName, DisplayTypes t, int layer)
 		{
+			// it has no fields to format
 		}
 
 		public override DisplayTypes GetDisplayFormat(string fieldName, int layer)
