@@ -20,6 +20,10 @@ public class MainWindowTests : IDisposable
 	{
 		ProtocolTestData.NewWrapper();	// points ProtocolDirectory at this checkout's plug-in
 		Registry.CurrentUser.DeleteSubKeyTree(HelperFunctions.RegKeyName, false);	// a first start
+		// Mono's file dialog falls back to the desktop folder when the program's Samples folder is
+		// missing, and on a new home without one it stops at a message box the Import answer below
+		// does not expect.
+		Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
 		Window = new MainWindow(new string[] { "/offline" }, new SplashScreen());
 		Window.Show();
 		Application.DoEvents();
