@@ -14,7 +14,7 @@ using Xunit;
 [Collection("Stored filter")]
 public class MainWindowTests : IDisposable
 {
-	private readonly MainWindow Window;
+	private MainWindow Window;
 
 	public MainWindowTests()
 	{
@@ -203,6 +203,92 @@ public class MainWindowTests : IDisposable
 	{
 		Assert.NotNull(Click<VersionInfoDialog>("menuHelpVersionInfo", DialogResult.OK));
 		Assert.NotNull(Click<AboutBox>("menuAbout", DialogResult.OK));
+	}
+
+	/// <summary>
+	/// Online as the start goes (port chooser answered, package check passed through the
+	/// controller stand-in's test switch), then Capture Start / Stop twice with packets put into
+	/// the trace memory, Close and Reload: each parse lists the packets.
+	/// </summary>
+	[Fact]
+	public void CaptureAndReloadListTheTraceMemory()
+	{
+		TaldeTec.AgtSessionManager manager = CreateCOMObjects.GetSessionManager("localhost");
+		int session = manager.OpenSession("PCIEAnalyzer", TaldeTec.EAgtSessionMode.eAgtOpenNormal);
+		lock (AgtComServers.ControllerServer.Lock)
+			AgtComServers.ControllerServer.InstalledPackages.Add("1/0 E2961A");
+		try
+		{
+			Timer timer = new Timer();
+			timer.Interval = 100;
+			timer.Tick += delegate
+			{
+				foreach (Form f in Application.OpenForms)
+					if (f is PortChooser && f.Visible)
+					{
+						timer.Stop();
+						ListBox list = (ListBox)typeof(PortChooser).GetField("PortList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+						list.SelectedIndex = list.FindString("1/0");
+						typeof(PortChooser).GetMethod("OkButton_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { null, EventArgs.Empty });
+						break;
+					}
+			};
+			timer.Start();
+			// started with "localhost <session>": the constructor goes online through ConnectToSession
+			Window.Dispose();
+			Window = new MainWindow(new string[] { "localhost", session.ToString() }, new SplashScreen());
+			Window.Show();
+			timer.Stop();
+			Assert.Equal("Online", ((Control)Get("IsOnlinePanel")).Text);
+			int port = (int)Get("PortHandle");
+			AgtComServers.PCIEAnalyzer module = ((AgtComServers.TestSession)CreateCOMObjects.ConnectSession("localhost", session)).Analyzer;
+
+			for (int run = 0; run < 2; run++)
+			{
+				Menu("menuStart").PerformClick();
+				WaitFor("menuStop");
+				foreach (string line in ProtocolTestData.Packets)
+				{
+					// BIN:timestamp,xmitTime,packetNr,link,direction,bits,hex
+					string[] f = line.Substring(4).Split(',');
+					byte[] payload = new byte[f[6].Length / 2];
+					for (int i = 0; i < payload.Length; i++)
+						payload[i] = Convert.ToByte(f[6].Substring(2 * i, 2), 16);
+					module.AddPacket(port, 0, (byte)((int.Parse(f[3]) << 1) | int.Parse(f[4])), long.Parse(f[0]), uint.Parse(f[1]), payload);
+				}
+				Menu("menuStop").PerformClick();
+				WaitFor("menuStart");
+				AssertListed();
+			}
+			Menu("menuClose").PerformClick();
+			Assert.Equal(0u, Wrapper.NumberOfPackets(0));
+			Menu("menuReload").PerformClick();
+			WaitFor("menuStart");
+			AssertListed();
+		}
+		finally
+		{
+			lock (AgtComServers.ControllerServer.Lock)
+				AgtComServers.ControllerServer.InstalledPackages.Clear();
+			manager.CloseSession(session);
+		}
+	}
+
+	private void WaitFor(string menu)
+	{
+		for (int i = 0; i < 300 && !Menu(menu).Enabled; i++)
+		{
+			Application.DoEvents();
+			System.Threading.Thread.Sleep(50);
+		}
+		Assert.True(Menu(menu).Enabled, menu);
+	}
+
+	private void AssertListed()
+	{
+		Assert.Equal((uint)ProtocolTestData.Types.Length, Wrapper.NumberOfPackets(0));
+		for (uint i = 0; i < ProtocolTestData.Types.Length; i++)
+			Assert.Equal(ProtocolTestData.Types[i], Wrapper.GetField(i, 0, "Type"));
 	}
 
 	[Fact]

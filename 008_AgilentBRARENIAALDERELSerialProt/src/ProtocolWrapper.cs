@@ -1020,7 +1020,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			}
 			finally
 			{
-				Monitor.Exit(NotificationQueue);
+				// the abort at the end of a parse may land in a handler, outside the lock
+				if (Monitor.IsEntered(NotificationQueue))
+					Monitor.Exit(NotificationQueue);
 			}
 		}
 

@@ -2,7 +2,11 @@
 // port selector, PCI Express analyzer and its control object): the state their server process holds.
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
+
+// only the tests reach the internal members, e.g. InstalledPackages
+[assembly: InternalsVisibleTo("Tests")]
 
 namespace AgtComServers
 {
@@ -47,6 +51,13 @@ namespace AgtComServers
 		internal static readonly Dictionary<int, Port> Ports = new Dictionary<int, Port>();
 
 		internal static readonly Dictionary<string, int> MaxGuiConnections = new Dictionary<string, int>();
+
+		/// <summary>
+		/// Software packages SWPackageCheck answers as installed, each as "module/port package".
+		/// Empty, and filled by no start, argument or setting of the program: only a test's own
+		/// call adds to it.
+		/// </summary>
+		internal static readonly HashSet<string> InstalledPackages = new HashSet<string>();
 
 		private static int nextSession = 1;
 

@@ -9,7 +9,8 @@ namespace AgtComServers
 	/// <summary>
 	/// Software packages, FPGA and module information and the probe board of the session's ports.
 	/// No analyzer software package is installed on this instrument, and none can be installed
-	/// here: SWPackageCheck answers 0 (not installed) for every port and package.
+	/// here: SWPackageCheck answers 0 (not installed) for every port and package, unless a test has
+	/// put the package into ControllerServer.InstalledPackages.
 	/// </summary>
 	[ClassInterface(ClassInterfaceType.None)]
 	public class PCIEControl : AgtPCIEControl
@@ -31,8 +32,9 @@ namespace AgtComServers
 
 		public int SWPackageCheck(int portHandle, string package)
 		{
-			PortOf(portHandle);
-			return 0;
+			Port port = PortOf(portHandle);
+			lock (ControllerServer.Lock)
+				return ControllerServer.InstalledPackages.Contains(port.Module + "/" + port.PortNumber + " " + package) ? 1 : 0;
 		}
 
 		/// <summary>A licence key cannot be checked here, so every installation is refused.</summary>

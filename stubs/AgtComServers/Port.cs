@@ -1,6 +1,7 @@
 // Stand-in for the COM servers of the instrument's controller PC: one analyzer port of a module.
 using System;
 using System.Collections.Generic;
+using Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite;
 using AgtPCIE;
 
 namespace AgtComServers
@@ -31,7 +32,8 @@ namespace AgtComServers
 
 		internal int Counter2;
 
-		internal string TriggerSequence = "";
+		/// <summary>From the reset on, the sequence of File / New in the trigger window.</summary>
+		internal string TriggerSequence;
 
 		internal string TriggerSequenceState = "Stopped";
 
@@ -62,6 +64,9 @@ namespace AgtComServers
 			Properties[EPCIEAnalyzerProp.PCIE_ANALYZER_DUT_CONNECTIVITY] = 0;
 			Properties[EPCIEAnalyzerProp.PCIE_ANALYZER_LANE_SCRAMBLING] = 0;
 			ProbeBoard[EPCIEProbeBoard.PCIE_PROBE_BOARD_FAST_SYNC_MODE] = 0;
+			TriggerSequencer reset = new TriggerSequencer();
+			reset.CreateDefault();
+			TriggerSequence = reset.ToStringRepresentation();
 		}
 
 		/// <summary>Fill level of the trace memory in percent of the trace memory depth.</summary>
