@@ -163,6 +163,8 @@ public class MainWindowTests : IDisposable
 		typeof(MainWindow).GetProperty("CurrentPacket", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Window, 5u);
 		Menu("menuPreviousMarker").PerformClick();
 		Assert.Equal(2u, CurrentPacket);
+		// Go to Packet No opens at the cursor's packet number (the trace's run from 100)
+		Assert.Equal(102, Click<GotoPacketNrWindow>("menuPacketNo", DialogResult.Cancel).PacketNr);
 		Assert.True(Menu("menuDeleteMarker").Enabled);
 		Menu("menuDeleteMarker").PerformClick();
 		Assert.Equal(-1, Wrapper.MarkerGet(2));

@@ -12,6 +12,7 @@ using EventType = Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite.AnalyzerControl
 /// The views of a trace (packet list, Packet Decode, Traffic Overview) and their dialogs, on
 /// packets imported through the decoder plug-in.
 /// </summary>
+[Collection("Stored filter")]
 public class ViewTests
 {
 	/// <summary>
@@ -276,6 +277,19 @@ public class ViewTests
 			Assert.Contains("Sequence Number:", texts);
 			Assert.Contains(texts, t => t.StartsWith("Completion with data"));
 
+			// a quick filter takes the TLPs out: the row shown, now an UpdateFC-P, is decoded anew
+			w.SetFilter(w.GetStatistics().Child[0].FilterCond, ProtocolInterface.SearchArgumentLink.and, 0);
+			Application.DoEvents();
+			Assert.Contains(Texts(pane), t => t.StartsWith("UpdateFC-P"));
+			Assert.DoesNotContain(Texts(pane), t => t.StartsWith("Completion with data"));
+			w.ResetFilter(0);
+
+			// fields hidden in the packet list's preferences reach the pane at once
+			PacketList list = new PacketList(w, 300);
+			list.HiddenFields = new[] { "Length" };
+			pane.SendEvent(list, new AnalyzerControlEventArgs(EventType.ConfigurationChanged, "FilterFields"));
+			Assert.DoesNotContain("Length:", Texts(pane));
+
 			// the pattern editor's setting: the decode alone, hidden fields left out
 			pane.ShowDataColumn = false;
 			pane.HiddenFields = new[] { "Sequence Number" };
@@ -288,18 +302,28 @@ public class ViewTests
 		}
 	}
 
+	static List<string> Texts(Control parent)
+	{
+		List<string> texts = new List<string>();
+		foreach (Control c in All(parent))
+			texts.Add(c.Text.Trim());
+		return texts;
+	}
+
 	[Fact]
 	public void TrafficOverviewListsTheStatistics()
 	{
 		ProtocolWrapper w = ProtocolTestData.Import();
 		TrafficOverviewWindow tow = new TrafficOverviewWindow();
-		tow.SetWrapper(w);
+		tow.SetWrapper(ProtocolTestData.Import());
+		tow.SetWrapper(w);	// a second fill only refreshes the rows
 
-		// each statistics row: the type's name, its count, the filter box
+		// each statistics row, whole inside its tree node: the type's name, its count, the filter box
 		List<string> rows = new List<string>();
 		foreach (Control c in All(tow))
 			if (c is TallalorTableRow)
 			{
+				Assert.True(c.Right <= c.Parent.Width, c.Right + " > " + c.Parent.Width);
 				List<string> cells = new List<string>();
 				foreach (Control d in All(c))
 					if (d is Label)
@@ -315,7 +339,15 @@ public class ViewTests
 	[Fact]
 	public void PrintingARangeRendersPagesAsOnScreenAndExpanded()
 	{
-		ProtocolWrapper w = ProtocolTestData.Import();
+		// packet numbers 500-506: the print dialog's range takes them, as File / Print sets it
+		ProtocolWrapper w = ProtocolTestData.Import(System.Text.RegularExpressions.Regex.Replace(ProtocolTestData.Trace, @"^(BIN:\d+,\d+,)1", "${1}5", System.Text.RegularExpressions.RegexOptions.Multiline));
+		using (Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite.PrintDialog dialog = new Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite.PrintDialog())
+		{
+			dialog.MinPacket = w.GetFirstPacket();
+			dialog.MaxPacket = w.GetLastPacket();
+			Assert.Equal(500, dialog.FirstPacket);
+			Assert.Equal(506, dialog.LastPacket);
+		}
 		PacketList pv = new PacketList(w, 300);
 
 		Assert.Equal(1, Pages(pv, w, PacketExpansionType.asonscreen));

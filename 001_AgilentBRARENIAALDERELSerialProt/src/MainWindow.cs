@@ -2505,7 +2505,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			GotoPacketNrWindow gp=new GotoPacketNrWindow();
 			gp.SetPacketRange(Wrapper.GetFirstPacket(), Wrapper.GetLastPacket());
-			gp.PacketNr = CurrentPacket;
+			gp.PacketNr = Wrapper.GetPacketNr(CurrentPacket);
 			if (gp.ShowDialog(Form.ActiveForm) == DialogResult.OK)
 			{
 				AnalyzerControlEventArgs abc = new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SetCursorToPacketNr, gp.PacketNr);

@@ -220,7 +220,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		}
 
 		/// <summary>
-		/// An edited field changes the packet's bytes: the hex columns follow.
+		/// An edited field changes the packet's bytes: the hex columns follow. A change of the whole
+		/// trace (a filter, its reset) decodes the row shown again.
 		/// </summary>
 		private void Wrapper_DataChangedEvent(object sender, uint packetIdx)
 		{
@@ -229,7 +230,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				BeginInvoke(WrapperDataChangedHandler, new object[] {sender, packetIdx});
 				return;
 			}
-			if (PacketIdx != uint.MaxValue && (packetIdx == PacketIdx || packetIdx == uint.MaxValue) && PacketIdx < Wrapper.NumberOfPackets(Layer))
+			if (packetIdx == uint.MaxValue)
+				Reparse();
+			else if (PacketIdx != uint.MaxValue && packetIdx == PacketIdx && PacketIdx < Wrapper.NumberOfPackets(Layer))
 				hexEditor.Data = decodeViewer.PacketData;
 		}
 
@@ -257,7 +260,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		/// <summary>
 		/// Follows the cursor (SetCursorToPacketNr: packet number), the layer (SetLayer) and
-		/// fields hidden in the packet list (HideField: field name).
+		/// fields hidden in the packet list (HideField: field name; ConfigurationChanged
+		/// "FilterFields": all of them, from the list's settings as at a start).
 		/// </summary>
 		public void SendEvent(object sender, AnalyzerControlEventArgs e)
 		{
@@ -289,6 +293,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					HiddenFields = (string[])fields.ToArray(typeof(string));
 					break;
 				}
+				case AnalyzerControlEventArgs.AnalyzerControlEventType.ConfigurationChanged:
+					if (e.Arguments.ToString() == "FilterFields" && sender is AnalyzerControl)
+						SetSettings(((AnalyzerControl)sender).GetSettings());
+					break;
 			}
 		}
 

@@ -252,15 +252,16 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		}
 
 		/// <summary>
-		/// The lowest packet number of the trace; the range cannot start below it.
+		/// The lowest packet number of the trace; the range cannot start below it. The end's box
+		/// goes first, so that the start's box, moving the end along, stays within its range.
 		/// </summary>
 		public long MinPacket
 		{
 			get { return (long)fromBox.Minimum; }
 			set
 			{
-				fromBox.Minimum = value;
 				toBox.Minimum = value;
+				fromBox.Minimum = value;
 				fromBox.Value = Math.Max(fromBox.Value, fromBox.Minimum);
 				toBox.Value = Math.Max(toBox.Value, toBox.Minimum);
 			}

@@ -118,12 +118,14 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 					this.DockPadding.Left = Indent;
 				}
 				fitToContent();
+				// Followed before it joins: a table that already has its column widths lays the
+				// row out as it joins.
+				content.SizeChanged += new EventHandler(content_SizeChanged);
 				// Hidden while it joins: a table row repainted before the table has laid it out
 				// squeezes its columns to its first height of 1 pixel and keeps them so.
 				content.Visible = false;
 				this.Controls.Add(content);
 				content.Visible = true;
-				content.SizeChanged += new EventHandler(content_SizeChanged);
 			}
 			foreach (TallalorTreeViewNode node in children)
 			{
