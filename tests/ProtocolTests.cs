@@ -69,19 +69,31 @@ public class ProtocolTests
 		// as File, Save does: "All" up to NumberOfPackets, a range by packet numbers
 		w.Save(all, 0, w.NumberOfPackets(0));
 		w.Save(range, w.GetIndexForPacketNr(102), w.GetIndexForPacketNr(104));
+		// with a filter on, "All" comes from the unfiltered packets; the filtered count comes back
+		w.SetFilter(new[] { TypeIs(w, "Skip Ordered Set", true) }, SearchArgumentLink.and, 0);
+		w.PushFilteredStream();
+		Assert.Equal(7u, w.NumberOfPackets(0));
+		w.PopFilteredStream();
+		Assert.Equal(6u, w.NumberOfPackets(0));
+		w.ResetFilter(0);
 
+		// as File, Open does: the views get the wrapper, then one file after another is loaded into it
 		ProtocolWrapper opened = ProtocolTestData.NewWrapper();
+		PacketViewer list = new PacketViewer(PacketViewerMode.Normal);
+		list.SetWrapper(opened);
+		opened.Load(range);
+		Assert.Contains("Type", list.GetSummaryFields(0));
+		Assert.Equal(3u, opened.NumberOfPackets(0));
+		Assert.Equal(new[] { "Ack", "UpdateFC-P", "UpdateFC-NP" }, new[] { opened.GetField(0, 0, "Type"), opened.GetField(1, 0, "Type"), opened.GetField(2, 0, "Type") });
+		Assert.Equal(102, opened.GetFirstPacket());
+		Assert.Equal(102, opened.GetPacketNr(0));	// the first row read last, as the list leaves it
+
+		list.SetWrapper(opened);
 		opened.Load(all);
 		Assert.Equal(w.ExportToString(new uint[] { 0, 6 }), opened.ExportToString(new uint[] { 0, 6 }));
 		Assert.Equal(7u, opened.NumberOfPackets(0));
 		Assert.Equal(100, opened.GetFirstPacket());
 		Assert.Equal(2, opened.GetStatistics().Child[0].Val);
-
-		opened = ProtocolTestData.NewWrapper();
-		opened.Load(range);
-		Assert.Equal(3u, opened.NumberOfPackets(0));
-		Assert.Equal(new[] { "Ack", "UpdateFC-P", "UpdateFC-NP" }, new[] { opened.GetField(0, 0, "Type"), opened.GetField(1, 0, "Type"), opened.GetField(2, 0, "Type") });
-		Assert.Equal(102, opened.GetFirstPacket());
 		File.Delete(all);
 		File.Delete(range);
 	}

@@ -177,6 +177,9 @@ public class TriggerSequencerTests : IDisposable
 			{
 				Assert.Equal(saved, Save(w2, "again.trg"));
 			}
+			// File / New keeps the bar's trigger position, and the saved file says the same
+			Call(w, "miNewFile_Click", null, EventArgs.Empty);
+			Assert.Contains("TriggerPosition = " + Field<TrackBar>(w, "tbTriggerPosition").Value + ";", Save(w, "new.trg"));
 		}
 	}
 

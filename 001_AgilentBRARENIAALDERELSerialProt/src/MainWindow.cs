@@ -2037,7 +2037,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			SubThread.Start();
 			// Spins until the worker thread has started, then pumps messages every 200 ms so the
 			// progress form and its Cancel button stay responsive while this handler waits.
-			while(!SubThread.IsAlive){}
+			while(SubThread.ThreadState == ThreadState.Unstarted){}
 			while(SubThread.IsAlive)
 			{
 				Application.DoEvents();
@@ -2267,7 +2267,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				this.SubThread.Name = "Import protocol data thread";
 				this.SubThread.Start();
 				rk.SetValue("DataPath", Path.GetFullPath(openFile.FileName));
-				while (!this.SubThread.IsAlive)
+				while (this.SubThread.ThreadState == ThreadState.Unstarted)
 				{
 				}
 				while (this.SubThread.IsAlive)
@@ -2323,7 +2323,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				SubParam = saveFile.FileName;
 				SubThread.Name = "Export protocol data thread";
 				SubThread.Start();
-				while(!SubThread.IsAlive){}
+				while(SubThread.ThreadState == ThreadState.Unstarted){}
 				while(SubThread.IsAlive)
 				{
 					Application.DoEvents();
@@ -2591,7 +2591,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					SubThread = new Thread(new ThreadStart(Filter_Start));
 					SubParam = Con;
 					SubThread.Start();
-					while(!SubThread.IsAlive){}
+					while(SubThread.ThreadState == ThreadState.Unstarted){}
 					while(SubThread.IsAlive)
 					{
 						Application.DoEvents();
@@ -2672,7 +2672,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					SubThread = new Thread(new ThreadStart(Filter_Start));
 					SubParam = Con;
 					SubThread.Start();
-					while(!SubThread.IsAlive){}
+					while(SubThread.ThreadState == ThreadState.Unstarted){}
 					while(SubThread.IsAlive)
 					{
 						Application.DoEvents();
@@ -2916,7 +2916,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			SubThread = new Thread(new ThreadStart(Filter_Start));
 			SubParam = use;
 			SubThread.Start();
-			while(!SubThread.IsAlive){}
+			while(SubThread.ThreadState == ThreadState.Unstarted){}
 			while(SubThread.IsAlive)
 			{
 				Application.DoEvents();
@@ -3166,7 +3166,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				Application.DoEvents();
 				SubThread = new Thread(new ThreadStart(this.Filter_Restore));
 				SubThread.Start();
-				while(!SubThread.IsAlive){}
+				while(SubThread.ThreadState == ThreadState.Unstarted){}
 				while(SubThread.IsAlive)
 				{
 					Application.DoEvents();

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 {
 	/// <summary>
-	/// Edits one marker of a trace: name, short name, comment and colour, through the marker
+	/// Edits one marker of a trace: name, short name and comment, through the marker
 	/// calls of the protocol wrapper. OK writes the values back; Cancel leaves the marker as it
 	/// was.
 	/// </summary>
@@ -19,8 +19,6 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		private System.Windows.Forms.TextBox commentBox;
 		private System.Windows.Forms.Label labelPosition;
 		private System.Windows.Forms.Label positionLabel;
-		private System.Windows.Forms.Label labelColor;
-		private System.Windows.Forms.Button colorButton;
 		private System.Windows.Forms.Button okButton;
 		private System.Windows.Forms.Button cancelButton;
 		private System.ComponentModel.Container components = null;
@@ -38,9 +36,6 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			shortNameBox.Text = Wrapper.MarkerPropGetString(MarkerHandle, ProtocolWrapper.EAgtMarkerPropString.SHORT_MARKER_NAME);
 			commentBox.Text = Wrapper.MarkerPropGetString(MarkerHandle, ProtocolWrapper.EAgtMarkerPropString.MARKER_COMMENT);
 			positionLabel.Text = Wrapper.MarkerGetTimePosition(MarkerHandle).ToString();
-			int red, green, blue;
-			Wrapper.MarkerGetColor(MarkerHandle, ProtocolWrapper.EAgtMarkerColorPlacement.MARKER_BACKGROUND_COLOR, out red, out green, out blue);
-			colorButton.BackColor = Color.FromArgb(red, green, blue);
 		}
 
 		/// <summary>
@@ -73,8 +68,6 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			this.commentBox = new System.Windows.Forms.TextBox();
 			this.labelPosition = new System.Windows.Forms.Label();
 			this.positionLabel = new System.Windows.Forms.Label();
-			this.labelColor = new System.Windows.Forms.Label();
-			this.colorButton = new System.Windows.Forms.Button();
 			this.okButton = new System.Windows.Forms.Button();
 			this.cancelButton = new System.Windows.Forms.Button();
 			this.SuspendLayout();
@@ -137,26 +130,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			this.positionLabel.Name = "positionLabel";
 			this.positionLabel.Size = new System.Drawing.Size(192, 16);
 			//
-			// labelColor
-			//
-			this.labelColor.Location = new System.Drawing.Point(8, 167);
-			this.labelColor.Name = "labelColor";
-			this.labelColor.Size = new System.Drawing.Size(80, 16);
-			this.labelColor.Text = "Colour:";
-			//
-			// colorButton
-			//
-			this.colorButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-			this.colorButton.Location = new System.Drawing.Point(96, 164);
-			this.colorButton.Name = "colorButton";
-			this.colorButton.Size = new System.Drawing.Size(56, 22);
-			this.colorButton.TabIndex = 3;
-			this.colorButton.Click += new System.EventHandler(this.colorButton_Click);
-			//
 			// okButton
 			//
 			this.okButton.DialogResult = System.Windows.Forms.DialogResult.OK;
-			this.okButton.Location = new System.Drawing.Point(132, 200);
+			this.okButton.Location = new System.Drawing.Point(132, 164);
 			this.okButton.Name = "okButton";
 			this.okButton.TabIndex = 4;
 			this.okButton.Text = "OK";
@@ -165,7 +142,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			// cancelButton
 			//
 			this.cancelButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-			this.cancelButton.Location = new System.Drawing.Point(213, 200);
+			this.cancelButton.Location = new System.Drawing.Point(213, 164);
 			this.cancelButton.Name = "cancelButton";
 			this.cancelButton.TabIndex = 5;
 			this.cancelButton.Text = "Cancel";
@@ -174,11 +151,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			//
 			this.AcceptButton = this.okButton;
 			this.CancelButton = this.cancelButton;
-			this.ClientSize = new System.Drawing.Size(296, 232);
+			this.ClientSize = new System.Drawing.Size(296, 196);
 			this.Controls.AddRange(new System.Windows.Forms.Control[] {
 				this.labelName, this.nameBox, this.labelShortName, this.shortNameBox,
 				this.labelComment, this.commentBox, this.labelPosition, this.positionLabel,
-				this.labelColor, this.colorButton, this.okButton, this.cancelButton});
+				this.okButton, this.cancelButton});
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
@@ -190,22 +167,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		}
 		#endregion
 
-		private void colorButton_Click(object sender, System.EventArgs e)
-		{
-			ColorDialog dialog = new ColorDialog();
-			dialog.Color = colorButton.BackColor;
-			if (dialog.ShowDialog(this) == DialogResult.OK)
-				colorButton.BackColor = dialog.Color;
-			dialog.Dispose();
-		}
-
 		private void okButton_Click(object sender, System.EventArgs e)
 		{
 			Wrapper.MarkerPropSetString(MarkerHandle, ProtocolWrapper.EAgtMarkerPropString.MARKER_NAME, nameBox.Text);
 			Wrapper.MarkerPropSetString(MarkerHandle, ProtocolWrapper.EAgtMarkerPropString.SHORT_MARKER_NAME, shortNameBox.Text);
 			Wrapper.MarkerPropSetString(MarkerHandle, ProtocolWrapper.EAgtMarkerPropString.MARKER_COMMENT, commentBox.Text);
-			Wrapper.MarkerSetColor(MarkerHandle, ProtocolWrapper.EAgtMarkerColorPlacement.MARKER_BACKGROUND_COLOR,
-				colorButton.BackColor.R, colorButton.BackColor.G, colorButton.BackColor.B);
 		}
 	}
 }

@@ -400,7 +400,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				do
 				{
 				}
-				while( !filterThread.IsAlive );
+				while( filterThread.ThreadState == ThreadState.Unstarted );
 
 				// Keeps the UI pumping messages, and the progress window updating, until filtering
 				// has finished.

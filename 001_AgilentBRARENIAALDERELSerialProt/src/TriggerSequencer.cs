@@ -232,8 +232,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		/// <summary>
 		/// Empties the sequence: states, added condition terms, description; the predefined terms
-		/// stay with their count reset, default actions and trigger position go back to their
-		/// defaults.
+		/// stay with their count reset, default actions go back to their defaults. The trigger
+		/// position stays, as the window's bar shows it.
 		/// </summary>
 		public void Clear()
 		{
@@ -264,7 +264,6 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					((PatternTerm)ct).ResetToPreset();
 			}
 			SetDefaultActionsSilent(availableDefaultActions[0].Split(','));
-			triggerPosition = 50;
 			description = "";
 			Changed = true;
 			fireAllStatesChanged();

@@ -1725,7 +1725,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					SubThread = new System.Threading.Thread(new System.Threading.ThreadStart(SearchNextError));
 					SubThread.Name="Search next error thread";
 					SubThread.Start();
-					while(!SubThread.IsAlive) ;
+					while(SubThread.ThreadState == System.Threading.ThreadState.Unstarted) ;
 					while(SubThread.IsAlive)
 					{
 						Application.DoEvents();
@@ -1742,7 +1742,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					SubThread = new System.Threading.Thread(new System.Threading.ThreadStart(SearchPreviousError));
 					SubThread.Name="Search previous error thread";
 					SubThread.Start();
-					while(!SubThread.IsAlive) ;
+					while(SubThread.ThreadState == System.Threading.ThreadState.Unstarted) ;
 					while(SubThread.IsAlive)
 					{
 						Application.DoEvents();

@@ -203,7 +203,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			// Waits until the worker has started. Without this, the loop below could see IsAlive
 			// false before the thread runs and tear down at once.
 			do {}
-			while (!this.SubThread.IsAlive);
+			while (this.SubThread.ThreadState == System.Threading.ThreadState.Unstarted);
 			// Keeps pumping messages until filtering ends, so progress updates and Cancel still
 			// reach the form while this method blocks.
 			while (this.SubThread.IsAlive)

@@ -586,6 +586,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 						{
 							ProtocolUsed[hash] = true;
 							ProtocolInterface state = hash < ParserProtos.Length ? ParserProtos[hash] : Protocols[hash];
+							FireNewProtocolUsed(state);
 							if (state.Load(fs, -1))
 							{
 								Hashtable TempVariables = new Hashtable();
@@ -617,7 +618,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				TransactionCount = BitConverter.ToUInt32(buffer, 0);
 				UnfilteredTransactionCount = TransactionCount;
 
-				// Get first packet
+				// Get first packet (not the cached one of the trace before)
+				LoadedPacketNr = long.MinValue;
+				LoadedPacketIdx = UInt32.MaxValue;
 				FirstPacket = long.MinValue;
 				LastPacketParsed = PacketCount;
 				for (uint i = 0; FirstPacket == long.MinValue && i < PacketCount; i++)
@@ -682,19 +685,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					if (ProtocolUsed[protocol] == false)
 					{
 						ProtocolUsed[protocol] = true;
-						if (this.NewProtocolUsedEvent != null)
-						{
-							ArrayList FieldNames = new ArrayList();
-							FieldNames.AddRange(Proto.GetGlobalFieldNames(0));
-							FieldNames.Remove("Timestamp");
-							FieldNames.Insert(0, "Timestamp");
-							FieldNames.Insert(1, "Rel. Timestamp");
-							FieldNames.Insert(2, "Idle time");
-							FieldNames.Insert(3, "Transmission time");
-							string[] FieldNamesArray = new string[FieldNames.Count];
-							FieldNames.CopyTo(FieldNamesArray);
-							this.NewProtocolUsedEvent(this, 0, FieldNamesArray);
-						}
+						FireNewProtocolUsed(Proto);
 					}
 
 					if (this.DataChangedEvent == null)
@@ -712,6 +703,26 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			}
 
 			Proto.GetVariables(variables, out ValidTransaction, out ValidPacket, out Label);
+		}
+
+		/// <summary>
+		/// Hands the fields of a plug-in used for the first time on, Timestamp and the times first.
+		/// </summary>
+		private void FireNewProtocolUsed(ProtocolInterface Proto)
+		{
+			if (this.NewProtocolUsedEvent != null)
+			{
+				ArrayList FieldNames = new ArrayList();
+				FieldNames.AddRange(Proto.GetGlobalFieldNames(0));
+				FieldNames.Remove("Timestamp");
+				FieldNames.Insert(0, "Timestamp");
+				FieldNames.Insert(1, "Rel. Timestamp");
+				FieldNames.Insert(2, "Idle time");
+				FieldNames.Insert(3, "Transmission time");
+				string[] FieldNamesArray = new string[FieldNames.Count];
+				FieldNames.CopyTo(FieldNamesArray);
+				this.NewProtocolUsedEvent(this, 0, FieldNamesArray);
+			}
 		}
 
 		/// <summary>
@@ -3156,6 +3167,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					this.DataFiles.PacketIndexStart = this.DataFiles.PushedFilteredPacketIndexStart;
 					this.DataFiles.PacketIndexReader = this.DataFiles.PushedFilteredPacketIndexReader;
 					this.DataFiles.PushedFilteredPacketIndexReader = null;
+					this.PacketCount = this.PushedFilteredPacketCount;
 				}
 			}
 		}
