@@ -300,5 +300,10 @@ public class MainWindowTests : IDisposable
 		RegistryKey key = Registry.CurrentUser.OpenSubKey(HelperFunctions.RegKeyName);
 		Assert.Equal(700, (int)key.GetValue("Width"));
 		Assert.Equal("False", key.GetValue("Maximized"));
+		// the next start comes back at that size, not auto-scaled once more
+		Window = new MainWindow(new string[] { "/offline" }, new SplashScreen());
+		Window.Show();
+		Application.DoEvents();
+		Assert.Equal(700, Window.Width);
 	}
 }

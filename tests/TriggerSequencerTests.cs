@@ -176,7 +176,11 @@ public class TriggerSequencerTests : IDisposable
 			using (TriggerSequencerWindow w2 = Open(Path.Combine(dir, "out.trg")))
 			{
 				Assert.Equal(saved, Save(w2, "again.trg"));
+				w2.Width = 900;
 			}
+			// w2 stored its size on closing: the next window opens at it, not auto-scaled once more
+			using (TriggerSequencerWindow w3 = Shown())
+				Assert.Equal(900, w3.Width);
 		}
 	}
 

@@ -533,6 +533,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				// Dispose.
 				Width = Math.Min((int)settings["Width"], Screen.GetWorkingArea(this).Width);
 				Height = Math.Min((int)settings["Height"], Screen.GetWorkingArea(this).Height);
+				// Mono's Form scales its size by the auto-scale factor once more before Load is raised;
+				// the restored size is set again there so the window comes back as it was closed.
+				Size restored = Size;
+				Load += delegate { Size = restored; };
 				if (bool.Parse(settings["Maximized"].ToString()))
 				{
 					WindowState = FormWindowState.Maximized;

@@ -901,6 +901,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 int height = (int)keyValues["Height"];
                 Rectangle bounds = Screen.GetWorkingArea(this);
                 this.Height = Math.Min(height, bounds.Height);
+                // Mono's Form scales its size by the auto-scale factor once more before Load is
+                // raised; the restored size is set again there so the window comes back as it was
+                // closed. Width and Height are always stored together.
+                Size restored = this.Size;
+                this.Load += delegate { this.Size = restored; };
             }
             if (keyValues.ContainsKey("Maximized"))
             {
