@@ -176,10 +176,14 @@ public class TriggerSequencerTests : IDisposable
 			using (TriggerSequencerWindow w2 = Open(Path.Combine(dir, "out.trg")))
 			{
 				Assert.Equal(saved, Save(w2, "again.trg"));
+				w2.Width = 900;
 			}
 			// File / New keeps the bar's trigger position, and the saved file says the same
 			Call(w, "miNewFile_Click", null, EventArgs.Empty);
 			Assert.Contains("TriggerPosition = " + Field<TrackBar>(w, "tbTriggerPosition").Value + ";", Save(w, "new.trg"));
+			// w2 stored its size on closing: the next window opens at it, not auto-scaled once more
+			using (TriggerSequencerWindow w3 = Shown())
+				Assert.Equal(900, w3.Width);
 		}
 	}
 
