@@ -131,6 +131,12 @@ public class MainWindowTests : IDisposable
 		Assert.True(Menu("menuViewTrafficOverview").Checked);
 		Assert.True(Menu("menuViewPacketDecode").Checked);
 		Assert.False(Menu("menuStart").Enabled);
+		// Mono gives a clicked scroll bar of the list the focus; the list's Focus() (on each click
+		// in it) takes it back, so its KeyDown/KeyUp follow Shift and Ctrl
+		Control list = ((AnalyzerControl[])Get("analyzerControls"))[0].GetControl();
+		Find<HScrollBar>(list, null).Select();
+		list.Focus();
+		Assert.True(list.Focused);
 	}
 
 	[Fact]

@@ -204,6 +204,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			InitializeComponent();
 
 			SetStyle(ControlStyles.UserMouse | ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.DoubleBuffer, true);
+			// Not a focus container: Mono's ContainerControl passes its focus on to the child it last
+			// activated, so after a click on a scroll bar the viewer never held the focus (nor saw
+			// Shift and Ctrl) again.
+			SetStyle(ControlStyles.ContainerControl, false);
 
 			// Bitmaps, not Metafiles: libgdiplus (Mono) records nothing drawn into a Metafile.
 			RightArrows = new Image[2];
@@ -1793,6 +1797,16 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			if(e.Shift != ShiftKeyPressed)
 				CursorOnShiftPressed=CursorPacket;
 			ShiftKeyPressed = e.Shift;
+		}
+
+		/// <summary>
+		/// Keys sent to a scroll bar of the viewer: under Mono a click on a scroll bar gives it the
+		/// focus until the next click in the list, so Shift and Ctrl are followed here too.
+		/// </summary>
+		protected override bool ProcessKeyPreview(ref Message m)
+		{
+			KeyPressHandler(this, new KeyEventArgs(ModifierKeys));
+			return base.ProcessKeyPreview(ref m);
 		}
 
 		public Hashtable GetSettings()
