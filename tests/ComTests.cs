@@ -25,6 +25,20 @@ public class ComTests
 		CreateCOMObjects.GetSessionManager("localhost").CloseSession(session);
 	}
 
+	/// <summary>The test trace's packets into the port's trace memory, as the link would bring them.</summary>
+	internal static void AddTrace(AgtComServers.PCIEAnalyzer module, int port)
+	{
+		foreach (string line in ProtocolTestData.Packets)
+		{
+			// BIN:timestamp,xmitTime,packetNr,link,direction,bits,hex
+			string[] f = line.Substring(4).Split(',');
+			byte[] payload = new byte[f[6].Length / 2];
+			for (int i = 0; i < payload.Length; i++)
+				payload[i] = Convert.ToByte(f[6].Substring(2 * i, 2), 16);
+			module.AddPacket(port, 0, (byte)((int.Parse(f[3]) << 1) | int.Parse(f[4])), long.Parse(f[0]), uint.Parse(f[1]), payload);
+		}
+	}
+
 	[Fact]
 	public void ComIsInitialisedThroughTheNativeStandIn()
 	{
@@ -139,15 +153,7 @@ public class ComTests
 			PCIEAnalyzerCOMWrapper analyzer = new PCIEAnalyzerCOMWrapper("localhost", session);
 			AgtComServers.PCIEAnalyzer module = ((TestSession)CreateCOMObjects.ConnectSession("localhost", session)).Analyzer;
 			analyzer.Run(port);
-			foreach (string line in ProtocolTestData.Packets)
-			{
-				// BIN:timestamp,xmitTime,packetNr,link,direction,bits,hex
-				string[] f = line.Substring(4).Split(',');
-				byte[] payload = new byte[f[6].Length / 2];
-				for (int i = 0; i < payload.Length; i++)
-					payload[i] = Convert.ToByte(f[6].Substring(2 * i, 2), 16);
-				module.AddPacket(port, 0, (byte)((int.Parse(f[3]) << 1) | int.Parse(f[4])), long.Parse(f[0]), uint.Parse(f[1]), payload);
-			}
+			AddTrace(module, port);
 			analyzer.Stop(port);
 
 			ProtocolWrapper wrapper = ProtocolTestData.NewWrapper();

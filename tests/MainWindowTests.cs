@@ -255,15 +255,7 @@ public class MainWindowTests : IDisposable
 			{
 				Menu("menuStart").PerformClick();
 				WaitFor("menuStop");
-				foreach (string line in ProtocolTestData.Packets)
-				{
-					// BIN:timestamp,xmitTime,packetNr,link,direction,bits,hex
-					string[] f = line.Substring(4).Split(',');
-					byte[] payload = new byte[f[6].Length / 2];
-					for (int i = 0; i < payload.Length; i++)
-						payload[i] = Convert.ToByte(f[6].Substring(2 * i, 2), 16);
-					module.AddPacket(port, 0, (byte)((int.Parse(f[3]) << 1) | int.Parse(f[4])), long.Parse(f[0]), uint.Parse(f[1]), payload);
-				}
+				ComTests.AddTrace(module, port);
 				Menu("menuStop").PerformClick();
 				WaitFor("menuStart");
 				AssertListed();
