@@ -62,6 +62,32 @@ public class ProtocolTests
 	}
 
 	[Fact]
+	public void ReadsSeeWholePacketsWhileAnotherThreadLoads()
+	{
+		ProtocolWrapper w = ProtocolTestData.Import();
+		// as a parse's end (GetPacketNr on its thread) and the list's paint (GetPacket, GetField) do
+		bool done = false;
+		System.Threading.Thread loader = new System.Threading.Thread(() => { for (uint i = 0; !done; i++) w.GetPacketNr(i % 7); });
+		loader.Start();
+		try
+		{
+			for (int n = 0; n < 20000; n++)
+			{
+				uint i = (uint)(n % 7);
+				DataTransport packet = w.GetPacket(i, 0);
+				Assert.Equal(100 + i, packet.PacketNr);
+				Assert.Equal(ProtocolTestData.Types[i], packet.Value);
+				Assert.Equal(ProtocolTestData.Types[i], w.GetField(i, 0, "Type"));
+			}
+		}
+		finally
+		{
+			done = true;
+			loader.Join();
+		}
+	}
+
+	[Fact]
 	public void SavedTraceOpensWithTheSamePacketsAllAndRange()
 	{
 		ProtocolWrapper w = ProtocolTestData.Import();

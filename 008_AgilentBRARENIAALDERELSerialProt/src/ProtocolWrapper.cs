@@ -380,6 +380,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				BinaryWriter indexFileWriter = new BinaryWriter(File.Create(filterIndexName));
 				for (uint i = firstIndex; i < PacketCount && i <= lastIndex; i++)
 				{
+					lock (StreamMutex)
 					if (LoadPacketByIndex(i))
 					{
 						indexFileWriter.Write(fs.Position);
@@ -1180,6 +1181,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		/// </returns>
 		public virtual DataTransport GetPacket(UInt32 packetIdx, int level)
 		{
+			lock (StreamMutex)
 			if (this.LoadPacketByIndex(packetIdx))
 				return this.ActiveProtocol.GetPacket(0);
 			DataTransport Temp = new DataTransport();
@@ -1271,6 +1273,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		/// </returns>
 		public virtual string GetError(UInt32 packetIdx, int level, string fieldName)
 		{			
+			lock (StreamMutex)
 			if (this.LoadPacketByIndex(packetIdx))
 				return this.ActiveProtocol.GetError(level, fieldName);
 
@@ -1314,6 +1317,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		/// </returns>
 		public virtual ProtocolInterface.Direction GetDirection(UInt32 packetIdx, int level)
 		{
+			lock (StreamMutex)
 			if (this.LoadPacketByIndex(packetIdx))
 				return this.ActiveProtocol.GetDirection();
 			return ProtocolInterface.Direction.DIR_BOTH;
@@ -1520,6 +1524,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		/// </returns>
 		public virtual string GetField(UInt32 packetIdx, int level, string fieldName)
 		{
+			lock (StreamMutex)
 			if (this.LoadPacketByIndex(packetIdx))
 			{
 				if (fieldName == "Line No")
@@ -1595,6 +1600,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		/// </returns>
 		public virtual string GetField(UInt32 packetIdx, UInt64 fieldID)
 		{
+			lock (StreamMutex)
 			if (this.LoadPacketByIndex(packetIdx))
 				return this.ActiveProtocol.GetField(fieldID);
 			// this is needed since otherwise some invalid packets will appear in the beginning
@@ -1619,6 +1625,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		/// </returns>
 		public virtual string GetField(UInt32 packetIdx, UInt64 fieldID, ProtocolInterface.DisplayTypes dt)
 		{
+			lock (StreamMutex)
 			if (this.LoadPacketByIndex(packetIdx))
 				return this.ActiveProtocol.GetField(fieldID, dt);
 			// this is needed since otherwise some invalid packets will appear in the beginning
@@ -1644,6 +1651,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		/// </returns>
 		public virtual int GetPacketType(UInt32 packetIdx, int level)
 		{
+			lock (StreamMutex)
 			if (this.LoadPacketByIndex(packetIdx))
 				return this.ActiveProtocol.GetPacketType(0);
 			return 0;
@@ -1860,6 +1868,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					ProcessFeedback(this, (byte)(idx * 255 / this.PacketCount));
 
 				// load the current packet
+				lock (StreamMutex)
 				if (this.LoadPacketByIndex(idx))
 				{
 					this.ActiveProtocol.Search(cond, 0);
@@ -1901,8 +1910,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		/// </returns>
 		public byte[] GetMask(UInt32 packetIdx)
 		{
-			this.LoadPacketByIndex(packetIdx);
-			return this.ActiveProtocol.GetMask(0, null);
+			lock (StreamMutex)
+			{
+				this.LoadPacketByIndex(packetIdx);
+				return this.ActiveProtocol.GetMask(0, null);
+			}
 		}
 
 		/// <summary>
@@ -1917,6 +1929,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		/// </returns>
 		public byte[] CreateBitStream(UInt32 packetIdx)
 		{
+			lock (StreamMutex)
 			if (this.LoadPacketByIndex(packetIdx))
 				return this.ActiveProtocol.CreateBitStream(0, null);
 			return new byte[0];
@@ -2025,6 +2038,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					UInt32 firstIndex = ranges[j];
 					UInt32 lastIndex = ranges[j + 1];
 					for (UInt32 i = firstIndex; i < PacketCount && i <= lastIndex; i++)
+					lock (StreamMutex)
 					{
 						// the bit-stream must be extended to the next 8-bit-boundary
 						byte[] tempStream = CreateBitStream((uint)i);
@@ -2883,6 +2897,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		/// </returns>
 		public UInt64 GetIDforFieldName(string fieldName, uint packetIdx, int level)
 		{
+			lock (StreamMutex)
 			if (LoadPacketByIndex(packetIdx))
 				return ActiveProtocol.GetIDforFieldName(fieldName, 0);
 			return UInt64.MaxValue;
@@ -2902,13 +2917,16 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		public UInt32 GetIndexForPacketNr(Int64 packetNr)
 		{
-			LoadPacketByNr(packetNr);
-
-			return LoadedPacketIdx;
+			lock (StreamMutex)
+			{
+				LoadPacketByNr(packetNr);
+				return LoadedPacketIdx;
+			}
 		}
 
 		public Int64 GetPacketNr(UInt32 packetIdx)
 		{
+			lock (StreamMutex)
 			if (LoadPacketByIndex(packetIdx))
 				return ActiveProtocol.PacketNr;
 
@@ -3413,8 +3431,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 						next = Marker;
 				if (next.Time != double.MaxValue)
 				{
-					LoadPacketByTime((long)next.Time);
-					return LoadedPacketIdx;
+					lock (StreamMutex)
+					{
+						LoadPacketByTime((long)next.Time);
+						return LoadedPacketIdx;
+					}
 				}
 			}
 			catch (FormatException){}
@@ -3435,8 +3456,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 							next = Marker;
 					if (next.Time != double.MinValue)
 					{
-						LoadPacketByTime((long)next.Time);
-						return LoadedPacketIdx;
+						lock (StreamMutex)
+						{
+							LoadPacketByTime((long)next.Time);
+							return LoadedPacketIdx;
+						}
 					}
 				}
 			}
