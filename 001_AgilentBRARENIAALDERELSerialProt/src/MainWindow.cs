@@ -899,6 +899,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		private void TriggerStateChangedHandler(int portHandle, string state)
 		{
+			if (this.InvokeRequired)
+			{
+				this.BeginInvoke(new AnalyzerCOMWrapper.TriggerSequencerStateChangedEventHandler(TriggerStateChangedHandler), new object[] {portHandle, state});
+				return;
+			}
 			TriggerStatePanel.Text = "TriggerSequencer: " + state;
 		}
 
@@ -1815,6 +1820,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		public void ProcessProtocolFeedback(object sender, byte percent)
 		{
+			if (this.InvokeRequired)
+			{
+				this.BeginInvoke(ParsingProgressFeedbackHandler, new object[] {sender, percent});
+				return;
+			}
 			this.ParsingProgressBar.Value=percent;
 		}
 		private void ParsingCancelEvent(object sender, System.EventArgs e)

@@ -185,6 +185,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			InvalidateTimer = new System.Timers.Timer(1000);
 			InvalidateTimer.AutoReset = false;
+			InvalidateTimer.SynchronizingObject = this;
 			InvalidateTimer.Stop();
 			InvalidateTimer.Elapsed+=new System.Timers.ElapsedEventHandler(InvalidateTimer_Elapsed);
 			PacketViewerScrollEventHandler = new System.Windows.Forms.ScrollEventHandler(this.PacketViewer_VScroll);
@@ -1076,6 +1077,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		private void ParsingCompleteHandler(Object sender, System.EventArgs e)
 		{
+			if (this.InvokeRequired)
+			{
+				this.BeginInvoke(new ProtocolWrapper.ParsingCompleteEventHandler(ParsingCompleteHandler), new object[]{ sender, e });
+				return;
+			}
 			NumberOfPackets = Wrapper.NumberOfPackets(Layer);
 			VScrollBar.Minimum = 0;
 			if ( this.InvokeRequired )
@@ -1087,6 +1093,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		private void NumberOfPacketsChangedHandler(System.Object sender, int layer, uint numberOfPackets, long firstPacket)
 		{
+			if (this.InvokeRequired)
+			{
+				this.BeginInvoke(new ProtocolWrapper.NumberOfPacketsChangedHandler(NumberOfPacketsChangedHandler), new object[]{ sender, layer, numberOfPackets, firstPacket });
+				return;
+			}
 			if (Layer == layer)
 			{
 				NumberOfPackets = numberOfPackets;

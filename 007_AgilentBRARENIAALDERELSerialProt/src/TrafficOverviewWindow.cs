@@ -31,6 +31,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			// AutoReset stays at its default, so once started the timer keeps re-checking the
 			// enable state every 500 ms.
 			EnableTimer = new System.Timers.Timer(500);
+			EnableTimer.SynchronizingObject = this;
 			EnableTimer.Elapsed+=new ElapsedEventHandler(EnableTimer_Elapsed);
 			GlobalDisable = false;
 			this.StatisticDataChangedHandler = new ProtocolWrapper.StatisticDataChangedEventHandler(this.DataChanged);
