@@ -259,6 +259,7 @@ public class MainWindowTests : IDisposable
 				Menu("menuStop").PerformClick();
 				WaitFor("menuStart");
 				AssertListed();
+				Assert.Equal("C1: 7, C2: 0", ((Control)Get("CounterStatusPanel")).Text);
 			}
 			Menu("menuClose").PerformClick();
 			Assert.Equal(0u, Wrapper.NumberOfPackets(0));

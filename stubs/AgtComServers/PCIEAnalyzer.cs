@@ -198,7 +198,7 @@ namespace AgtComServers
 		public void AddPacket(int portHandle, uint status, byte link, long timestamp, uint xmitTime, byte[] payload)
 		{
 			Port port = PortOf(portHandle);
-			int percent;
+			int percent, counter;
 			lock (port)
 			{
 				MemoryStream record = new MemoryStream(23 + payload.Length);
@@ -212,10 +212,11 @@ namespace AgtComServers
 				writer.Write(payload);
 				port.TraceMemory.Add(record.ToArray());
 				port.TraceBytes += payload.Length;
-				port.Counter1++;
+				counter = ++port.Counter1;
 				percent = port.PercentFull;
 			}
 			RaiseStatus(portHandle, EPCIEAnalyzerStatus.PCIE_ANALYZER_PERCENT_FULL, percent);
+			RaiseStatus(portHandle, EPCIEAnalyzerStatus.PCIE_ANALYZER_COUNTER1, counter);
 		}
 
 		/// <summary>Packet numbers in the trace memory: first, and one past the last.</summary>
