@@ -277,10 +277,11 @@ public class MainWindowTests : IDisposable
 
 	private void WaitFor(string menu)
 	{
-		for (int i = 0; i < 300 && !Menu(menu).Enabled; i++)
+		// messages handled as they come, as the program's own loop does while a parse runs
+		for (int i = 0; i < 3000 && !Menu(menu).Enabled; i++)
 		{
 			Application.DoEvents();
-			System.Threading.Thread.Sleep(50);
+			System.Threading.Thread.Sleep(5);
 		}
 		Assert.True(Menu(menu).Enabled, menu);
 	}
@@ -290,6 +291,8 @@ public class MainWindowTests : IDisposable
 		Assert.Equal((uint)ProtocolTestData.Types.Length, Wrapper.NumberOfPackets(0));
 		for (uint i = 0; i < ProtocolTestData.Types.Length; i++)
 			Assert.Equal(ProtocolTestData.Types[i], Wrapper.GetField(i, 0, "Type"));
+		// the Packet Decode pane shows the cursor's row 0, decoded once the parse is done
+		Assert.NotNull(Find<Control>((Control)((object[])Get("analyzerControls"))[2], ProtocolTestData.Types[0]));
 	}
 
 	[Fact]

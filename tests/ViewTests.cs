@@ -265,6 +265,31 @@ public class ViewTests
 			pane.Dock = DockStyle.Fill;
 			form.Controls.Add(pane);
 			form.Show();
+			// File, Open into an empty list: the views get the wrapper before the trace is loaded
+			string file = System.IO.Path.GetTempFileName();
+			w.Save(file, 0, w.NumberOfPackets(0));
+			ProtocolWrapper opened = ProtocolTestData.NewWrapper();
+			pane.SetWrapper(opened);
+			opened.Load(file);
+			Application.DoEvents();
+			Assert.Contains(Texts(pane), t => t.StartsWith("Memory Read 32b"));
+			Assert.Equal((w.CreateBitStream(0).Length + 7) / 8, Find<HexEditor>(pane).Data.Length);
+
+			// a quick filter takes the TLPs out: the row shown, now an Ack, is decoded anew, every
+			// row (a group's too) at its full height and below the one before it
+			opened.SetFilter(opened.GetStatistics().Child[0].FilterCond, ProtocolInterface.SearchArgumentLink.and, 0);
+			Application.DoEvents();
+			Assert.Contains(Texts(pane), t => t.StartsWith("Ack"));
+			Assert.DoesNotContain(Texts(pane), t => t.StartsWith("Memory Read 32b"));
+			int bottom = 0;
+			foreach (TallalorTreeViewNode node in Find<TallalorTreeView>(pane).Controls)
+			{
+				Assert.True(node.Height >= node.Content.Height && node.Top >= bottom, node.Height + " < " + node.Content.Height + " or " + node.Top + " < " + bottom);
+				bottom = node.Bottom;
+			}
+			opened.ResetFilter(0);
+			System.IO.File.Delete(file);
+
 			pane.SetWrapper(w);
 			pane.SendEvent(this, new AnalyzerControlEventArgs(EventType.SetCursorToPacketNr, w.GetPacketNr(1)));
 
@@ -276,13 +301,6 @@ public class ViewTests
 				texts.Add(c.Text.Trim());
 			Assert.Contains("Sequence Number:", texts);
 			Assert.Contains(texts, t => t.StartsWith("Completion with data"));
-
-			// a quick filter takes the TLPs out: the row shown, now an UpdateFC-P, is decoded anew
-			w.SetFilter(w.GetStatistics().Child[0].FilterCond, ProtocolInterface.SearchArgumentLink.and, 0);
-			Application.DoEvents();
-			Assert.Contains(Texts(pane), t => t.StartsWith("UpdateFC-P"));
-			Assert.DoesNotContain(Texts(pane), t => t.StartsWith("Completion with data"));
-			w.ResetFilter(0);
 
 			// fields hidden in the packet list's preferences reach the pane at once
 			PacketList list = new PacketList(w, 300);

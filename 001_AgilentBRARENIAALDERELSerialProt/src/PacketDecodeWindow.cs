@@ -22,6 +22,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		private ProtocolWrapper Wrapper;
 		private ProtocolWrapper.DataChangedEventHandler WrapperDataChangedHandler;
+		private ProtocolWrapper.ParsingCompleteEventHandler WrapperParsingCompleteHandler;
 		private int Layer;
 		/// <summary>
 		/// Index of the packet shown; uint.MaxValue while none is.
@@ -40,6 +41,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		public PacketDecodeWindow()
 		{
 			WrapperDataChangedHandler = new ProtocolWrapper.DataChangedEventHandler(Wrapper_DataChangedEvent);
+			WrapperParsingCompleteHandler = new ProtocolWrapper.ParsingCompleteEventHandler(Wrapper_ParsingCompleteEvent);
 			InitializeComponent();
 			SetColumns();
 		}
@@ -52,7 +54,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			if( disposing )
 			{
 				if (Wrapper != null)
+				{
 					Wrapper.DataChangedEvent -= WrapperDataChangedHandler;
+					Wrapper.ParsingCompleteEvent -= WrapperParsingCompleteHandler;
+				}
 				if(components != null)
 				{
 					components.Dispose();
@@ -221,7 +226,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		/// <summary>
 		/// An edited field changes the packet's bytes: the hex columns follow. A change of the whole
-		/// trace (a filter, its reset) decodes the row shown again.
+		/// trace (a filter, its reset, a load) decodes the row shown again, or with none shown row 0:
+		/// the cursor of a list that was empty stays there, and asked for its packet too early.
 		/// </summary>
 		private void Wrapper_DataChangedEvent(object sender, uint packetIdx)
 		{
@@ -230,10 +236,21 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				BeginInvoke(WrapperDataChangedHandler, new object[] {sender, packetIdx});
 				return;
 			}
-			if (packetIdx == uint.MaxValue)
+			if (packetIdx == uint.MaxValue && PacketIdx == uint.MaxValue && Wrapper.NumberOfPackets(Layer) > 0)
+				ShowPacket(0);
+			else if (packetIdx == uint.MaxValue)
 				Reparse();
 			else if (PacketIdx != uint.MaxValue && packetIdx == PacketIdx && PacketIdx < Wrapper.NumberOfPackets(Layer))
 				hexEditor.Data = decodeViewer.PacketData;
+		}
+
+		/// <summary>
+		/// The end of a parse (a capture, Reload) is a change of the whole trace: a row decoded while
+		/// the parse ran may not have been complete yet.
+		/// </summary>
+		private void Wrapper_ParsingCompleteEvent(object sender, EventArgs e)
+		{
+			Wrapper_DataChangedEvent(sender, uint.MaxValue);
 		}
 
 		#region AnalyzerControl
@@ -245,7 +262,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		public void SetWrapper(ProtocolWrapper wrapper)
 		{
 			if (Wrapper != null)
+			{
 				Wrapper.DataChangedEvent -= WrapperDataChangedHandler;
+				Wrapper.ParsingCompleteEvent -= WrapperParsingCompleteHandler;
+			}
 			Wrapper = wrapper;
 			PacketIdx = uint.MaxValue;
 			if (Wrapper == null)
@@ -254,6 +274,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				return;
 			}
 			Wrapper.DataChangedEvent += WrapperDataChangedHandler;
+			Wrapper.ParsingCompleteEvent += WrapperParsingCompleteHandler;
 			decodeViewer.Wrapper = Wrapper;
 			ShowPacket(0);
 		}

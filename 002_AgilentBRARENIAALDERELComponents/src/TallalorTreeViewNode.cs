@@ -232,7 +232,9 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 
 		/// <summary>
 		/// Makes the node as large as its control plus the indent. A docked control gets the size
-		/// it asks for.
+		/// it asks for. Resizing the node can make a table row lay itself out to another size
+		/// meanwhile (Mono may first report a row at the 1 pixel height it had when it joined):
+		/// the node is fitted again until the row keeps its size.
 		/// </summary>
 		private void fitToContent()
 		{
@@ -243,12 +245,17 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 			contentSizing = true;
 			try
 			{
-				Size size = content.Size;
-				if (content.Dock != DockStyle.None)
+				Size size;
+				do
 				{
-					size = content.PreferredSize;
+					size = content.Size;
+					if (content.Dock != DockStyle.None)
+					{
+						size = content.PreferredSize;
+					}
+					this.Size = new Size(Indent + size.Width, Math.Max(size.Height, BOX_SIZE + 2));
 				}
-				this.Size = new Size(Indent + size.Width, Math.Max(size.Height, BOX_SIZE + 2));
+				while (content.Dock == DockStyle.None && content.Size != size);
 			}
 			finally
 			{
