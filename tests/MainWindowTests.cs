@@ -292,7 +292,7 @@ public class MainWindowTests : IDisposable
 		for (uint i = 0; i < ProtocolTestData.Types.Length; i++)
 			Assert.Equal(ProtocolTestData.Types[i], Wrapper.GetField(i, 0, "Type"));
 		// the Packet Decode pane shows the cursor's row 0, decoded once the parse is done
-		Assert.NotNull(Find<Control>((Control)((object[])Get("analyzerControls"))[2], ProtocolTestData.Types[0]));
+		Assert.NotNull(Find<Control>(((AnalyzerControl[])Get("analyzerControls"))[2].GetControl(), ProtocolTestData.Types[0]));
 	}
 
 	[Fact]
