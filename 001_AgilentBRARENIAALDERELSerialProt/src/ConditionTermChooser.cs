@@ -263,6 +263,15 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				}
 				// nv_CounterValue is disposed explicitly in addition to the designer container.
 				this.nv_CounterValue.Dispose();
+				this.triggerSequencer.AllConditionTermsChangedEvent -= new EventHandler(this.triggerSequencer_AllConditionTermsChanged);
+				if(term is PatternTerm)
+				{
+					((PatternTerm)term).DirectionChanged -= new EventHandler(PatternTerm_DirectionChanged);
+				}
+				else if(term is CounterTerm)
+				{
+					((CounterTerm)term).CountChanged -= new EventHandler(CounterTerm_CountChanged);
+				}
 			}
 			base.Dispose( disposing );
 		}
