@@ -106,8 +106,12 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         protected override void Dispose(bool disposing)
         {
             if (disposing)
+            {
                 if (components != null)
                     components.Dispose();
+                if (triggerSequencer != null)
+                    triggerSequencer.AllConditionTermsChangedEvent -= new EventHandler(triggerSequencer_AllConditionTermsChanged);
+            }
             
             base.Dispose(disposing);
         }
@@ -172,6 +176,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 						// flag characters and sets Changed. Changed is cleared again below.
 						cbDynPatternTarget.Checked = false;
 						patternTerm.DynamicPatternSource = null;
+						if (currentWrapper != null)
+							patternTerm.Data = PatternTerm.CreateStringFromProtocolWrapper(currentWrapper);
 					}
 				}
 				else
