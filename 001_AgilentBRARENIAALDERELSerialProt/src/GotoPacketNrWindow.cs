@@ -153,9 +153,13 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             }
             get
             {
-                // long.Parse throws on empty or non-numeric text, so the box must hold digits when
-                // this is read.
-                return long.Parse(PacketNrBox.Text);
+                // The typed text is read directly: the box may not have taken it into Value yet.
+                // An empty or non-numeric entry keeps the box's value, and a number outside the
+                // packet range is clamped to it.
+                long packetNr;
+                if (!long.TryParse(PacketNrBox.Text, out packetNr))
+                    return (long)PacketNrBox.Value;
+                return (long)Math.Min(Math.Max(packetNr, PacketNrBox.Minimum), PacketNrBox.Maximum);
             }
         }
     } //end class GotoPacketNrWindow
