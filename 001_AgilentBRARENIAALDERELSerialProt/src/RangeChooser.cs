@@ -223,8 +223,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		private void toBox_Leave( object sender, System.EventArgs e )
 		{
-            // A blank or unparsable entry is clamped up to minPacket, not maxPacket.
-            long to = long.MinValue;
+            // A blank or unparsable entry stays at long.MaxValue, so the clamp below turns it into
+            // maxPacket.
+            long to = long.MaxValue;
 			try
 			{
 				to = long.Parse( this.toBox.Text );
@@ -257,7 +258,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			get
 			{
-				// Falls back to minPacket while the text does not parse.
+				// Falls back to minPacket while the text does not parse. A number typed outside
+				// the range and confirmed before the box is left is clamped here.
 				long from = this.minPacket;
 				try
 				{
@@ -265,7 +267,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				}
 				catch( System.Exception )
 				{}
-				return from;
+				return Math.Min( Math.Max( from, this.minPacket ), this.maxPacket );
 			}
 		}
 
@@ -280,7 +282,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				}
 				catch( System.Exception )
 				{}
-				return to;
+				return Math.Min( Math.Max( to, this.minPacket ), this.maxPacket );
 			}
 		}
 
