@@ -35,6 +35,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			catch (System.Exception) {
 				this.lDescription.Text = "Error: CounterTerm \"" + tv.ConditionName + "\" does not exist!";
 				this.nudValue.Enabled = false;
+				this.term = null;
 			}
 		}
 
