@@ -1001,6 +1001,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite {
 						if(!b_generateElements)
 						{
 							State s = triggerSequencer.GetState( stateName.getText() );
+							if( s == null )
+								throw new antlr.SemanticException("Target State " + stateName.getText() + " undefined!");
 							elseTransition = new Transition(triggerSequencer, "ELSE", currentState, s);
 							elseTransition.ShowConditionTerm( false );
 							foreach( string action in actions )
