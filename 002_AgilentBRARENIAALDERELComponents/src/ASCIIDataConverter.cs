@@ -228,7 +228,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 				{
 					// The raw byte goes straight to a char, so non-printable bytes are copied
 					// as-is rather than as '.'.
-					copyStr += (char)this.data[i];
+					copyStr += (char)this.data[i - this.offset];
 				}
 			}
 			System.Windows.Forms.Clipboard.SetDataObject(copyStr, true);
