@@ -111,9 +111,8 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 						if (found)
 						{
 							byte aByte = data[lineItem.ByteNumbers[0] - this.offset];
-							// Alternates only on items that match, and a matched item is handled
-							// once for each later byteNumbers entry. The high/low choice therefore
-							// depends on the order of the calls, not on where the item sits.
+							// Alternates only on items that match; both nibbles of a byte match
+							// together, so the high/low choice follows where the item sits.
 							if (firstNibble)
 							{
 								lineItem.Value = GlobalFunctions.HexDigitToBinaryString[(aByte&0xF0)>>4];
@@ -124,6 +123,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 								lineItem.Value = GlobalFunctions.HexDigitToBinaryString[aByte&0x0F];
 								firstNibble = true;
 							}
+							break;
 						}
 					}
 				}
