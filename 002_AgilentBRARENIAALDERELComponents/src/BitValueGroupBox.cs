@@ -127,7 +127,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components {
 				return System.Convert.ToUInt32(BinMask,2);
 			}
 			set{
-				BinMask=NumericValueEditPanel.UINT32ToBin(value);
+				storeBinMask(NumericValueEditPanel.UINT32ToBin(value));
 			}
 		}
 		/// <summary>
@@ -139,7 +139,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components {
 				return System.Convert.ToUInt64(BinMask,2);
 			}
 			set{
-				BinMask=NumericValueEditPanel.ULONG64ToBin(value);
+				storeBinMask(NumericValueEditPanel.ULONG64ToBin(value));
 			}
 		}
 
@@ -180,20 +180,25 @@ namespace Agilent.BRARENIA.ALDEREL.Components {
 				}catch(Exception){
 					throw new FormatException("illegal format for a mask use 10101b or 0x1234");
 				}
-				// updateCheckBoxesMask indexes mask[i] for every checkbox, so the mask is sized to
-				// the bit count here.
-				binval = GlobalFunctions.SetToBitLength(binval , bitcb.Length);
-				// MaskChanged is raised only on a real change, but colours and menu checks are
-				// refreshed on every set.
-				if(_binmask.CompareTo(binval)!=0){
-					_binmask = binval;
-					if(MaskChanged!=null)MaskChanged(this,new System.EventArgs());
-				}
-
-				updateCheckBoxesMask();
-
- 
+				storeBinMask(binval);
 			}
+		}
+		/// <summary>
+		/// stores a mask that is already binary coded, independent of DisplayCoding
+		/// </summary>
+		private void storeBinMask(string binval)
+		{
+			// updateCheckBoxesMask indexes mask[i] for every checkbox, so the mask is sized to
+			// the bit count here.
+			binval = GlobalFunctions.SetToBitLength(binval , bitcb.Length);
+			// MaskChanged is raised only on a real change, but colours and menu checks are
+			// refreshed on every set.
+			if(_binmask.CompareTo(binval)!=0){
+				_binmask = binval;
+				if(MaskChanged!=null)MaskChanged(this,new System.EventArgs());
+			}
+
+			updateCheckBoxesMask();
 		}
 		#endregion
 		#region control inner stuff (dont change!)
@@ -308,10 +313,10 @@ namespace Agilent.BRARENIA.ALDEREL.Components {
 			for(int i = 0; i < mi_defaults.Length; i++) {
 				if(sender == mi_defaults[i]) {
 					char[] c = BinMask.ToCharArray();
-					// Menu item i maps to the mask character counted from the right. Setting
-					// BinMask refreshes the colours and may raise MaskChanged.
+					// Menu item i maps to the mask character counted from the right. Storing
+					// the mask refreshes the colours and may raise MaskChanged.
 					c[c.Length-1-i] = '0';
-					BinMask = new string(c);
+					storeBinMask(new string(c));
 				}
 			}
 		}
@@ -321,7 +326,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components {
 				if(sender==mi_rws[i]){
 					char[] c = BinMask.ToCharArray();
 					c[c.Length-1-i] = '1';
-					BinMask = new string(c);
+					storeBinMask(new string(c));
 				}
 			}
 		}
