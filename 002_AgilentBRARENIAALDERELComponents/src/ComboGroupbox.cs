@@ -54,9 +54,13 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 		public int SignificantBits{
 			get { return _significantbits;}
 			set {
-				// Only resizes the stored names; the drop-down items and SignificantBits itself
-				// are left as they were.
+				// Resizes the stored names, then rebuilds the drop-down items and SignificantBits;
+				// the same count leaves the names and the selection as they are.
+				if(value == this._significantbits) return;
 				stretchvalues(value);
+				updating = true;
+				initializeValues(this._values);
+				updating = false;
 			}
 		}
 		[Category("Appearance")]
