@@ -52,9 +52,9 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 			int numLines = (int)Math.Ceiling((float)this.data.Length/this.lineLength);
 			for (int i=0; i<numLines; i++)
 			{
-				// Label is offset + i*(lineLength/4). offset is added without dividing by 4 here,
-				// while the refresh below divides the whole byte number by 4.
-				String testStr = String.Format("{0:X4} {1:X4}", (((i * (this.lineLength/4)) + offset) >> 16),  (((i * (this.lineLength/4)) + offset) & 0xFFFF));
+				// Label is the line's first byte number divided by 4, the same as
+				// the refresh below.
+				String testStr = String.Format("{0:X4} {1:X4}", (((i * this.lineLength) + offset)/4 >> 16),  ((((i * this.lineLength) + offset)/4) & 0xFFFF));
 				// More data to process, so initialize another data set.
 				line = new ViewerLine();
 				// Convert the next byte as defined by this class.
