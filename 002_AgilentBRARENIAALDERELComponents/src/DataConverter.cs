@@ -152,14 +152,18 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 		/// </summary>
 		public virtual void CopyToClipBoard(ViewerLine.ViewerLineItem[] items)
 		{
-			// Item byte numbers are used directly as indexes into data, with no offset subtracted.
-			// Beyond the data, this throws.
+			// Item byte numbers are absolute, so the offset is subtracted to index into data.
+			// Byte numbers beyond the data are skipped.
 			ArrayList tmpList = new ArrayList();
 			foreach(ViewerLine.ViewerLineItem item in items)
 			{
 				foreach(int i in item.ByteNumbers)
 				{
-					tmpList.Add(this.data[i]);
+					int index = i - this.offset;
+					if (index >= 0 && index < this.data.Length)
+					{
+						tmpList.Add(this.data[index]);
+					}
 				}
 			}
 			// Passing true keeps the data on the clipboard after the application exits.
