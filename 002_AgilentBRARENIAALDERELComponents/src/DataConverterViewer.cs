@@ -233,6 +233,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 			{			
 				DataConverters[SelectedDC].convertData();
 				lineList = DataConverters[SelectedDC].ConvertedData;
+				checkCursorPos();
 				
 				// repaint the whole bounds
 				paintAllLines();
@@ -1241,6 +1242,11 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 		/// <returns>wether the key is to be handled by this callback or not</returns>
 		protected override bool ProcessDialogKey(Keys keyData)
 		{
+			// Without lines there is no cursor position to move or act on.
+			if (lineList.Count == 0)
+			{
+				return false;
+			}
 			switch( keyData )
 			{
 				case Keys.Up:
