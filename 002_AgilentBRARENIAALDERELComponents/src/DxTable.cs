@@ -96,13 +96,14 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 		public void Clear()
 		{
 			ColumnClear();
-			// Removing a row fires ControlRemovedHandler, which takes it out of rowList. Without
-			// that, this loop would never end.
+			// Removing a row fires ControlRemovedHandler, which takes it out of rowList. Rows that
+			// are no longer children of this table are taken out of rowList here directly.
 			while(rowList.Count > 0)
 			{
 				TallalorTableRow row = (TallalorTableRow)rowList[0];
 				this.Controls.Remove(row);
 				row.Dispose();
+				rowList.Remove(row);
 			}
 			rowList.Clear();
 			this.Controls.Clear();
@@ -234,6 +235,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 						this.Controls.Remove(row);
 					}
 					row.Dispose();
+					rowList.Remove(row);
 				}
 			}
 			base.Dispose( disposing );
