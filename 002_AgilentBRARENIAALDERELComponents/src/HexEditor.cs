@@ -305,6 +305,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 
 			//if theres only one viewer its size must change with the mainpanels size, otherwise it
 			//must not
+			if(viewers != null)
 			foreach(BaseViewer viewer in viewers)
 			{
 				if(viewer is DataConverterViewer)
@@ -386,6 +387,8 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 				maxOffset = 0;
 			if(lineOffset > maxOffset)
 				lineOffset = maxOffset;
+			if(lineOffset < 0)
+				lineOffset = 0;
 			// When all the data fits into the visible lines it is passed as it is and no scroll
 			// bar is needed. Otherwise only the visible window of lineLength * displayableLines
 			// bytes is copied.
