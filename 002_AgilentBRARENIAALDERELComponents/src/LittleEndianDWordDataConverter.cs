@@ -68,15 +68,20 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 						viewerLine = new ViewerLine();
 					}
                     // Each item covers four bytes starting at i, read with the little-endian flag
-                    // (false), so a buffer whose length is not a multiple of four has a last item
-                    // that reaches past the end of data.
+                    // (false); when fewer than four bytes remain, the missing bytes read as zeros
+                    // and the last item numbers only the bytes that exist.
                     uint temp = GlobalFunctions.ByteArrayToDWord(data, i, false);
 					string strVal = String.Format("{0:X8}", temp);
 
 					lineItem = new ViewerLine.ViewerLineItem(strVal);
 					// ByteNumbers hold absolute positions (index plus offset); subtract offset
 					// before indexing data. For example, offset 16 and i 4 give 20, 21, 22, 23.
-					lineItem.ByteNumbers = new int[] {i + offset, i + 1 + offset, i + 2 + offset, i + 3 + offset};
+					int[] byteNumbers = new int[Math.Min(4, data.Length - i)];
+					for (int b = 0; b < byteNumbers.Length; b++)
+					{
+						byteNumbers[b] = i + b + offset;
+					}
+					lineItem.ByteNumbers = byteNumbers;
 					viewerLine.AddItem(lineItem);
 					byteCounter += 4;
 				}
@@ -159,9 +164,9 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 
 					byte[] newByteVals = 
                         GlobalFunctions.DWordToByteArray(Convert.ToUInt32(new string(newStrChars), 16), false);
-					// The rebuilt word is written back over all four bytes starting at the item's
+					// The rebuilt word is written back over the item's bytes starting at its
 					// first byte, again in little-endian order.
-					Array.Copy(newByteVals, 0, data, vli.ByteNumbers[0] - offset, newByteVals.Length);
+					Array.Copy(newByteVals, 0, data, vli.ByteNumbers[0] - offset, vli.ByteNumbers.Length);
 
 					fireDataChangedEvent(vli.ByteNumbers);
 				}
@@ -190,9 +195,9 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 		{
 			ViewerLine.ViewerLineItem vli = 
 				((ViewerLine)convertedData[lineNumber]).ItemList[itemNumber];
-			// Two hex chars per byte, counted from the start of the displayed string. Chars past
-			// the item's last byte map to its last byte.
-			int index = charNumber / 2;
+			// Two hex chars per byte, most significant first, so char 0 falls in the word's fourth
+			// byte. Chars past the item's last byte map to its last byte.
+			int index = 3 - charNumber / 2;
 			if (index >= vli.ByteNumbers.Length)
 			{
 				return vli.ByteNumbers[vli.ByteNumbers.Length - 1];
