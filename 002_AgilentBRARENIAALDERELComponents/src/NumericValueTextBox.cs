@@ -240,6 +240,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components
                     }
                 case (int)Keys.Back:   // BACK key handling
                     {
+                        pressedenter = false;
                         int sstart = SelectionStart;
                         if (sstart > 0)
                         {
@@ -340,6 +341,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components
             //check if character is displayed dialog key
             if (validchars.IndexOf(charCode) != -1)
             {
+                pressedenter = false;
                 //get character pos
                 int pos = SelectionStart;
                 //get new value as char array
@@ -356,6 +358,11 @@ namespace Agilent.BRARENIA.ALDEREL.Components
                         if ((Value.IndexOf('X') != -1) || (Value.IndexOf('Y') != -1) || (Value.IndexOf('$') != -1))
                         {
                             valuecharchange = new char[] { charCode };
+                        }
+                        if (GlobalFunctions.DecStringToBinaryString(new string(valuecharchange)).Length > _significantBits)
+                        {
+                            Sound.PlayExclamation();
+                            return true;
                         }
                     }
                     //set value
@@ -1038,7 +1045,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 								// leading digit may cover fewer than four bits: with 10
 								// significant bits, digit 0 starts at -2 and so covers bits 0..1,
 								// and digit 1 covers bits 2..5.
-								int hexpos = i * 4 - significantBits % 4;
+								int hexpos = i * 4 - (4 - significantBits % 4) % 4;
 								int datamaskcount = 0;
 								int normalmaskcount = 0;
 								int count = 4;
