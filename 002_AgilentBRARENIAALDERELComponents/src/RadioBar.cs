@@ -62,14 +62,14 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				// Wraps the handler in a new delegate, so a later remove of the same method still
+				// Stores the handler itself, so a later remove of the same method still
 				// matches by target and method.
-				s+=new System.EventHandler(value);
+				s+=value;
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				s-=new System.EventHandler(value);
+				s-=value;
 			}
 		}
 
@@ -644,12 +644,12 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 				[MethodImpl(MethodImplOptions.Synchronized)]
 				add
 				{
-					t+=new System.EventHandler(value);
+					t+=value;
 				}
 				[MethodImpl(MethodImplOptions.Synchronized)]
 				remove
 				{
-					t-=new System.EventHandler(value);
+					t-=value;
 				}
 			}
 			#endregion
