@@ -91,6 +91,11 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 
 		protected override void Dispose( bool disposing )
 		{
+			if (disposing && this.offScreenImage != null)
+			{
+				this.offScreenImage.Dispose();
+				this.offScreenImage = null;
+			}
 
 			base.Dispose( disposing );
 		}
@@ -132,8 +137,8 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 					int columnWidth = colInfo.ColumnWidth;
 					int columnLength = colInfo.Description.Length;
 					// Each header cell is a raised 3D box, with its title inset by headerInset.
-					ControlPaint.DrawBorder3D(tmpG, screenPos.X, this.Location.Y, columnWidth, this.Height, Border3DStyle.Raised, Border3DSide.All);
-					tmpG.DrawString(colInfo.Description, this.Font, strBrush, (float)(screenPos.X + this.headerInset), (float)(this.Location.Y + this.headerInset), StringFormat.GenericTypographic);
+					ControlPaint.DrawBorder3D(tmpG, screenPos.X, 0, columnWidth, this.Height, Border3DStyle.Raised, Border3DSide.All);
+					tmpG.DrawString(colInfo.Description, this.Font, strBrush, (float)(screenPos.X + this.headerInset), (float)(this.headerInset), StringFormat.GenericTypographic);
 					// Ends up as the right edge of the last column, so the leftover area to the
 					// right can be filled.
 					nextPosition = screenPos.X + columnWidth;
@@ -143,7 +148,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 				{
 					// Fills the space past the last column with an empty raised cell, so the
 					// header reaches across the full width.
-					ControlPaint.DrawBorder3D(tmpG, nextPosition, this.Location.Y, this.Width - nextPosition, this.Height, Border3DStyle.Raised, Border3DSide.All);
+					ControlPaint.DrawBorder3D(tmpG, nextPosition, 0, this.Width - nextPosition, this.Height, Border3DStyle.Raised, Border3DSide.All);
 				}
 			}
 			finally
@@ -296,6 +301,10 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 			{
 				// A new buffer matching the control size on every resize. A failed allocation (for
 				// example a zero size) leaves it null, and painting and layout then do nothing.
+				if (this.offScreenImage != null)
+				{
+					this.offScreenImage.Dispose();
+				}
 				this.offScreenImage = new Bitmap(this.Size.Width, this.Size.Height);
 			}
 			catch (Exception)
