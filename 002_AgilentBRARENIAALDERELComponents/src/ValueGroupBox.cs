@@ -82,12 +82,12 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				u+=new System.EventHandler(value);
+				u+=value;
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				u-=new System.EventHandler(value);
+				u-=value;
 			}
 		}
 
@@ -100,12 +100,12 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				v+=new System.EventHandler(value);
+				v+=value;
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				v-=new System.EventHandler(value);
+				v-=value;
 			}
 		}
 		#endregion
@@ -223,7 +223,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 			}
 			set
 			{
-				BinMask=NumericValueEditPanel.UINT32ToBin(value);
+				storeBinMask(NumericValueEditPanel.UINT32ToBin(value));
 			}
 		}
 
@@ -238,7 +238,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 			}
 			set
 			{
-				BinMask=NumericValueEditPanel.ULONG64ToBin(value);
+				storeBinMask(NumericValueEditPanel.ULONG64ToBin(value));
 			}
 		}
 
@@ -283,19 +283,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 					throw new FormatException("illegal format for a mask use 10101b or 0x1234");
 				}
 
-				// The stored mask always has exactly SignificantBits characters, so it can be
-				// compared as text with SetMask and UnsetMask.
-				s=GlobalFunctions.SetToBitLength(s, SignificantBits);
-
-				// MaskChanged is raised only on a real change; assigning the current mask again is
-				// silent.
-				if (_binmask.CompareTo(s)!=0)
-				{
-					_binmask=s;
-					updateMask();
-					if (v!=null)
-						v(this, new EventArgs());
-				}
+				storeBinMask(s);
 			}
 		}
 		/// <summary>
@@ -495,7 +483,28 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 		/// <param name="e"></param>
 		private void mi_rw_click(object sender, System.EventArgs e)
 		{
-			BinMask=SetMask;
+			storeBinMask(SetMask);
+		}
+
+		/// <summary>
+		/// stores a mask that is already binary coded, independent of DisplayCoding
+		/// </summary>
+		/// <param name="s">binary string of '0' or '1'</param>
+		private void storeBinMask(string s)
+		{
+			// The stored mask always has exactly SignificantBits characters, so it can be
+			// compared as text with SetMask and UnsetMask.
+			s=GlobalFunctions.SetToBitLength(s, SignificantBits);
+
+			// MaskChanged is raised only on a real change; assigning the current mask again is
+			// silent.
+			if (_binmask.CompareTo(s)!=0)
+			{
+				_binmask=s;
+				updateMask();
+				if (v!=null)
+					v(this, new EventArgs());
+			}
 		}
 
 		/// <summary>
