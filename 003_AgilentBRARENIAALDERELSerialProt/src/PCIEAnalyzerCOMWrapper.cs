@@ -970,7 +970,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             {
                 return true;
             }
-            else if (errorCode == -2147220862)//0x80040202
+            else if (errorCode == -2147220990)//0x80040202
             {
                 return true;
             }
