@@ -93,13 +93,13 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
     //-----------------------------------------------------------------------
 	public void remove_TriggerOutStatusChanged(TriggerOutStatusChangedHandler removeDelegate)
 	{
-		// Precondition: at least one handler is currently added, or m_aUsedCookies is null.
+		// Does nothing when no handler is added, since m_aUsedCookies is then null.
 		lock (this) 
 		{
 			// count is taken once and never refreshed after RemoveAt. This holds only because the
 			// loop breaks right after a removal, so the stale count is never used to index the
 			// shorter list.
-			int count = m_aUsedCookies.Count ;
+			int count = (null == m_aUsedCookies) ? 0 : m_aUsedCookies.Count ;
 			for ( int i = 0 ;i< count ;i++)
 			{
 				SinkEntry helper = (SinkEntry)m_aUsedCookies[i] ;
@@ -126,8 +126,8 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 						System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint) ;
 						m_ConnectionPoint=null ;
 						// With both fields null, the next add_ call rebuilds them through
-						// CreateConnectionPoint. A remove_ call made in this state reads Count on
-						// a null list and throws NullReferenceException.
+						// CreateConnectionPoint. A remove_ call made in this state finds nothing
+						// and returns.
 						m_aUsedCookies=null ;
 					}
 					 
@@ -188,7 +188,7 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 		// list empties.
 		lock (this) 
 		{
-			int count = m_aUsedCookies.Count ;
+			int count = (null == m_aUsedCookies) ? 0 : m_aUsedCookies.Count ;
 			for ( int i = 0 ;i< count ;i++)
 			{
 				SinkEntry helper = (SinkEntry)m_aUsedCookies[i] ;
@@ -260,7 +260,7 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 		// kind.
 		lock (this) 
 		{
-			int count = m_aUsedCookies.Count ;
+			int count = (null == m_aUsedCookies) ? 0 : m_aUsedCookies.Count ;
 			for ( int i = 0 ;i< count ;i++)
 			{
 				SinkEntry helper = (SinkEntry)m_aUsedCookies[i] ;
@@ -332,7 +332,7 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 		// methods.
 		lock (this) 
 		{
-			int count = m_aUsedCookies.Count ;
+			int count = (null == m_aUsedCookies) ? 0 : m_aUsedCookies.Count ;
 			for ( int i = 0 ;i< count ;i++)
 			{
 				SinkEntry helper = (SinkEntry)m_aUsedCookies[i] ;
@@ -400,10 +400,10 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
     //-----------------------------------------------------------------------
 	public void remove_ExerciserChanged(ExerciserChangedHandler removeDelegate)
 	{
-		// Requires a handler to be added, since the list is null otherwise.
+		// Finds nothing when no handler is added, since the list is null then.
 		lock (this) 
 		{
-			int count = m_aUsedCookies.Count ;
+			int count = (null == m_aUsedCookies) ? 0 : m_aUsedCookies.Count ;
 			for ( int i = 0 ;i< count ;i++)
 			{
 				SinkEntry helper = (SinkEntry)m_aUsedCookies[i] ;
@@ -474,7 +474,7 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 		// The null test skips entries made for other event kinds.
 		lock (this) 
 		{
-			int count = m_aUsedCookies.Count ;
+			int count = (null == m_aUsedCookies) ? 0 : m_aUsedCookies.Count ;
 			for ( int i = 0 ;i< count ;i++)
 			{
 				SinkEntry helper = (SinkEntry)m_aUsedCookies[i] ;
@@ -545,7 +545,7 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 		// Unadvise runs after the entry leaves the list.
 		lock (this) 
 		{
-			int count = m_aUsedCookies.Count ;
+			int count = (null == m_aUsedCookies) ? 0 : m_aUsedCookies.Count ;
 			for ( int i = 0 ;i< count ;i++)
 			{
 				SinkEntry helper = (SinkEntry)m_aUsedCookies[i] ;
@@ -616,7 +616,7 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 		// Releases the connection point only when count was 1 before removal.
 		lock (this) 
 		{
-			int count = m_aUsedCookies.Count ;
+			int count = (null == m_aUsedCookies) ? 0 : m_aUsedCookies.Count ;
 			for ( int i = 0 ;i< count ;i++)
 			{
 				SinkEntry helper = (SinkEntry)m_aUsedCookies[i] ;
@@ -687,7 +687,7 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 		// Removes one matching entry and stops.
 		lock (this) 
 		{
-			int count = m_aUsedCookies.Count ;
+			int count = (null == m_aUsedCookies) ? 0 : m_aUsedCookies.Count ;
 			for ( int i = 0 ;i< count ;i++)
 			{
 				SinkEntry helper = (SinkEntry)m_aUsedCookies[i] ;
@@ -760,7 +760,7 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 		// other remove_ methods.
 		lock (this) 
 		{
-			int count = m_aUsedCookies.Count ;
+			int count = (null == m_aUsedCookies) ? 0 : m_aUsedCookies.Count ;
 			for ( int i = 0 ;i< count ;i++)
 			{
 				SinkEntry helper = (SinkEntry)m_aUsedCookies[i] ;
@@ -811,8 +811,20 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
     //-----------------------------------------------------------------------
 	public void Dispose()
 	{
-		// This only suppresses finalization. Handlers still advised stay connected; the remove_
-		// methods are what unadvise them and release the connection point.
+		// Unadvises every handler still advised and releases the connection point.
+		lock (this)
+		{
+			if (null != m_ConnectionPoint)
+			{
+				foreach (SinkEntry helper in m_aUsedCookies)
+				{
+					m_ConnectionPoint.Unadvise(helper.m_dwCookie) ;
+				}
+				System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint) ;
+				m_ConnectionPoint=null ;
+				m_aUsedCookies=null ;
+			}
+		}
 		System.GC.SuppressFinalize(this) ;
 		return ;
 	}
@@ -893,11 +905,11 @@ internal sealed class TrigSeqEventSink : IAnalyzer,IDisposable
     //-----------------------------------------------------------------------
 	public void remove_TrigSeqChanged(TrigSeqValueHandler removeDelegate)
 	{
-		// Precondition: a handler is currently added. Removes only the first match and releases
+		// Does nothing when no handler is added. Removes only the first match and releases
 		// the connection point when the list empties.
 		lock (this) 
 		{
-			int count = m_aUsedCookies.Count ;
+			int count = (null == m_aUsedCookies) ? 0 : m_aUsedCookies.Count ;
 			for ( int i = 0 ;i< count ;i++)
 			{
 				// A list item of any other type would make this cast throw InvalidCastException.
@@ -970,7 +982,7 @@ internal sealed class TrigSeqEventSink : IAnalyzer,IDisposable
 		// the end.
 		lock (this) 
 		{
-			int count = m_aUsedCookies.Count ;
+			int count = (null == m_aUsedCookies) ? 0 : m_aUsedCookies.Count ;
 			for ( int i = 0 ;i< count ;i++)
 			{
 				SequenceSinkEntry helper = (SequenceSinkEntry)m_aUsedCookies[i] ;
@@ -1041,7 +1053,7 @@ internal sealed class TrigSeqEventSink : IAnalyzer,IDisposable
 		// The null test skips entries made for other event kinds.
 		lock (this) 
 		{
-			int count = m_aUsedCookies.Count ;
+			int count = (null == m_aUsedCookies) ? 0 : m_aUsedCookies.Count ;
 			for ( int i = 0 ;i< count ;i++)
 			{
 				SequenceSinkEntry helper = (SequenceSinkEntry)m_aUsedCookies[i] ;
@@ -1112,7 +1124,7 @@ internal sealed class TrigSeqEventSink : IAnalyzer,IDisposable
 		// Releases the connection point only when count was 1 before removal.
 		lock (this) 
 		{
-			int count = m_aUsedCookies.Count ;
+			int count = (null == m_aUsedCookies) ? 0 : m_aUsedCookies.Count ;
 			for ( int i = 0 ;i< count ;i++)
 			{
 				SequenceSinkEntry helper = (SequenceSinkEntry)m_aUsedCookies[i] ;
@@ -1163,8 +1175,20 @@ internal sealed class TrigSeqEventSink : IAnalyzer,IDisposable
     //-----------------------------------------------------------------------
 	public void Dispose()
 	{
-		// This only suppresses finalization. Advised handlers are released through the remove_
-		// methods.
+		// Unadvises every handler still advised and releases the connection point.
+		lock (this)
+		{
+			if (null != m_ConnectionPoint)
+			{
+				foreach (SequenceSinkEntry helper in m_aUsedCookies)
+				{
+					m_ConnectionPoint.Unadvise(helper.m_dwCookie) ;
+				}
+				System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint) ;
+				m_ConnectionPoint=null ;
+				m_aUsedCookies=null ;
+			}
+		}
 		System.GC.SuppressFinalize(this) ;
 		return ;
 	}
