@@ -44,7 +44,7 @@ internal sealed class ModuleStateNotifier : IModuleManagerEvents, IDisposable
 	{
 		lock (this)
 		{
-			int helper_count = m_aEventSinkHelpers.Count;
+			int helper_count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 			int helper_index = 0;
 			for (; helper_index < helper_count; helper_index ++)
 			{
@@ -87,7 +87,7 @@ internal sealed class ModuleStateNotifier : IModuleManagerEvents, IDisposable
 	{
 		lock (this)
 		{
-			int helper_count = m_aEventSinkHelpers.Count;
+			int helper_count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 			int helper_index = 0;
 			for (; helper_index < helper_count; helper_index ++)
 			{
@@ -116,6 +116,17 @@ internal sealed class ModuleStateNotifier : IModuleManagerEvents, IDisposable
 	#region IDisposable Members
 	public void Dispose()
 	{
+		lock (this)
+		{
+			if (m_ConnectionPoint != null)
+			{
+				foreach (StateEventRelay tmp in m_aEventSinkHelpers)
+					m_ConnectionPoint.Unadvise(tmp.NotificationCount);
+				Marshal.ReleaseComObject(m_ConnectionPoint);
+				m_ConnectionPoint = null;
+				m_aEventSinkHelpers = null;
+			}
+		}
 		GC.SuppressFinalize(this);
 	}
 	#endregion
