@@ -48,7 +48,7 @@ internal sealed class SessionEventNotifier : ISessionManagerEvents, IDisposable
 		{
 			// Matching uses delegate equality, so a different delegate instance wrapping the same
 			// target and method also matches.
-			int helper_count = m_aEventSinkHelpers.Count;
+			int helper_count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 			int helper_index = 0;
 			for (; helper_index < helper_count; helper_index ++)
 			{
@@ -99,7 +99,7 @@ internal sealed class SessionEventNotifier : ISessionManagerEvents, IDisposable
 	{
 		lock (this)
 		{
-			int helper_count = m_aEventSinkHelpers.Count;
+			int helper_count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 			int helper_index = 0;
 			for (; helper_index < helper_count; helper_index ++)
 			{
@@ -138,7 +138,7 @@ internal sealed class SessionEventNotifier : ISessionManagerEvents, IDisposable
 	{
 		lock (this)
 		{
-			int helper_count = m_aEventSinkHelpers.Count;
+			int helper_count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 			int helper_index = 0;
 			for (; helper_index < helper_count; helper_index ++)
 			{
@@ -179,7 +179,7 @@ internal sealed class SessionEventNotifier : ISessionManagerEvents, IDisposable
 	{
 		lock (this)
 		{
-			int helper_count = m_aEventSinkHelpers.Count;
+			int helper_count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 			int helper_index = 0;
 			for (; helper_index < helper_count; helper_index ++)
 			{
@@ -218,7 +218,7 @@ internal sealed class SessionEventNotifier : ISessionManagerEvents, IDisposable
 	{
 		lock (this)
 		{
-			int helper_count = m_aEventSinkHelpers.Count;
+			int helper_count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 			int helper_index = 0;
 			for (; helper_index < helper_count; helper_index ++)
 			{
@@ -257,7 +257,7 @@ internal sealed class SessionEventNotifier : ISessionManagerEvents, IDisposable
 	{
 		lock (this)
 		{
-			int helper_count = m_aEventSinkHelpers.Count;
+			int helper_count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 			int helper_index = 0;
 			for (; helper_index < helper_count; helper_index ++)
 			{
@@ -296,7 +296,7 @@ internal sealed class SessionEventNotifier : ISessionManagerEvents, IDisposable
 	{
 		lock (this)
 		{
-			int helper_count = m_aEventSinkHelpers.Count;
+			int helper_count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 			int helper_index = 0;
 			for (; helper_index < helper_count; helper_index ++)
 			{
@@ -325,6 +325,21 @@ internal sealed class SessionEventNotifier : ISessionManagerEvents, IDisposable
 	#region IDisposable Members
 	public void Dispose()
 	{
+		lock (this)
+		{
+			if (m_ConnectionPoint != null)
+			{
+				int helper_count = m_aEventSinkHelpers.Count;
+				for (int helper_index = 0; helper_index < helper_count; helper_index ++)
+				{
+					SessionEventHub tmp = (SessionEventHub) m_aEventSinkHelpers[helper_index];
+					m_ConnectionPoint.Unadvise(tmp.ConnectionTotal);
+				}
+				Marshal.ReleaseComObject(m_ConnectionPoint);
+				m_ConnectionPoint = null;
+				m_aEventSinkHelpers = null;
+			}
+		}
 		GC.SuppressFinalize(this);
 	}
 	#endregion
