@@ -61,7 +61,7 @@ internal sealed partial class ApplicationEventSink2 : IPortSelectorEvents, IDisp
         System.Threading.Monitor.Enter(this);
         try
         {
-            int length = al.Count;
+            int length = al == null ? 0 : al.Count;
             int i = 0;
             for (; i < length; i++)
             {
@@ -119,7 +119,7 @@ internal sealed partial class ApplicationEventSink2 : IPortSelectorEvents, IDisp
         System.Threading.Monitor.Enter(this);
         try
         {
-            int length = al.Count;
+            int length = al == null ? 0 : al.Count;
             int i = 0;
             for (; i < length; i++)
             {
@@ -176,7 +176,7 @@ internal sealed partial class ApplicationEventSink2 : IPortSelectorEvents, IDisp
         System.Threading.Monitor.Enter(this);
         try
         {
-            int length = al.Count;
+            int length = al == null ? 0 : al.Count;
             int i = 0;
             for (; i < length; i++)
             {
@@ -229,7 +229,7 @@ internal sealed partial class ApplicationEventSink2 : IPortSelectorEvents, IDisp
         System.Threading.Monitor.Enter(this);
         try
         {
-            int length = al.Count;
+            int length = al == null ? 0 : al.Count;
             int i = 0;
             for (; i < length; i++)
             {
@@ -282,7 +282,7 @@ internal sealed partial class ApplicationEventSink2 : IPortSelectorEvents, IDisp
         System.Threading.Monitor.Enter(this);
         try
         {
-            int length = al.Count;
+            int length = al == null ? 0 : al.Count;
             int i = 0;
             for (; i < length; i++)
             {
@@ -313,12 +313,29 @@ internal sealed partial class ApplicationEventSink2 : IPortSelectorEvents, IDisp
         icpc = (UCOMIConnectionPointContainer)container;
     }
     /// <summary>
-    /// Runs the finalization path now, then suppresses the finalizer so the GC does not run it a
-    /// second time.
+    /// Unadvises all sinks and releases the connection point now, then suppresses the finalizer
+    /// so the GC does not run it.
     /// </summary>
     public void Dispose()
     {
-        this.Finalize();
+        System.Threading.Monitor.Enter(this);
+        try
+        {
+            if (icp != null)
+            {
+                for (int i = 0; i < al.Count; i++)
+                {
+                    icp.Unadvise(((ApplicationEventSink)al[i]).State);
+                }
+                Marshal.ReleaseComObject(icp);
+                icp = null;
+                al = null;
+            }
+        }
+        finally
+        {
+            System.Threading.Monitor.Exit(this);
+        }
         GC.SuppressFinalize(this);
     }
 }
