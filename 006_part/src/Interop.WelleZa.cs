@@ -96,8 +96,20 @@ internal sealed class ConnectionPointSink : ConnectionSinkBase, IDisposable
 
     public void Dispose()
     {
-        // Only finalization is suppressed; the connection point and the advised sinks stay in
-        // place.
+        // Unadvises every sink still advised and releases the connection point.
+        lock (this)
+        {
+            if (this.connectionPoint != null)
+            {
+                foreach (SessionClosedSink sink in this.connectionCookies)
+                {
+                    this.connectionPoint.Unadvise(sink.Cookie);
+                }
+                Marshal.ReleaseComObject(this.connectionPoint);
+                this.connectionPoint = null;
+                this.connectionCookies = null;
+            }
+        }
         GC.SuppressFinalize(this);
     }
 
@@ -156,6 +168,10 @@ internal sealed class ConnectionPointSink : ConnectionSinkBase, IDisposable
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove
         {
+            if (this.connectionCookies == null)
+            {
+                return;
+            }
             // The count is captured before removal, so a value of 1 means the list is now empty.
             int count = this.connectionCookies.Count;
             for (int i = 0; i < count; i++)
