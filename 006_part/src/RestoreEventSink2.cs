@@ -54,7 +54,7 @@ internal sealed partial class RestoreEventSink2 : RestoreEvents, IDisposable
         System.Threading.Monitor.Enter(this);
         try
         {
-            int length = al.Count;
+            int length = al == null ? 0 : al.Count;
             int i = 0;
             for (; i < length; i++)
             {
@@ -111,7 +111,7 @@ internal sealed partial class RestoreEventSink2 : RestoreEvents, IDisposable
         System.Threading.Monitor.Enter(this);
         try
         {
-            int length = al.Count;
+            int length = al == null ? 0 : al.Count;
             int i = 0;
             for (; i < length; i++)
             {
@@ -143,7 +143,24 @@ internal sealed partial class RestoreEventSink2 : RestoreEvents, IDisposable
     }
     public void Dispose()
     {
-        this.Finalize();
+        System.Threading.Monitor.Enter(this);
+        try
+        {
+            if (icp != null)
+            {
+                for (int i = 0; i < al.Count; i++)
+                {
+                    icp.Unadvise(((RestoreEventSink)al[i]).Status);
+                }
+                Marshal.ReleaseComObject(icp);
+                icp = null;
+                al = null;
+            }
+        }
+        finally
+        {
+            System.Threading.Monitor.Exit(this);
+        }
         GC.SuppressFinalize(this);
     }
 }
