@@ -52,7 +52,7 @@ internal sealed partial class TestEventSink : ITestControllerCallbacks, IDisposa
         System.Threading.Monitor.Enter(this);
         try
         {
-            int length = al.Count;
+            int length = al == null ? 0 : al.Count;
             int i = 0;
             for (; i < length; i++)
             {
@@ -109,7 +109,7 @@ internal sealed partial class TestEventSink : ITestControllerCallbacks, IDisposa
         System.Threading.Monitor.Enter(this);
         try
         {
-            int length = al.Count;
+            int length = al == null ? 0 : al.Count;
             int i = 0;
             for (; i < length; i++)
             {
@@ -162,7 +162,7 @@ internal sealed partial class TestEventSink : ITestControllerCallbacks, IDisposa
         System.Threading.Monitor.Enter(this);
         try
         {
-            int length = al.Count;
+            int length = al == null ? 0 : al.Count;
             int i = 0;
             for (; i < length; i++)
             {
@@ -194,11 +194,33 @@ internal sealed partial class TestEventSink : ITestControllerCallbacks, IDisposa
         icpc = (UCOMIConnectionPointContainer)container;
     }
     /// <summary>
-    /// Runs the finalization path at once and suppresses the later finalizer call.
+    /// Unadvises all sinks and releases the connection point at once, and suppresses the later finalizer call.
     /// </summary>
     public void Dispose()
     {
-        this.Finalize();
+        releaseSinks();
         GC.SuppressFinalize(this);
+    }
+
+    private void releaseSinks()
+    {
+        System.Threading.Monitor.Enter(this);
+        try
+        {
+            if (icp != null)
+            {
+                foreach (TestControllerSink sink in al)
+                {
+                    icp.Unadvise(sink.Interval);
+                }
+                Marshal.ReleaseComObject(icp);
+                icp = null;
+                al = null;
+            }
+        }
+        finally
+        {
+            System.Threading.Monitor.Exit(this);
+        }
     }
 }
