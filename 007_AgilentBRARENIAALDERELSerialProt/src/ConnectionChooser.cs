@@ -27,10 +27,12 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		private SESSION_TYPES sessionType;
         private ArrayList FoundSessionsType = new ArrayList();
         private ArrayList FoundSessionsNumbers = new ArrayList();
+        private ArrayList FoundSessionsText = new ArrayList();
         public enum OnlineTypes { Offline, Existing, New };
 		public enum SESSION_REQUESTOR {PCIEAnalyzer, PCIEExerciser}; // Recognised session requestors
 		private SESSION_REQUESTOR SessionRequestor;
 		String SubThreadErrors; // Used to pass errors out of child thread
+		String SubThreadServerName; // Server name read on the UI thread for the child thread
 		private Thread ChildThread;
 
 		private System.Windows.Forms.GroupBox groupBox1;
@@ -412,14 +414,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			Int32 NumSessions = 0;
 			Array FoundSessions = null;
 
-			this.AcceptButton = StartButton;
-
-			if(ServerNameBox.Text == "")
-			{
-				ServerNameBox.Text = "localhost";
-			}
-
-			TaldeTec.AgtSessionManager SessionMgr = CreateCOMObjects.GetSessionManager(ServerNameBox.Text);
+			TaldeTec.AgtSessionManager SessionMgr = CreateCOMObjects.GetSessionManager(SubThreadServerName);
 			if(SessionMgr != null)
 			{
 				SESSION_TYPES[] SessionTypes = null;
@@ -436,7 +431,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 						break;
 				}
 
-				SessionList.Items.Clear();
+				this.FoundSessionsText.Clear();
 				this.FoundSessionsType.Clear();
 				this.FoundSessionsNumbers.Clear();
 
@@ -476,11 +471,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 									// Each entry reads as the number, the user type string and the
 									// ports, e.g. "3(PCIE Analyzer)(1/0,1/1)".
-									SessionList.Items.Add(Number.ToString() + "(" + this.SessionTypeToUserString(type) + ")(" + String.Join(",", PortList) + ")");
+									this.FoundSessionsText.Add(Number.ToString() + "(" + this.SessionTypeToUserString(type) + ")(" + String.Join(",", PortList) + ")");
 								}
 								else
 								{
-									SessionList.Items.Add(Number.ToString() + "(" + this.SessionTypeToUserString(type) + ")(No ports)");
+									this.FoundSessionsText.Add(Number.ToString() + "(" + this.SessionTypeToUserString(type) + ")(No ports)");
 								}
 								// These two lists stay parallel to SessionList.Items, so list
 								// index i maps to FoundSessionsNumbers[i] and
@@ -494,25 +489,6 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					}
 				}
 
-				if(this.FoundSessionsNumbers.Count > 0)
-				{
-					// Selecting the first item raises SelectedIndexChanged, which fills
-					// sessionNumber and sessionType.
-					SessionList.SelectedIndex = 0;
-					StartButton.Enabled = true;
-					this.AcceptButton = StartButton;
-				}
-				else
-				{
-					// If connecting to existing session establish server is running but has no sessions from us
-					if(this.ConnectExisting.Checked == true)
-					{
-						StartButton.Enabled = false;
-						// In Existing mode with nothing listed, Enter re-runs the fetch instead of
-						// pressing a disabled Start.
-						this.AcceptButton = this.button1;
-					}
-				}
 				// A null SubThreadErrors tells the waiting UI thread that the fetch succeeded; any
 				// text is shown to the user as an error.
 				SubThreadErrors = null;
@@ -524,6 +500,55 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		}
 
 		/// <summary>
+		/// Default and read the server name - run on the UI thread
+		/// </summary>
+		private void PrepareServerName()
+		{
+			if(ServerNameBox.Text == "")
+			{
+				ServerNameBox.Text = "localhost";
+			}
+			SubThreadServerName = ServerNameBox.Text;
+		}
+
+		/// <summary>
+		/// Prepare the form for a session list fetch - run on the UI thread
+		/// </summary>
+		private void PrepareSessionList()
+		{
+			this.AcceptButton = StartButton;
+			PrepareServerName();
+		}
+
+		/// <summary>
+		/// Show the fetched session list - run on the UI thread
+		/// </summary>
+		private void ShowSessionList()
+		{
+			SessionList.Items.Clear();
+			SessionList.Items.AddRange(this.FoundSessionsText.ToArray());
+			if(this.FoundSessionsNumbers.Count > 0)
+			{
+				// Selecting the first item raises SelectedIndexChanged, which fills
+				// sessionNumber and sessionType.
+				SessionList.SelectedIndex = 0;
+				StartButton.Enabled = true;
+				this.AcceptButton = StartButton;
+			}
+			else
+			{
+				// If connecting to existing session establish server is running but has no sessions from us
+				if(this.ConnectExisting.Checked == true)
+				{
+					StartButton.Enabled = false;
+					// In Existing mode with nothing listed, Enter re-runs the fetch instead of
+					// pressing a disabled Start.
+					this.AcceptButton = this.button1;
+				}
+			}
+		}
+
+		/// <summary>
 		/// User selected pressed the "Get session list button"
 		/// </summary>
 		private void GetSessionListButton_Click(object sender, EventArgs e)
@@ -531,6 +556,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			// Show dialog telling user we are searching
 			ProgressForm ProgressForm1 = new ProgressForm(this, "Getting list of open sessions from " + this.ServerNameBox.Text, false, true);
 			ProgressForm1.Show();
+			PrepareSessionList();
 			ChildThread = new System.Threading.Thread(new ThreadStart(GetSessionList) );
 
 			ChildThread.Name = "Get session list thread";
@@ -561,6 +587,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				System.Windows.Forms.MessageBox.Show(System.Windows.Forms.Form.ActiveForm, SubThreadErrors, "Error getting session list");
 				// After an error, Enter retries the session list.
 				this.AcceptButton = this.button1;
+			}
+			else
+			{
+				ShowSessionList();
 			}
 		}
 
@@ -605,6 +635,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 				// Start child thread to connect to server
 				SubThreadErrors = null;
+				// An empty server name means localhost, as for the session list.
+				PrepareServerName();
 				ChildThread = new System.Threading.Thread(new ThreadStart(ConnectToServer) );
 				ChildThread.Name = "Connect to server thread";
 				ChildThread.Start();
@@ -644,13 +676,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		/// </summary>
 		private void ConnectToServer()
 		{
-			// An empty server name means localhost, as in GetSessionList.
-			if(ServerNameBox.Text == "")
-			{
-				ServerNameBox.Text = "localhost";
-			}
-
-			TaldeTec.AgtSessionManager SessionMgr = CreateCOMObjects.GetSessionManager(ServerNameBox.Text);
+			TaldeTec.AgtSessionManager SessionMgr = CreateCOMObjects.GetSessionManager(SubThreadServerName);
 			if(SessionMgr != null)
 			{
 				try
