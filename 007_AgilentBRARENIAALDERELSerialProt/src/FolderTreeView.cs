@@ -106,8 +106,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				oldCursor = Form.ActiveForm.Cursor;
 				Form.ActiveForm.Cursor = Cursors.WaitCursor;
 			}
-			// Any listing error, such as an unreadable folder, ends the fill silently and leaves
-			// the node partly filled.
+			// A listing error of this folder, such as an unreadable folder, ends the fill silently
+			// and leaves the node partly filled; an unreadable subfolder is shown without
+			// subfolders.
 			try
 			{
 				//get directories in this node, if they don't exist, fill them
@@ -141,7 +142,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 						System.IO.DirectoryInfo subDir = new System.IO.DirectoryInfo(node.FullPath);
 						if (subDir.Exists)
 						{
-							foreach (System.IO.DirectoryInfo dir in subDir.GetDirectories())
+							foreach (System.IO.DirectoryInfo dir in listSubDirs(subDir))
 							{
 								try
 								{
@@ -164,6 +165,18 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			finally
 			{
 				if (Form.ActiveForm != null) Form.ActiveForm.Cursor = oldCursor;
+			}
+		}
+
+		private static System.IO.DirectoryInfo[] listSubDirs(System.IO.DirectoryInfo dir)
+		{
+			try
+			{
+				return dir.GetDirectories();
+			}
+			catch (Exception)
+			{
+				return new System.IO.DirectoryInfo[0];
 			}
 		}
 
