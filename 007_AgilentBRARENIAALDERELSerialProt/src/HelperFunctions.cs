@@ -81,7 +81,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			RegistryKey key = null;
 			try
 			{
-				key = Registry.LocalMachine.OpenSubKey(regkeyname, true);
+				key = Registry.LocalMachine.OpenSubKey(regkeyname, false);
 				if (key == null)
 				{
 					return UNKOWN_STRING;
@@ -106,7 +106,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			RegistryKey key = null;
 			try
 			{
-				key = Registry.LocalMachine.OpenSubKey(regkeyname, true);
+				key = Registry.LocalMachine.OpenSubKey(regkeyname, false);
 				if (key == null)
 				{
 					return UNKOWN_STRING;
@@ -143,7 +143,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				}
 				if (triggerTemplateDirectory == null)
 				{
-					key = Registry.LocalMachine.OpenSubKey(regkeyname, true);
+					key = Registry.LocalMachine.OpenSubKey(regkeyname, false);
 					if (key == null)
 					{
 						return null;
