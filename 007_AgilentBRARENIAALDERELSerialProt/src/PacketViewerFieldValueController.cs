@@ -260,6 +260,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                     {
                         b_FieldEditSet.Enabled = true;
                     }
+                    this.Enabled = true;
 
                 }
                 catch (System.NullReferenceException)
@@ -272,7 +273,6 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             }
             finally
             {
-                this.Enabled = true;
                 this.ignoreSelectedIndexChangedEvents = false;
                 ResumeLayout(false);
             }
@@ -363,14 +363,16 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                         dir = ProtocolInterface.Direction.DIR_DOWNSTREAM;
                     }
 
+                    // SetDirection raises DataChangedEvent, which loads the direction again into a
+                    // new currentEditField, so the loaded value is compared before the write.
+                    bool changed = currentEditField.Value != cb_Direction.SelectedItem.ToString();
                     currentWrapper.SetDirection(
                         currentEditField.PacketNr,
                         1,
                         dir);
                     // The direction is written even when it is unchanged. Listeners are told only
                     // when the selection differs from the value loaded at click time.
-                    if ((currentEditField.Value != cb_Direction.SelectedItem.ToString())
-                        && (directionValueChanged != null))
+                    if (changed && (directionValueChanged != null))
                     {
                         directionValueChanged(this, new DirectionValueChangedArgs(currentEditField.PacketNr));
                         // Reloads the direction so that currentEditField.Value holds the new
@@ -608,12 +610,19 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		public void wrapper_DataChangedEventHandler(Object sender, uint packetIdx)
 		{
 			// Refreshes only for the attached wrapper, and only while a field is open. It reloads
-			// the last clicked position.
+			// the open direction, or else the last clicked position.
 			if (sender == this.currentWrapper &&
 				this.Enabled)
 			{
-				// refresh the field values
-				this.packetviewer_FieldClicked(this, this.fieldposition);
+				if (this.currentEditField != null && this.currentEditField.isDirection)
+				{
+					this.packetViewer_DirectionClickHandler(this, this.currentEditField.PacketNr);
+				}
+				else
+				{
+					// refresh the field values
+					this.packetviewer_FieldClicked(this, this.fieldposition);
+				}
 			}
 		}
 		#endregion
