@@ -140,6 +140,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		public void SetWrapper(ProtocolWrapper wrapper)
 		{
+			if(this.Wrapper != null)
+			{
+				this.Wrapper.DataChangedEvent-=new ProtocolWrapper.DataChangedEventHandler(this.DataChangedEventHandler);
+				this.Wrapper.ParsingCompleteEvent-=new ProtocolWrapper.ParsingCompleteEventHandler(this.ParsingCompleteEvent);
+			}
 			this.Wrapper = wrapper;
 			this.vScrollBar1.Minimum = 0;
 			this.vScrollBar1.Value = 0;
@@ -217,6 +222,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			else
 			{
 				hScrollBar1.Height = 0;
+				if(hScrollBar1.Value != 0)
+				{
+					hScrollBar1.Value = 0;
+					Invalidate();
+				}
 			}
 			vScrollBar1.Height = Height - hScrollBar1.Height;
 			// Undoes the scroll shift so the corner square between the bars is painted in client
@@ -255,8 +265,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		public event AnalyzerControlEventHandler AnalyzerControlEvent
 		{
-			add{v+=new AnalyzerControlEventHandler(value);}
-			remove{v-=new AnalyzerControlEventHandler(value);}
+			add{v+=value;}
+			remove{v-=value;}
 		}
 
 
