@@ -67,9 +67,13 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 				uint bigEndianDWord = GlobalFunctions.ByteArrayToDWord(this.data, i, true);
 				string dwordStr = String.Format("{0:X8}", bigEndianDWord);
 				lineItem = new ViewerLine.ViewerLineItem(dwordStr);
-				// Each item lists all four of its byte numbers, so a partial refresh of any one of
-				// them redraws the whole DWord.
-				lineItem.ByteNumbers = new int[]{i + this.offset, i + this.offset + 1, i + this.offset + 2, i + this.offset + 3};
+				// Each item lists the byte numbers of its bytes that exist, so a partial refresh of
+				// any one of them redraws the whole DWord.
+				lineItem.ByteNumbers = new int[Math.Min(4, this.data.Length - i)];
+				for (int b=0; b<lineItem.ByteNumbers.Length; b++)
+				{
+					lineItem.ByteNumbers[b] = i + this.offset + b;
+				}
 				line.AddItem(lineItem);
 				lineCount = lineCount + 4;
 			}
@@ -155,9 +159,9 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 				// so a single keystroke rewrites all four bytes.
 				calcedStrAsCharArray[charNumber] = c;
 				byte[] dWordAsBytes = GlobalFunctions.DWordToByteArray(Convert.ToUInt32(new string(calcedStrAsCharArray), 16), true);
-				// Writes back four bytes starting at the item's first byte, and reports all four
-				// as changed.
-				Array.Copy(dWordAsBytes, 0, this.data, lineItem.ByteNumbers[0] - this.offset, dWordAsBytes.Length);
+				// Writes back the item's bytes starting at its first byte, and reports them as
+				// changed.
+				Array.Copy(dWordAsBytes, 0, this.data, lineItem.ByteNumbers[0] - this.offset, lineItem.ByteNumbers.Length);
 				this.fireDataChangedEvent(lineItem.ByteNumbers);
 			}
 			catch(Exception)
