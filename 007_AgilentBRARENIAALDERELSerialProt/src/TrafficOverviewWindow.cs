@@ -63,8 +63,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		private Agilent.BRARENIA.ALDEREL.Components.TallalorTreeView agtTreeView1;
 		public event AnalyzerControlEventHandler AnalyzerControlEvent
 		{
-			add {u+=new AnalyzerControlEventHandler(value);}
-			remove {u-=new AnalyzerControlEventHandler(value);}
+			add {u+=value;}
+			remove {u-=value;}
 		}
 
 		/// <summary> 
@@ -432,7 +432,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		}
 
 		/// <summary>
-		/// Removing these two handlers before adding them keeps repeated calls with the same
+		/// Removing the handlers before adding them keeps repeated calls with the same
 		/// wrapper from subscribing twice. The tree is built from the wrapper before the Wrapper
 		/// field is set.
 		/// </summary>
@@ -444,6 +444,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			wrapper.FilteringCompleteEvent+=this.FilteringCompleteEventHandler;
 			SubDingsInst(wrapper, this.InnerTree);
 			Wrapper = wrapper;
+			wrapper.ParsingCompleteEvent-=new ProtocolWrapper.ParsingCompleteEventHandler(this.wrapper_ParsingStateChanged);
+			wrapper.ParsingBeginEvent-=new ProtocolWrapper.ParsingBeginEventHandler(this.wrapper_ParsingStateChanged);
+			wrapper.FilteringBeginEvent-=new ProtocolWrapper.FilteringBeginEventHandler(this.wrapper_FilteringBeginEvent);
 			wrapper.ParsingCompleteEvent+=new ProtocolWrapper.ParsingCompleteEventHandler(this.wrapper_ParsingStateChanged);
 			wrapper.ParsingBeginEvent+=new ProtocolWrapper.ParsingBeginEventHandler(this.wrapper_ParsingStateChanged);
 			wrapper.FilteringBeginEvent+=new ProtocolWrapper.FilteringBeginEventHandler(this.wrapper_FilteringBeginEvent);
