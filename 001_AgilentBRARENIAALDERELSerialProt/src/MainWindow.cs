@@ -735,7 +735,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			char [] stringSeparators = new char[1]{'.'};
 			stringParts = hostversnotused.Split(stringSeparators);
 			ulong I0 = (((ulong.Parse(stringParts[0])) << 48) | ((ulong.Parse(stringParts[1])) << 32) | ((ulong.Parse(stringParts[2])) << 16) | (ulong.Parse(stringParts[3])));
-			RegistryKey rk_RouterTester = Registry.LocalMachine.OpenSubKey("Software\\Agilent\\RouterTester", true);
+			RegistryKey rk_RouterTester = Registry.LocalMachine.OpenSubKey("Software\\Agilent\\RouterTester", false);
 			string version_RouterTester = rk_RouterTester.GetValue("Version").ToString();
 			DetectedFrameworkVersion_Client = version_RouterTester;
 			string client = version_RouterTester;
