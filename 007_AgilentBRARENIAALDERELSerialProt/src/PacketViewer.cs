@@ -593,6 +593,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			if (wrapper != null)
 			{
+				if (Wrapper != null)
+				{
+					Wrapper.DataChangedEvent-=new ProtocolWrapper.DataChangedEventHandler(this.DataChangedEventHandler);
+					Wrapper.MarkerChangedEvent -= new ProtocolWrapper.MarkerChangedEventHandler(Wrapper_MarkerChangedEvent);
+					Wrapper.ParsingCompleteEvent-=new ProtocolWrapper.ParsingCompleteEventHandler(this.ParsingCompleteHandler);
+					Wrapper.NumberOfPacketsChanged-=new ProtocolWrapper.NumberOfPacketsChangedHandler(this.NumberOfPacketsChangedHandler);
+					Wrapper.NewProtocolUsedEvent-=new ProtocolWrapper.NewProtocolUsedEventHandler(this.NewProtocolEvent);
+				}
 				NumberOfPackets = wrapper.NumberOfPackets(Layer);
 				wrapper.DataChangedEvent+=new ProtocolWrapper.DataChangedEventHandler(this.DataChangedEventHandler);
 				selectedPackets = new System.Collections.ArrayList();
