@@ -184,6 +184,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                     actionItemChooser.Dispose();
                 }
                 _actionList.Clear();
+                if (triggerSequencer != null)
+                    triggerSequencer.AllStatesChangedEvent -= new System.EventHandler(triggerSequencer_AllStatesChangedEvent);
             }
             base.Dispose(disposing);
         }
