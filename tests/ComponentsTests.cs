@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using Agilent.BRARENIA.ALDEREL.Components;
 using Xunit;
@@ -18,6 +19,11 @@ public class ComponentsTests
 				s += (s.Length > 0 ? " " : "") + item.Value;
 		}
 		return s;
+	}
+
+	static bool Key(Control viewer, Keys key)
+	{
+		return (bool)typeof(DataConverterViewer).GetMethod("ProcessDialogKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(viewer, new object[] { key });
 	}
 
 	[Fact]
@@ -43,12 +49,57 @@ public class ComponentsTests
 			Assert.StartsWith("0100 0001 0100 0010", Shown(editor.Viewers[1]));
 			Assert.EndsWith("1111 1110 | 0111 1010", Shown(editor.Viewers[1]));
 			Assert.Equal("0000 0000 | 0000 0008", Shown(editor.Viewers[2]));
+
+			// data shorter than a page: the last position is still the first line
+			editor.GotoLastPos();
+			Assert.Equal("0000 0000 | 0000 0008", Shown(editor.Viewers[2]));
+			// the cursor's line is gone from shorter, then from empty data
+			editor.Data = new byte[64];
+			for (int i = 0; i < 5; i++)
+				Key(editor.Viewers[1], Keys.Down);
+			editor.Data = new byte[8];
+			Assert.True(Key(editor.Viewers[1], Keys.Down));
+			editor.Data = new byte[0];
+			Assert.False(Key(editor.Viewers[1], Keys.Down));
 		}
+	}
+
+	static ViewerLine.ViewerLineItem[] FirstLine(DataConverter converter, byte[] data, int offset)
+	{
+		converter.Data = data;
+		converter.LineLength = 8;
+		converter.Offset = offset;
+		converter.convertData();
+		return ((ViewerLine)converter.ConvertedData[0]).ItemList;
+	}
+
+	[Fact]
+	public void ConvertersCopyAScrolledViewAndEditAShortLastWord()
+	{
+		// a view scrolled down two lines starts at byte 16
+		ASCIIDataConverter ascii = new ASCIIDataConverter();
+		ascii.CopyToClipBoard(FirstLine(ascii, new byte[] { 0x41, 0x42 }, 16));
+		Assert.Equal("AB", Clipboard.GetDataObject().GetData(typeof(string)));
+		HexDataConverter hex = new HexDataConverter();
+		hex.CopyToClipBoard(FirstLine(hex, new byte[] { 0x41, 0x42 }, 16));
+
+		// five bytes: the second word holds one byte
+		LittleEndianDWordDataConverter little = new LittleEndianDWordDataConverter();
+		FirstLine(little, new byte[] { 1, 2, 3, 4, 5 }, 0);
+		Assert.Equal(3, little.GetByteNumber(0, 0, 0));	// the first digit is the word's last byte
+		Assert.True(little.HandleChar('A', 0, 1, 7));
+		Assert.Equal(0x0A, little.Data[4]);
+		BigEndianDWordDataConverter big = new BigEndianDWordDataConverter();
+		FirstLine(big, new byte[] { 1, 2, 3, 4, 5 }, 0);
+		Assert.True(big.HandleChar('A', 0, 1, 0));
+		Assert.Equal(0xA5, big.Data[4]);
 	}
 
 	class Box : NumericValueTextBox
 	{
 		public bool Type(char c) { return ProcessDialogChar(c); }
+		public bool Key(Keys k) { return ProcessDialogKey(k); }
+		public void LeaveBox() { OnLeave(EventArgs.Empty); }
 	}
 
 	[Fact]
@@ -77,6 +128,23 @@ public class ComponentsTests
 		Assert.Equal("111111111111", box.Value);
 		Assert.True(box.Type('0'));
 		Assert.Equal("011111111111", box.Value);
+
+		// a decimal digit typed over another must keep the number within the bits
+		box.DisplayCoding = NUMERIC_VALUE_TEXTBOX_CODING.DEC;
+		box.Value = "4095";
+		box.SelectionStart = 0;
+		Assert.True(box.Type('9'));
+		Assert.Equal("4095", box.Value);
+
+		// an edit after Enter is still taken when the box is left
+		int changes = 0;
+		box.ValueChanged += delegate { changes++; };
+		box.Key(Keys.Enter);
+		int afterEnter = changes;
+		box.SelectionStart = 0;
+		box.Type('1');
+		box.LeaveBox();
+		Assert.Equal(afterEnter + 1, changes);
 	}
 
 	[Fact]
@@ -97,6 +165,12 @@ public class ComponentsTests
 		box.Value = "7";	// a plain decimal clears the masks
 		box.DisplayCoding = NUMERIC_VALUE_TEXTBOX_CODING.BIN;
 		Assert.Equal("0000000111", box.Value);
+
+		// 9 bits: the leading hex digit holds one bit
+		box.SignificantBits = 9;
+		box.Value = "1XXXX0101";
+		box.DisplayCoding = NUMERIC_VALUE_TEXTBOX_CODING.HEX;
+		Assert.Equal("1X5", box.Value);
 	}
 
 	static TallalorTableRow Row(string name, string count)

@@ -58,7 +58,7 @@ public class MainWindowTests : IDisposable
 	/// <summary>
 	/// Clicks a menu command; a modal dialog of type T it opens is answered with result.
 	/// </summary>
-	private T Click<T>(string menu, DialogResult result) where T : Form
+	private T Click<T>(string menu, DialogResult result, Action<T> before = null) where T : Form
 	{
 		T seen = null;
 		Timer timer = new Timer();
@@ -71,6 +71,8 @@ public class MainWindowTests : IDisposable
 			if (seen != null)
 			{
 				timer.Stop();
+				if (before != null)
+					before(seen);
 				seen.DialogResult = result;
 			}
 		};
@@ -171,6 +173,12 @@ public class MainWindowTests : IDisposable
 		Assert.Equal(2u, CurrentPacket);
 		// Go to Packet No opens at the cursor's packet number (the trace's run from 100)
 		Assert.Equal(102, Click<GotoPacketNrWindow>("menuPacketNo", DialogResult.Cancel).PacketNr);
+		// a number past the last packet, then a cleared box, each confirmed before the box checks it
+		Click<GotoPacketNrWindow>("menuPacketNo", DialogResult.OK, gp => Find<TextBox>(gp, null).Text = "900");
+		Assert.Equal(6u, CurrentPacket);
+		Click<GotoPacketNrWindow>("menuPacketNo", DialogResult.OK, gp => Find<TextBox>(gp, null).Text = "");
+		Assert.Equal(6u, CurrentPacket);
+		typeof(MainWindow).GetProperty("CurrentPacket", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Window, 2u);
 		Assert.True(Menu("menuDeleteMarker").Enabled);
 		Menu("menuDeleteMarker").PerformClick();
 		Assert.Equal(-1, Wrapper.MarkerGet(2));

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Collections;
+using System.Reflection;
+using System.Windows.Forms;
 using Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite;
 using Xunit;
 using static Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite.ProtocolInterface;
@@ -122,6 +124,17 @@ public class ProtocolTests
 		Assert.Equal(2, opened.GetStatistics().Child[0].Val);
 		File.Delete(all);
 		File.Delete(range);
+
+		// File, Save's range: a To box left empty means up to the last packet
+		using (RangeChooser chooser = new RangeChooser(w.GetFirstPacket(), w.GetLastPacket()))
+		{
+			BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+			((TextBox)typeof(RangeChooser).GetField("fromBox", flags).GetValue(chooser)).Text = "102";
+			((TextBox)typeof(RangeChooser).GetField("toBox", flags).GetValue(chooser)).Text = "";
+			typeof(RangeChooser).GetMethod("toBox_Leave", flags).Invoke(chooser, new object[] { null, EventArgs.Empty });
+			Assert.Equal(102, chooser.FromPacket);
+			Assert.Equal(106, chooser.ToPacket);
+		}
 	}
 
 	[Fact]

@@ -89,6 +89,17 @@ public class TriggerParserTests
 			Dump(parser.getAST(), parser.getTokenNames()));
 	}
 
+	[Fact]
+	public void ElseToAnUndefinedStateIsRefusedAsIfIs()
+	{
+		TriggerSequencerParser parser = Parse(new TriggerSequencerLexer(new StringReader(
+			"TSVersion \"1\"\nState \"S1\" { IF \"True\" THEN () GOTO \"S1\" ELSE GOTO \"Nope\" }\nENTRY \"S1\"")));
+		TriggerSequencerTreeParser walker = new TriggerSequencerTreeParser();
+		walker.TriggerSequencer = new TriggerSequencer();
+		walker.generateElements(parser.getAST());
+		Assert.Equal("Target State Nope undefined!", Assert.Throws<SemanticException>(() => walker.generateRelations(parser.getAST())).Message);
+	}
+
 	[Theory]
 	[InlineData("TSVersion \"1\"\nState \"S1\" {\n IF \"A\" THEN GOTO \"S1\"\n}\nENTRY \"S1\"", "line 4:1: expecting \"ELSE\", found '}'")]
 	[InlineData("TSVersion \"1\"\nState \"S1\" { IF THEN GOTO \"S1\" ELSE GOTO \"S1\" }\nENTRY \"S1\"", "line 2:17: unexpected token: THEN")]

@@ -215,6 +215,13 @@ public class TriggerSequencerTests : IDisposable
 			Assert.Contains("CounterTerm \"Counter1\" { C1 >= 77; }", saved);
 			Assert.DoesNotContain("TemplateVariable", saved);
 		}
+
+		// a count above the field's maximum is left as it is when the wizard finishes
+		TriggerSequencer large = new TriggerSequencer();
+		((CounterTerm)large.GetConditionTerm("Counter1")).Count = 100000;
+		using (TriggerSequencerTemplateWizardCounterPanel panel = new TriggerSequencerTemplateWizardCounterPanel(new TriggerSequencerTreeParser.TemplateVariable("Counter", "Number of writes", "Counter1"), large))
+			panel.ApplyValue();
+		Assert.Equal(100000u, ((CounterTerm)large.GetConditionTerm("Counter1")).Count);
 	}
 
 	[Fact]
