@@ -26,10 +26,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 	public class MainWindow : System.Windows.Forms.Form
 	{
 		#region private members
-		public static string DetectedFrameworkVersion_Controller = "Unknown";
-		public static string DetectedFrameworkVersion_Client = "Unknown";
-		public static string DetectedFPGA0Version = "Unknown";
-		public static string DetectedFPGA1Version = "Unknown";
+		public static string DetectedFrameworkVersion_Controller = UNKNOWN_STRING;
+		public static string DetectedFrameworkVersion_Client = UNKNOWN_STRING;
+		public static string DetectedFPGA0Version = UNKNOWN_STRING;
+		public static string DetectedFPGA1Version = UNKNOWN_STRING;
 		public const string UNKNOWN_STRING = "Unknown";
 		private const string RequiredFrameworkVersion = "2.0.3.1";
 		private MainWindow.InnerFilterTreeStruct InnerFilterTree;
@@ -477,12 +477,12 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			analyzerControls[2]=new PacketDecodeWindow();
 
 
-			((System.Windows.Forms.Control)(PacketViewer)analyzerControls[0]).AllowDrop = true;
-			((System.Windows.Forms.Control)(PacketViewer)analyzerControls[0]).MouseDown += new System.Windows.Forms.MouseEventHandler(this.packetviewer_MouseDown);
-			((System.Windows.Forms.Control)(PacketViewer)analyzerControls[0]).MouseMove += new System.Windows.Forms.MouseEventHandler(this.packetviewer_MouseMove);
-			((System.Windows.Forms.Control)(PacketViewer)analyzerControls[0]).MouseUp += new System.Windows.Forms.MouseEventHandler(this.packetviewer_MouseUp);
-			((System.Windows.Forms.Control)(PacketViewer)analyzerControls[0]).DragEnter += new System.Windows.Forms.DragEventHandler(this.packetviewer_DragEnter);
-			((System.Windows.Forms.Control)(PacketViewer)analyzerControls[0]).DragOver += new System.Windows.Forms.DragEventHandler(this.packetviewer_DragOver);
+			((PacketViewer)analyzerControls[0]).AllowDrop = true;
+			((PacketViewer)analyzerControls[0]).MouseDown += new System.Windows.Forms.MouseEventHandler(this.packetviewer_MouseDown);
+			((PacketViewer)analyzerControls[0]).MouseMove += new System.Windows.Forms.MouseEventHandler(this.packetviewer_MouseMove);
+			((PacketViewer)analyzerControls[0]).MouseUp += new System.Windows.Forms.MouseEventHandler(this.packetviewer_MouseUp);
+			((PacketViewer)analyzerControls[0]).DragEnter += new System.Windows.Forms.DragEventHandler(this.packetviewer_DragEnter);
+			((PacketViewer)analyzerControls[0]).DragOver += new System.Windows.Forms.DragEventHandler(this.packetviewer_DragOver);
 
 			foreach (AnalyzerControl c in analyzerControls)
 			{
@@ -666,13 +666,13 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			if (indexes.Length == 0) return null;
 			// The export call takes index pairs, so each selected packet becomes the range [i, i].
 			// Example: {4, 9} becomes {4, 4, 9, 9}.
-			uint[] blubb = new uint[indexes.Length*2];
+			uint[] packetRanges = new uint[indexes.Length*2];
 			for(int i = 0; i<indexes.Length; ++i)
 			{
-				blubb[2*i] = indexes[i];
-				blubb[2*i + 1] = indexes[i];
+				packetRanges[2*i] = indexes[i];
+				packetRanges[2*i + 1] = indexes[i];
 			}
-			return Wrapper.ExportToString(blubb);
+			return Wrapper.ExportToString(packetRanges);
 		}
 
 		private int Mouse_Down_X = -1;
@@ -730,31 +730,31 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			hostManager.GetVersion(out hostver);
 			DetectedFrameworkVersion_Controller = hostver;
 			if (Marshal.IsComObject(hostManager)) Marshal.ReleaseComObject(hostManager);
-			string hostversnotused = DetectedFrameworkVersion_Controller;
+			string controllerVersion = DetectedFrameworkVersion_Controller;
 			string [] stringParts;
 			char [] stringSeparators = new char[1]{'.'};
-			stringParts = hostversnotused.Split(stringSeparators);
-			ulong I0 = (((ulong.Parse(stringParts[0])) << 48) | ((ulong.Parse(stringParts[1])) << 32) | ((ulong.Parse(stringParts[2])) << 16) | (ulong.Parse(stringParts[3])));
+			stringParts = controllerVersion.Split(stringSeparators);
+			ulong controllerVersionNumber = (((ulong.Parse(stringParts[0])) << 48) | ((ulong.Parse(stringParts[1])) << 32) | ((ulong.Parse(stringParts[2])) << 16) | (ulong.Parse(stringParts[3])));
 			RegistryKey rk_RouterTester = Registry.LocalMachine.OpenSubKey("Software\\Agilent\\RouterTester", false);
 			string version_RouterTester = rk_RouterTester.GetValue("Version").ToString();
 			DetectedFrameworkVersion_Client = version_RouterTester;
 			string client = version_RouterTester;
 			stringSeparators = new char[1]{'.'};
 			stringParts = client.Split(stringSeparators);
-			ulong I1 = (((ulong.Parse(stringParts[0])) << 48) | ((ulong.Parse(stringParts[1])) << 32) | ((ulong.Parse(stringParts[2])) << 16) | (ulong.Parse(stringParts[3])));
+			ulong clientVersionNumber = (((ulong.Parse(stringParts[0])) << 48) | ((ulong.Parse(stringParts[1])) << 32) | ((ulong.Parse(stringParts[2])) << 16) | (ulong.Parse(stringParts[3])));
 			string Required = RequiredFrameworkVersion;
 			stringSeparators = new char[1]{'.'};
 			stringParts = Required.Split(stringSeparators);
-			ulong I2 = (((ulong.Parse(stringParts[0])) << 48) | ((ulong.Parse(stringParts[1])) << 32) | ((ulong.Parse(stringParts[2])) << 16) | (ulong.Parse(stringParts[3])));
+			ulong requiredVersionNumber = (((ulong.Parse(stringParts[0])) << 48) | ((ulong.Parse(stringParts[1])) << 32) | ((ulong.Parse(stringParts[2])) << 16) | (ulong.Parse(stringParts[3])));
 			// Both checks only warn; the connection continues even when a version is below the
 			// required one.
-			if (I0 < I2)
+			if (controllerVersionNumber < requiredVersionNumber)
 			{
-				System.Windows.Forms.MessageBox.Show(this,"The software version on the Controller PC is " + hostver + ". Please upgrade to 2.0.3.1 or higher.", "Wrong version", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
+				System.Windows.Forms.MessageBox.Show(this,"The software version on the Controller PC is " + hostver + ". Please upgrade to " + RequiredFrameworkVersion + " or higher.", "Wrong version", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
 			}
-			if (I1 < I2)
+			if (clientVersionNumber < requiredVersionNumber)
 			{
-				System.Windows.Forms.MessageBox.Show(this,"The software version on your local system is " + version_RouterTester + ". Please upgrade to 2.0.3.1 or higher.", "Wrong version", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
+				System.Windows.Forms.MessageBox.Show(this,"The software version on your local system is " + version_RouterTester + ". Please upgrade to " + RequiredFrameworkVersion + " or higher.", "Wrong version", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
 			}
 
 			TaldeTec.AgtSessionManager sessionManager=CreateCOMObjects.GetSessionManager(host);
@@ -1838,7 +1838,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			ParsingComplete(this, new System.EventArgs());
 		}
 
-        private delegate void blubb();
+        private delegate void ParsingCompleteInvoker();
 
 		private void ParsingCompleteRealHandlerTry()
 		{
@@ -1864,7 +1864,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			if (ParsingCancelButton.InvokeRequired)
 			{
-				ParsingCancelButton.Invoke(new MainWindow.blubb(this.ParsingCompleteRealHandlerTry));
+				ParsingCancelButton.Invoke(new MainWindow.ParsingCompleteInvoker(this.ParsingCompleteRealHandlerTry));
 			}
 			else
 			{
@@ -2079,7 +2079,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			}
 			else
 			{
-				if (((System.Windows.Forms.Control)FindWin).Visible)
+				if (FindWin.Visible)
 					System.Windows.Forms.MessageBox.Show(FindWin,"No more packets found matching search criterias","Not found", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				else System.Windows.Forms.MessageBox.Show(this,"No more packets found matching search criterias","Not found", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 
@@ -2522,12 +2522,12 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			gp.PacketNr = Wrapper.GetPacketNr(CurrentPacket);
 			if (gp.ShowDialog(Form.ActiveForm) == DialogResult.OK)
 			{
-				AnalyzerControlEventArgs abc = new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SetCursorToPacketNr, gp.PacketNr);
-				AnalyzerControlEventArgs xyz = new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SelectPackets, new long[]{gp.PacketNr});
+				AnalyzerControlEventArgs setCursorEvent = new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SetCursorToPacketNr, gp.PacketNr);
+				AnalyzerControlEventArgs selectPacketsEvent = new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SelectPackets, new long[]{gp.PacketNr});
 				foreach (AnalyzerControl c in analyzerControls)
 				{
-					c.SendEvent(this, abc);
-					c.SendEvent(this, xyz);
+					c.SendEvent(this, setCursorEvent);
+					c.SendEvent(this, selectPacketsEvent);
 				}
 			}
 		}
@@ -2578,7 +2578,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				SearchConditions[] Con = new SearchConditions[Wrapper.GetAppliedFilterConditions().Length + 1];
 				Con[0] = new SearchConditions();
 				Con[0].FieldName = "Type";
-				Con[0].Type = (SearchType)(0);
+				Con[0].Type = SearchType.Equal;
 				ProtocolInterface.FieldInformation field=Wrapper.GetFieldType("Type", 0);
 
 				if (field!=null)
@@ -2638,13 +2638,13 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				SearchConditions[] Con = new SearchConditions[Wrapper.GetAppliedFilterConditions().Length + 3];
 				Con[0] = new SearchConditions();
 				Con[0].FieldName = "Type";
-				Con[0].Type = (SearchType)(0);
+				Con[0].Type = SearchType.Equal;
 				Con[1] = new SearchConditions();
 				Con[1].FieldName = "Type";
-				Con[1].Type = (SearchType)(0);
+				Con[1].Type = SearchType.Equal;
 				Con[2] = new SearchConditions();
 				Con[2].FieldName = "Type";
-				Con[2].Type = (SearchType)(0);
+				Con[2].Type = SearchType.Equal;
 
 				ProtocolInterface.FieldInformation field=Wrapper.GetFieldType("Type", 0);
 
