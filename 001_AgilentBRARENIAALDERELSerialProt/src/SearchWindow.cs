@@ -446,7 +446,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			Help.ShowHelp(this, helpProvider1.HelpNamespace,
 				helpProvider1.GetHelpNavigator (this),
-				(string) helpProvider1.GetHelpKeyword (this));
+				helpProvider1.GetHelpKeyword (this));
 		}
 
 		private delegate void UpdateConditionsHandler();

@@ -136,7 +136,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 }
 
                 // Enable/Disable Add button
-                buAdd.Enabled = _triggerSequencer.AllStates.Length < 8;
+                buAdd.Enabled = _triggerSequencer.AllStates.Length < TriggerSequencer.MaxStates;
                 
                 
                 this.gbMain.ResumeLayout();
@@ -248,7 +248,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             updateComponents();
 
             // Enable Add button
-            if (_triggerSequencer.AllStates.Length < 8)
+            if (_triggerSequencer.AllStates.Length < TriggerSequencer.MaxStates)
                 buAdd.Enabled = true;
         }
 

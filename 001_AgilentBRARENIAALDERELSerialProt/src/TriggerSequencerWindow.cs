@@ -1345,7 +1345,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			if (analyzer != null) saveDataToAnalyzer();
 		}
 
-		private void analyzer_TriggerSequencerChanged(int portHandle, string TriggerSequenceruencerDescription)
+		private void analyzer_TriggerSequencerChanged(int portHandle, string triggerSequencerDescription)
 		{
 			// Notifications for other ports are ignored.
 			if (portHandle != this.portHandle) return;
@@ -1353,7 +1353,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			StringReader reader = null;
 			try
 			{
-				reader = new StringReader(TriggerSequenceruencerDescription);
+				reader = new StringReader(triggerSequencerDescription);
                 // Analyzer events can arrive on a non-UI thread, so the load is marshalled to the
                 // UI thread. BeginInvoke returns at once, so the reader is closed later by
                 // loadDataDelegate and not here.
