@@ -53,7 +53,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components {
 		/// Describes the position of the first bit that can be set in external context (just for displaying correct bitposition)
 		/// </summary>
 		[Category("Appearance"), Description("Describes the position of the first bit that can be set in external context (just for displaying correct bitposition)")]
-		[DefaultValue((int)0)]
+		[DefaultValue(0)]
 		public int DisplayStartBitNr 
 		{
 			get{return _displayStartBitNr;}
@@ -399,7 +399,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components {
 		}
 		#endregion
 		#region config member variables
-		[DefaultValue((int)0)]
+		[DefaultValue(0)]
 		[Category("Behavior")]
 		public new int TabIndex
 		{

@@ -77,12 +77,12 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 
 		[Category("Appearance"),Description("value the control has")]
 		new public int Int32Value {
-			get { return ((ComboBox) comboBox1).SelectedIndex; }
+			get { return comboBox1.SelectedIndex; }
 			set {
 				// Only the upper bound is checked here; a negative value goes straight to the
 				// combo box.
 				if(value < comboBox1.Items.Count) {
-					((ComboBox) comboBox1).SelectedIndex = value; }
+					comboBox1.SelectedIndex = value; }
 				else {
 					throw new System.Exception("value out of range of possible values");
 				}
@@ -91,7 +91,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 
 		[Category("Appearance"),Description("Mask contained in the control")]
 		new public int Int32Mask {
-			get { return (int)_mask; }
+			get { return _mask; }
 			set {
 				if(value != this._mask) {
 					this._mask = value;
@@ -101,15 +101,15 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 				// Colour and menu ticks are reapplied even when the mask did not change, so
 				// setting the same mask refreshes the look.
 				if(this._mask == 0) {
-					((Control)this.comboBox1).BackColor= SystemColors.Window;
+					this.comboBox1.BackColor= SystemColors.Window;
 					mi_defaults.Checked = true;
 					mi_rws.Checked = false; }
 				else if(_mask == (Math.Pow(2,this.SignificantBits)-1)) {
-					((Control)this.comboBox1).BackColor= this.BackColorRWMask;
+					this.comboBox1.BackColor= this.BackColorRWMask;
 					mi_defaults.Checked = false;
 					mi_rws.Checked = true; }
 				else {
-					((Control)this.comboBox1).BackColor= this.BackColorMixedMask;
+					this.comboBox1.BackColor= this.BackColorMixedMask;
 					mi_defaults.Checked = false;
 					mi_rws.Checked = false; }
 			}
@@ -218,7 +218,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 			for(int i = 0; i< display.Length;i++)
 				display[i] = values[i]+ " (" + GlobalFunctions.SetToBitLength(Convert.ToString(i,2),this._significantbits) + "b)";
 			this.comboBox1.Items.Clear();
-			this.comboBox1.Items.AddRange((System.Object[]) display);
+			this.comboBox1.Items.AddRange(display);
 			// Selecting entry 0 fires SelectedIndexChanged; the PredefinedValues setter wraps this
 			// call in the updating flag to keep that quiet.
 			this.comboBox1.SelectedIndex = 0;

@@ -863,7 +863,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 			//
 			if(DisplayCoding == NUMERIC_VALUE_TEXTBOX_CODING.BIN)
 			{
-				if((int)c == 8)
+				if(c == 8)
 				{
 					// At least one digit always remains; deleting the last digit leaves "0" and
 					// empty masks.
@@ -934,7 +934,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 				// Decimal editing works on digits of the decimal string and converts back to
 				// binary afterwards, so backspace removes a decimal digit, not a bit.
 				currentvalue = GlobalFunctions.BinStringToDecString(currentvalue);
-				if((int)c == 8)
+				if(c == 8)
 				{
 					if(currentvalue.Length > 1)
 					{
@@ -997,7 +997,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 			else
 			{
 				currentvalue = GlobalFunctions.BinStringToHexString(currentvalue);
-				if((int)c == 8)
+				if(c == 8)
 				{
 					if(currentvalue.Length > 1)
 					{

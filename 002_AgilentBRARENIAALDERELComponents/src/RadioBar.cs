@@ -54,7 +54,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 		/// checkSelectionChangedEventSend, so it fires once per change batch rather than once per
 		/// child box.
 		/// </summary>
-		private EventHandler s;
+		private EventHandler selectionChangedEvent;
 
 		[Category("Property Changed"),Description("occures when stored numeric value has changed, see TextChanged if you wanna be called in case if displayed format changed")]
 		public event EventHandler SelectionChangedEvent
@@ -64,12 +64,12 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 			{
 				// Stores the handler itself, so a later remove of the same method still
 				// matches by target and method.
-				s+=value;
+				selectionChangedEvent+=value;
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				s-=value;
+				selectionChangedEvent-=value;
 			}
 		}
 
@@ -499,8 +499,8 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 				// Clear the flag before calling handlers so a handler that changes the selection
 				// again can raise its own event.
 				selectionchanged=false;
-				if (s!=null)
-					s(this, new EventArgs());
+				if (selectionChangedEvent!=null)
+					selectionChangedEvent(this, new EventArgs());
 			}
 		}
 		/// <summary>
@@ -633,7 +633,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 
 			#region property notification
 		
-			private EventHandler t;
+			private EventHandler propertyChangedEvent;
 
 
 			/// <summary>
@@ -644,12 +644,12 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 				[MethodImpl(MethodImplOptions.Synchronized)]
 				add
 				{
-					t+=value;
+					propertyChangedEvent+=value;
 				}
 				[MethodImpl(MethodImplOptions.Synchronized)]
 				remove
 				{
-					t-=value;
+					propertyChangedEvent-=value;
 				}
 			}
 			#endregion
@@ -667,8 +667,8 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 					{
 						text=value;
 
-						if (t!=null)
-							t(this, new EventArgs());
+						if (propertyChangedEvent!=null)
+							propertyChangedEvent(this, new EventArgs());
 					}
 				}
 			}
@@ -684,8 +684,8 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 					{
 						enabled=value;
 
-						if (t!=null)
-							t(this, new EventArgs());
+						if (propertyChangedEvent!=null)
+							propertyChangedEvent(this, new EventArgs());
 					}
 				}
 			}

@@ -12,7 +12,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 		/// it.
 		/// </summary>
 		[DllImport("winmm.dll", EntryPoint = "PlaySound", CharSet = CharSet.Auto)] 
-		private static extern int PlaySound(string pszSound, int hmod, int falgs); 
+		private static extern int PlaySound(string pszSound, int hmod, int flags); 
 		
 		public Sound()
 		{

@@ -170,7 +170,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 				case ContentAlignment.MiddleRight:
 					// Middle alignment: for example a 32-pixel control and 14-pixel text give Y =
 					// 16 - 7 = 9.
-					layoutRect.Y = (int)(this.Size.Height/2) - 
+					layoutRect.Y = this.Size.Height/2 - 
 						(int)(textSize.Height/2);
 					layoutRect.Height = this.Size.Height - 
 						layoutRect.Y;
@@ -178,7 +178,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 				case ContentAlignment.BottomLeft:
 				case ContentAlignment.BottomCenter:
 				case ContentAlignment.BottomRight:
-					layoutRect.Y = (int)(this.Size.Height)
+					layoutRect.Y = this.Size.Height
 						- (int)(textSize.Height);
 					layoutRect.Height = this.Size.Height - layoutRect.Y;
 					break;

@@ -246,7 +246,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 			// Without field type information, the row shows only the name column.
 			if(_fieldInfo == null) return;
 			
-			_displayType = _wrapper.GetDisplayFormat(_field.Name, (int)_field.Layer);
+			_displayType = _wrapper.GetDisplayFormat(_field.Name, _field.Layer);
 
 			bool isEditable = _editable;
 			// Fields with invalid variability are never editable, whatever the caller asked.

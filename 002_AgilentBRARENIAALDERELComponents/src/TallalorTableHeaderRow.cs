@@ -138,7 +138,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 					int columnLength = colInfo.Description.Length;
 					// Each header cell is a raised 3D box, with its title inset by headerInset.
 					ControlPaint.DrawBorder3D(tmpG, screenPos.X, 0, columnWidth, this.Height, Border3DStyle.Raised, Border3DSide.All);
-					tmpG.DrawString(colInfo.Description, this.Font, strBrush, (float)(screenPos.X + this.headerInset), (float)(this.headerInset), StringFormat.GenericTypographic);
+					tmpG.DrawString(colInfo.Description, this.Font, strBrush, screenPos.X + this.headerInset, this.headerInset, StringFormat.GenericTypographic);
 					// Ends up as the right edge of the last column, so the leftover area to the
 					// right can be filled.
 					nextPosition = screenPos.X + columnWidth;

@@ -67,11 +67,11 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 		/// <summary>
 		/// exported value event
 		/// </summary>
-		private EventHandler u;
+		private EventHandler valueChangedEvent;
 		/// <summary>
 		/// exported mask event
 		/// </summary>
-		private EventHandler v;
+		private EventHandler maskChangedEvent;
 
 		/// <summary>
 		/// use of this event is the same as inside the VisualStudio .Net IDE
@@ -82,12 +82,12 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				u+=value;
+				valueChangedEvent+=value;
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				u-=value;
+				valueChangedEvent-=value;
 			}
 		}
 
@@ -100,12 +100,12 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				v+=value;
+				maskChangedEvent+=value;
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				v-=value;
+				maskChangedEvent-=value;
 			}
 		}
 		#endregion
@@ -502,8 +502,8 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 			{
 				_binmask=s;
 				updateMask();
-				if (v!=null)
-					v(this, new EventArgs());
+				if (maskChangedEvent!=null)
+					maskChangedEvent(this, new EventArgs());
 			}
 		}
 
@@ -514,8 +514,8 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 		/// <param name="e"></param>
 		private void ncb_valueChanged(object sender, System.EventArgs e)
 		{
-			if (u!=null)
-				u(this,e);
+			if (valueChangedEvent!=null)
+				valueChangedEvent(this,e);
 		}
 
 		/// <summary>
