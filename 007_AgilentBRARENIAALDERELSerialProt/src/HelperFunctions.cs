@@ -13,7 +13,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 	public abstract class HelperFunctions
 	{
         public enum CALLER { ANALYZER, EXERCISER };
-        const string UNKOWN_STRING = "Unknown";
+        const string UNKNOWN_STRING = "Unknown";
 
         static string regkeyname = "Software\\Agilent\\Agilent E2960A Protocol Analyzer for PCI Express";
 
@@ -77,20 +77,20 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		public static string VersionGet()
 		{
-			string version = UNKOWN_STRING;
+			string version = UNKNOWN_STRING;
 			RegistryKey key = null;
 			try
 			{
 				key = Registry.LocalMachine.OpenSubKey(regkeyname, false);
 				if (key == null)
 				{
-					return UNKOWN_STRING;
+					return UNKNOWN_STRING;
 				}
 				// A missing value yields "Unknown". A value of another type makes the cast throw.
 				version = (string) key.GetValue("Version");
 				if (version == null)
 				{
-					return UNKOWN_STRING;
+					return UNKNOWN_STRING;
 				}
 				return version;
 			}
@@ -102,19 +102,19 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		public static string ReleaseDateGet()
 		{
-			string releaseDate = UNKOWN_STRING;
+			string releaseDate = UNKNOWN_STRING;
 			RegistryKey key = null;
 			try
 			{
 				key = Registry.LocalMachine.OpenSubKey(regkeyname, false);
 				if (key == null)
 				{
-					return UNKOWN_STRING;
+					return UNKNOWN_STRING;
 				}
 				releaseDate = (string) key.GetValue("Date");
 				if (releaseDate == null)
 				{
-					return UNKOWN_STRING;
+					return UNKNOWN_STRING;
 				}
 				return releaseDate;
 			}

@@ -15,7 +15,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 	{
 		/// <summary>
 		/// Left edge of the "Dir." column; the marker (0..20) and the expand box (23..) come
-		/// before it. The mouse handlers use the same 40.
+		/// before it. The mouse handlers use it too.
 		/// </summary>
 		const int RowStartX = 40;
 
@@ -227,7 +227,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				{
 					FieldPosition fp = new FieldPosition();
 					fp.PacketIdx = packetIdx;
-					fp.GroupNr = (short)Math.Abs(field.GroupNr);
+					fp.GroupNr = Math.Abs(field.GroupNr);
 					fp.FieldNr = (short)i;
 					fp.Position = new Rectangle(x, y, boxWidth, boxHeight);
 					fp.Error = error;

@@ -879,7 +879,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					fb.FieldValues[j] = args.FieldValue;
 				}
 			}
-			Brush packetTypeBrush = (Brush) FieldBrushes[Layer][(fb.Type)%255];
+			Brush packetTypeBrush = FieldBrushes[Layer][(fb.Type)%255];
 			Brush SummaryFieldText;
 			int ArrowIndex = 0;
 			SummaryFieldText = Brushes.Black;
@@ -1224,7 +1224,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			if(e.Button == MouseButtons.Left)
 			{
 				
-				if(e.X/scaleFactor+StartX < 40 && e.X/scaleFactor+StartX > 20) // Expand/Collapse
+				if(e.X/scaleFactor+StartX < RowStartX && e.X/scaleFactor+StartX > 20) // Expand/Collapse
 				{
 					if(e.Y < FieldStart[0]*scaleFactor)
 						return;
@@ -1244,7 +1244,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				{
 					if(e.Y < FieldStart[0]*scaleFactor)
 					{
-						int FieldX = 40+(int)ColWidths[Layer]["Dir."];
+						int FieldX = RowStartX+(int)ColWidths[Layer]["Dir."];
 						for(int i = 0; i < SummaryFields[Layer].Length; i++)
 						{
 							FieldX += (int)ColWidths[Layer][SummaryFields[Layer][i]];
@@ -1257,7 +1257,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 						}
 						return;
 					}
-					else if(MouseClickedX > 40*scaleFactor && MouseClickedX < (40+((int)ColWidths[Layer]["Dir."]))*scaleFactor)
+					else if(MouseClickedX > RowStartX*scaleFactor && MouseClickedX < (RowStartX+((int)ColWidths[Layer]["Dir."]))*scaleFactor)
 					{
 						uint idx;
 						for(idx = 0; idx < FieldStart.Length; idx++)
@@ -1396,7 +1396,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			int tmpValue = (int)FirstPacket[Layer];
 			try
 			{
-				VScrollBar.Value = (int)tmpValue+value;
+				VScrollBar.Value = tmpValue+value;
 				FirstPacket[Layer] = (uint)VScrollBar.Value;
 			}
 			catch(Exception e1){e1=e1;}
@@ -1419,7 +1419,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				Cursor = Cursors.Default;
 				if(e.Y < FieldStart[0]*scaleFactor)
 				{
-					int FieldX = 40+(int)ColWidths[Layer]["Dir."];
+					int FieldX = RowStartX+(int)ColWidths[Layer]["Dir."];
 					for(int i = 0; i < SummaryFields[Layer].Length; i++)
 					{
 						FieldX += (int)ColWidths[Layer][SummaryFields[Layer][i]];
@@ -1658,7 +1658,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					}
 					return;
 				}
-				if(ViewerMode != PacketViewerMode.TriggerMode && MouseClickedX/scaleFactor >= 40) // Expand/Collapse
+				if(ViewerMode != PacketViewerMode.TriggerMode && MouseClickedX/scaleFactor >= RowStartX) // Expand/Collapse
 				{
 					int idx = 0;
 					for(; idx < FieldStart.Length && MouseClickedY > FieldStart[idx]*scaleFactor; idx++)
@@ -1843,7 +1843,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				for(int j=0;j<packetColors[i].Length;j++)
 				{
 					int tmp = packetColors[i][j].Background.ToArgb();
-					s.Write((int)tmp);
+					s.Write(tmp);
 				}
 				s.Flush();
 				retVal["Colors"+i]=dest.GetBuffer();
@@ -1890,7 +1890,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 						System.IO.BinaryReader s = new System.IO.BinaryReader(source);
 						for(int j=0;j<packetColors[i].Length;j++)
 						{
-							packetColors[i][j].Background=Color.FromArgb((int)s.ReadInt32());
+							packetColors[i][j].Background=Color.FromArgb(s.ReadInt32());
 							FieldBrushes[i][j]=new SolidBrush(packetColors[i][j].Background);
 						}
 						s.Close();
@@ -2029,7 +2029,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			int x = PointToClient(Cursor.Position).X;
 			if(y < FieldStart[0]*scaleFactor)
 				return false;
-			if(x < 40*scaleFactor)
+			if(x < RowStartX*scaleFactor)
 				return false;
 
 			for(int idx = 1; idx < FieldStart.Length; idx++)
@@ -2040,7 +2040,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		}
 		public Control GetControl()
 		{
-			return (Control)this;
+			return this;
 		}
         #region Members
 		#region private fields

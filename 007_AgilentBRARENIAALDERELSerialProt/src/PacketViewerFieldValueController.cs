@@ -294,7 +294,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                     return;
                 }
                 // Direction is always read and written at layer 1.
-                ProtocolInterface.Direction dir = currentWrapper.GetDirection(packetIdx, 1);
+                ProtocolInterface.Direction dir = currentWrapper.GetDirection(packetIdx, LEVEL);
 
                 this.Enabled = true;
                 this.Text = "Direction";
@@ -368,7 +368,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                     bool changed = currentEditField.Value != cb_Direction.SelectedItem.ToString();
                     currentWrapper.SetDirection(
                         currentEditField.PacketNr,
-                        1,
+                        LEVEL,
                         dir);
                     // The direction is written even when it is unchanged. Listeners are told only
                     // when the selection differs from the value loaded at click time.

@@ -37,7 +37,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			this.StatisticDataChangedHandler = new ProtocolWrapper.StatisticDataChangedEventHandler(this.DataChanged);
 			this.FilteringCompleteEventHandler = new ProtocolWrapper.FilteringCompleteHandler(this.wrapper_FilterChangedEvent);
 			this.InnerTree = new InnerTreeStruct();
-			this.SubDings = new SubDingsDelegate(this.SubDingsInst);
+			this.rebuildTree = new RebuildTreeDelegate(this.RebuildTree);
 			this.NoAction = false;
 		}
 		/// <summary>
@@ -57,14 +57,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		private ProtocolWrapper.FilteringCompleteHandler FilteringCompleteEventHandler;
 		private InnerTreeStruct InnerTree;
 		private ProtocolWrapper Wrapper;
-		private AnalyzerControlEventHandler u;
+		private AnalyzerControlEventHandler analyzerControlEvent;
 		private Agilent.BRARENIA.ALDEREL.Components.TallalorTable agtTable1;
 		private Agilent.BRARENIA.ALDEREL.Components.TallalorTableHeaderRow agtTableHeaderRow1;
 		private Agilent.BRARENIA.ALDEREL.Components.TallalorTreeView agtTreeView1;
 		public event AnalyzerControlEventHandler AnalyzerControlEvent
 		{
-			add {u+=value;}
-			remove {u-=value;}
+			add {analyzerControlEvent+=value;}
+			remove {analyzerControlEvent-=value;}
 		}
 
 		/// <summary> 
@@ -222,7 +222,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		private void ProgressHandler(object sender, byte percent)
 		{
-			this.ProgressWin.Value = (int)percent;
+			this.ProgressWin.Value = percent;
 		}
 
 		private void Filter_Start()
@@ -385,7 +385,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			}
 		}
 
-		private delegate void SubDingsDelegate(ProtocolWrapper p, InnerTreeStruct it);
+		private delegate void RebuildTreeDelegate(ProtocolWrapper p, InnerTreeStruct it);
 
 		public Control GetControl()
 		{
@@ -442,7 +442,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			wrapper.FilteringCompleteEvent-=this.FilteringCompleteEventHandler;
 			wrapper.StatisticDataChangedEvent+=this.StatisticDataChangedHandler;
 			wrapper.FilteringCompleteEvent+=this.FilteringCompleteEventHandler;
-			SubDingsInst(wrapper, this.InnerTree);
+			RebuildTree(wrapper, this.InnerTree);
 			Wrapper = wrapper;
 			wrapper.ParsingCompleteEvent-=new ProtocolWrapper.ParsingCompleteEventHandler(this.wrapper_ParsingStateChanged);
 			wrapper.ParsingBeginEvent-=new ProtocolWrapper.ParsingBeginEventHandler(this.wrapper_ParsingStateChanged);
@@ -458,14 +458,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				EnableHandler();
 		}
 
-		private SubDingsDelegate SubDings;
+		private RebuildTreeDelegate rebuildTree;
 
 		/// <summary>
 		/// Rebuilds the whole tree from fresh statistics. Top-level entries get no Parent, so
 		/// UncheckAllParents stops at them. When the statistics have no children, the view stays
 		/// empty.
 		/// </summary>
-		private void SubDingsInst(ProtocolWrapper p, InnerTreeStruct it)
+		private void RebuildTree(ProtocolWrapper p, InnerTreeStruct it)
 		{
 			this.SuspendLayout();
 			this.agtTreeView1.SuspendLayout();
@@ -499,10 +499,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			if(this.InvokeRequired)
 			{
-				this.BeginInvoke(this.SubDings, new object[] {sender, this.InnerTree});
+				this.BeginInvoke(this.rebuildTree, new object[] {sender, this.InnerTree});
 			}
 			else
-				this.SubDings((ProtocolWrapper)sender, this.InnerTree);
+				this.rebuildTree((ProtocolWrapper)sender, this.InnerTree);
 		}
 
 		/// <summary>

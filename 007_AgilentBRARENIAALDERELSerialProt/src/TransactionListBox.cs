@@ -23,7 +23,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		private Font TextFont;
 		private long TextHeight;
 		private System.Windows.Forms.HScrollBar hScrollBar1;
-		private AnalyzerControlEventHandler v;
+		private AnalyzerControlEventHandler analyzerControlEvent;
 		private System.ComponentModel.Container components = null;
 		public TransactionListBox()
 		{
@@ -36,8 +36,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			SetStyle(ControlStyles.AllPaintingInWmPaint, true);
 			SetStyle(ControlStyles.SupportsTransparentBackColor, true);
 
-			this.TextFont = new Font("Arial", (float)8);
-			this.TextHeight = (long)TextFont.Height;
+			this.TextFont = new Font("Arial", 8);
+			this.TextHeight = TextFont.Height;
 			this.Layer = 1;
 			this.FirstTransaction = new uint[7];
 			this.SelectedPackets = new ArrayList();
@@ -173,7 +173,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			long w = 0, tw;
 			if (Wrapper == null)
 				return;
-			e.Graphics.TranslateTransform((float)-this.hScrollBar1.Value, (float)0);
+			e.Graphics.TranslateTransform(-this.hScrollBar1.Value, 0);
 			while (first < Wrapper.GetTransactionCount(Layer) && y < Height)
 			{
 				bool selected = false;
@@ -231,7 +231,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			vScrollBar1.Height = Height - hScrollBar1.Height;
 			// Undoes the scroll shift so the corner square between the bars is painted in client
 			// coordinates.
-			e.Graphics.TranslateTransform((float)hScrollBar1.Value, 0);
+			e.Graphics.TranslateTransform(hScrollBar1.Value, 0);
 			e.Graphics.FillRectangle(SystemBrushes.Control, hScrollBar1.Width, vScrollBar1.Height, vScrollBar1.Width, hScrollBar1.Height);
 		}
 
@@ -265,8 +265,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		public event AnalyzerControlEventHandler AnalyzerControlEvent
 		{
-			add{v+=value;}
-			remove{v-=value;}
+			add{analyzerControlEvent+=value;}
+			remove{analyzerControlEvent-=value;}
 		}
 
 
@@ -287,8 +287,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				{
 					long[] packets = new long[SelectedPackets.Count];
 					SelectedPackets.CopyTo(packets);
-					if(v != null)
-						v(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SelectPackets, packets));
+					if(analyzerControlEvent != null)
+						analyzerControlEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.SelectPackets, packets));
 				}
 				Invalidate();
 			}

@@ -1470,7 +1470,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					}
 				}
 				// and finally try the last guess
-				if ((Int64)this.LoadedPacketIdx != packetNr)
+				if (this.LoadedPacketIdx != packetNr)
 					this.LoadPacketByIndex((UInt32)lo);
 			}
 			return (this.LoadedPacketNr == packetNr);
@@ -2041,7 +2041,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					lock (StreamMutex)
 					{
 						// the bit-stream must be extended to the next 8-bit-boundary
-						byte[] tempStream = CreateBitStream((uint)i);
+						byte[] tempStream = CreateBitStream(i);
 						byte[] tempStream2 = new byte[(int)System.Math.Ceiling(tempStream.Length / 8.0) * 8];
 						tempStream.CopyTo(tempStream2, 0);
 
