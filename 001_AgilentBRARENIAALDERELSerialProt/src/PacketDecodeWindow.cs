@@ -326,8 +326,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		/// </summary>
 		public Hashtable GetSettings()
 		{
-			Hashtable settings = new Hashtable();
-			return settings;
+			return new Hashtable();
 		}
 
 		public void SetSettings(Hashtable settings)

@@ -47,7 +47,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		private void AddVersion(string component, string version)
 		{
-			VersionList.Items.Add(new ListViewItem(new string[] { component, version == null || version.Length == 0 ? "Unknown" : version }));
+			VersionList.Items.Add(new ListViewItem(new string[] { component, version == null || version.Length == 0 ? MainWindow.UNKNOWN_STRING : version }));
 		}
 	}
 }

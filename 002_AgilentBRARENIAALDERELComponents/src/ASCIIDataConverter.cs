@@ -192,11 +192,8 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 		/// <returns></returns>
 		public override int CalcLineWidth(int charWidth, int itemSpacing)
 		{
-			int ret = 0;
 			// We can calc it directly from the lineLength.
-			ret = this.lineLength * charWidth;
-
-			return ret;
+			return this.lineLength * charWidth;
 		}
 
 		/// <summary>

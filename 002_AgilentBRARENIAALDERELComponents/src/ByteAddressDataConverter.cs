@@ -122,12 +122,10 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 		/// <returns></returns>
 		public override int CalcLineWidth(int charWidth, int itemSpacing)
 		{
-			int ret = 0;
 			// We can calc it directly from the lineLength.
 			int charsPerItem = 9;
 			// One "XXXX XXXX" label is 9 characters wide, whatever lineLength is.
-			ret = charsPerItem * charWidth;
-			return ret;
+			return charsPerItem * charWidth;
 		}
 
 		/// <summary>

@@ -122,12 +122,10 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 		/// <returns></returns>
 		public override int CalcLineWidth(int charWidth, int itemSpacing)
 		{
-			int ret = 0;
 			// We can calc it directly from the lineLength.
 			int charsPerItem = 9;
 			// Fixed 9 characters for the "XXXX XXXX" label.
-			ret = charsPerItem * charWidth;
-			return ret;
+			return charsPerItem * charWidth;
 		}
 
 		/// <summary>

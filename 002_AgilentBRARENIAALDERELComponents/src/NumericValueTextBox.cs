@@ -618,8 +618,7 @@ namespace Agilent.BRARENIA.ALDEREL.Components
                       break;
 
             }
-            string errorMessage = "\"" + invalidValue + "\" is not a valid number in " + hexdec + " format!";
-            return errorMessage;
+            return "\"" + invalidValue + "\" is not a valid number in " + hexdec + " format!";
         }
 
         private bool try_decode_value_and_store(string value)

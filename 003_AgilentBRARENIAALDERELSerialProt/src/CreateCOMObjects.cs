@@ -76,12 +76,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite {
             return mgr;
         }
 
-        // Get host manager - not used but might be useful in the future
+        // Get host manager
         public static AgtHostManager GetHostManager(string host) {
-            AgtHostManager hostmgr;
-            hostmgr = (AgtHostManager)Microsoft.VisualBasic.Interaction.CreateObject("Agt.AgtHostManager", host);
-
-            return hostmgr;
+            return (AgtHostManager)Microsoft.VisualBasic.Interaction.CreateObject("Agt.AgtHostManager", host);
         }
 
         // Get module manager 
