@@ -11,7 +11,7 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 	/// One entry per advised handler. It is null before the first add_ and after the last handler
 	/// is removed.
 	/// </summary>
-	private System.Collections.ArrayList m_aUsedCookies;
+	private System.Collections.ArrayList m_aEventSinkHelpers;
 	/// <summary>
 	/// Null whenever no handler is advised. It is released with Marshal.ReleaseComObject once the
 	/// last handler is removed.
@@ -36,9 +36,9 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 		// m_ConnectionPoint is assigned, so it stays null and the next add_ tries again.
 		m_ConnectionPointContainer.FindConnectionPoint(ref tmpInterfaceID, out tempConnectionPoint);
 		m_ConnectionPoint = tempConnectionPoint;
-		// Despite its name, the list holds SinkEntry objects, each with its cookie and delegate.
-		// Every new connection point starts with an empty list.
-		m_aUsedCookies = new System.Collections.ArrayList() ;
+		// The list holds SinkEntry objects, each with its cookie and delegate. Every new
+		// connection point starts with an empty list.
+		m_aEventSinkHelpers = new System.Collections.ArrayList() ;
 	}
 	
 	
@@ -76,7 +76,7 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 			// stays in place with an empty list.
 			helper.m_dwCookie = cookie;
 			helper.m_TriggerOutStatusChangedDelegate = newDelegate ;
-			m_aUsedCookies.Add(helper) ;
+			m_aEventSinkHelpers.Add(helper) ;
 		}
 	}	
 
@@ -93,16 +93,16 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
     //-----------------------------------------------------------------------
 	public void remove_TriggerOutStatusChanged(TriggerOutStatusChangedHandler removeDelegate)
 	{
-		// Does nothing when no handler is added, since m_aUsedCookies is then null.
+		// Does nothing when no handler is added, since m_aEventSinkHelpers is then null.
 		lock (this) 
 		{
 			// count is taken once and never refreshed after RemoveAt. This holds only because the
 			// loop breaks right after a removal, so the stale count is never used to index the
 			// shorter list.
-			int count = (null == m_aUsedCookies) ? 0 : m_aUsedCookies.Count ;
+			int count = (null == m_aEventSinkHelpers) ? 0 : m_aEventSinkHelpers.Count ;
 			for ( int i = 0 ;i< count ;i++)
 			{
-				SinkEntry helper = (SinkEntry)m_aUsedCookies[i] ;
+				SinkEntry helper = (SinkEntry)m_aEventSinkHelpers[i] ;
 				// Each entry carries a delegate for one event kind only and nulls for the rest, so
 				// the null test skips entries made by the other add_ methods. Delegate Equals
 				// compares target and method, so a separately built delegate for the same method
@@ -112,7 +112,7 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 					// The entry leaves the list before Unadvise runs. If Unadvise throws, the
 					// cookie is no longer listed, and a second remove_ with the same delegate
 					// finds nothing.
-					m_aUsedCookies.RemoveAt(i) ;
+					m_aEventSinkHelpers.RemoveAt(i) ;
 					m_ConnectionPoint.Unadvise(helper.m_dwCookie) ;
 
 					// If the count was more than one, there's other clients.
@@ -128,7 +128,7 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 						// With both fields null, the next add_ call rebuilds them through
 						// CreateConnectionPoint. A remove_ call made in this state finds nothing
 						// and returns.
-						m_aUsedCookies=null ;
+						m_aEventSinkHelpers=null ;
 					}
 					 
 					// Only the first matching entry is removed. A delegate added twice was advised
@@ -167,7 +167,7 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 			m_ConnectionPoint.Advise(helper ,out cookie);
 			helper.m_dwCookie = cookie;
 			helper.m_LaneSkewChangedDelegate = newDelegate ;
-			m_aUsedCookies.Add(helper) ;
+			m_aEventSinkHelpers.Add(helper) ;
 		}
 	}	
 
@@ -188,13 +188,13 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 		// list empties.
 		lock (this) 
 		{
-			int count = (null == m_aUsedCookies) ? 0 : m_aUsedCookies.Count ;
+			int count = (null == m_aEventSinkHelpers) ? 0 : m_aEventSinkHelpers.Count ;
 			for ( int i = 0 ;i< count ;i++)
 			{
-				SinkEntry helper = (SinkEntry)m_aUsedCookies[i] ;
+				SinkEntry helper = (SinkEntry)m_aEventSinkHelpers[i] ;
 				if ((null!=helper.m_LaneSkewChangedDelegate)&&(helper.m_LaneSkewChangedDelegate.Equals(removeDelegate)))
 				{
-					m_aUsedCookies.RemoveAt(i) ;
+					m_aEventSinkHelpers.RemoveAt(i) ;
 					m_ConnectionPoint.Unadvise(helper.m_dwCookie) ;
 
 					// If the count was more than one, there's other clients.
@@ -203,7 +203,7 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 					{
 						System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint) ;
 						m_ConnectionPoint=null ;
-						m_aUsedCookies=null ;
+						m_aEventSinkHelpers=null ;
 					}
 					 
 					break ;
@@ -239,7 +239,7 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 			m_ConnectionPoint.Advise(helper ,out cookie);
 			helper.m_dwCookie = cookie;
 			helper.m_HWChannelChangedDelegate = newDelegate ;
-			m_aUsedCookies.Add(helper) ;
+			m_aEventSinkHelpers.Add(helper) ;
 		}
 	}	
 
@@ -260,13 +260,13 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 		// kind.
 		lock (this) 
 		{
-			int count = (null == m_aUsedCookies) ? 0 : m_aUsedCookies.Count ;
+			int count = (null == m_aEventSinkHelpers) ? 0 : m_aEventSinkHelpers.Count ;
 			for ( int i = 0 ;i< count ;i++)
 			{
-				SinkEntry helper = (SinkEntry)m_aUsedCookies[i] ;
+				SinkEntry helper = (SinkEntry)m_aEventSinkHelpers[i] ;
 				if ((null!=helper.m_HWChannelChangedDelegate)&&(helper.m_HWChannelChangedDelegate.Equals(removeDelegate)))
 				{
-					m_aUsedCookies.RemoveAt(i) ;
+					m_aEventSinkHelpers.RemoveAt(i) ;
 					m_ConnectionPoint.Unadvise(helper.m_dwCookie) ;
 
 					// If the count was more than one, there's other clients.
@@ -275,7 +275,7 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 					{
 						System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint) ;
 						m_ConnectionPoint=null ;
-						m_aUsedCookies=null ;
+						m_aEventSinkHelpers=null ;
 					}
 					 
 					break ;
@@ -311,7 +311,7 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 			m_ConnectionPoint.Advise(helper ,out cookie);
 			helper.m_dwCookie = cookie;
 			helper.m_DllPhyChangedDelegate = newDelegate ;
-			m_aUsedCookies.Add(helper) ;
+			m_aEventSinkHelpers.Add(helper) ;
 		}
 	}	
 
@@ -332,13 +332,13 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 		// methods.
 		lock (this) 
 		{
-			int count = (null == m_aUsedCookies) ? 0 : m_aUsedCookies.Count ;
+			int count = (null == m_aEventSinkHelpers) ? 0 : m_aEventSinkHelpers.Count ;
 			for ( int i = 0 ;i< count ;i++)
 			{
-				SinkEntry helper = (SinkEntry)m_aUsedCookies[i] ;
+				SinkEntry helper = (SinkEntry)m_aEventSinkHelpers[i] ;
 				if ((null!=helper.m_DllPhyChangedDelegate)&&(helper.m_DllPhyChangedDelegate.Equals(removeDelegate)))
 				{
-					m_aUsedCookies.RemoveAt(i) ;
+					m_aEventSinkHelpers.RemoveAt(i) ;
 					m_ConnectionPoint.Unadvise(helper.m_dwCookie) ;
 
 					// If the count was more than one, there's other clients.
@@ -347,7 +347,7 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 					{
 						System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint) ;
 						m_ConnectionPoint=null ;
-						m_aUsedCookies=null ;
+						m_aEventSinkHelpers=null ;
 					}
 					 
 					break ;
@@ -383,7 +383,7 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 			m_ConnectionPoint.Advise(helper ,out cookie);
 			helper.m_dwCookie = cookie;
 			helper.m_ExerciserChangedDelegate = newDelegate ;
-			m_aUsedCookies.Add(helper) ;
+			m_aEventSinkHelpers.Add(helper) ;
 		}
 	}	
 
@@ -403,13 +403,13 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 		// Finds nothing when no handler is added, since the list is null then.
 		lock (this) 
 		{
-			int count = (null == m_aUsedCookies) ? 0 : m_aUsedCookies.Count ;
+			int count = (null == m_aEventSinkHelpers) ? 0 : m_aEventSinkHelpers.Count ;
 			for ( int i = 0 ;i< count ;i++)
 			{
-				SinkEntry helper = (SinkEntry)m_aUsedCookies[i] ;
+				SinkEntry helper = (SinkEntry)m_aEventSinkHelpers[i] ;
 				if ((null!=helper.m_ExerciserChangedDelegate)&&(helper.m_ExerciserChangedDelegate.Equals(removeDelegate)))
 				{
-					m_aUsedCookies.RemoveAt(i) ;
+					m_aEventSinkHelpers.RemoveAt(i) ;
 					m_ConnectionPoint.Unadvise(helper.m_dwCookie) ;
 
 					// If the count was more than one, there's other clients.
@@ -418,7 +418,7 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 					{
 						System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint) ;
 						m_ConnectionPoint=null ;
-						m_aUsedCookies=null ;
+						m_aEventSinkHelpers=null ;
 					}
 					 
 					break ;
@@ -454,7 +454,7 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 			m_ConnectionPoint.Advise(helper ,out cookie);
 			helper.m_dwCookie = cookie;
 			helper.m_VCChangedDelegate = newDelegate ;
-			m_aUsedCookies.Add(helper) ;
+			m_aEventSinkHelpers.Add(helper) ;
 		}
 	}	
 
@@ -474,13 +474,13 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 		// The null test skips entries made for other event kinds.
 		lock (this) 
 		{
-			int count = (null == m_aUsedCookies) ? 0 : m_aUsedCookies.Count ;
+			int count = (null == m_aEventSinkHelpers) ? 0 : m_aEventSinkHelpers.Count ;
 			for ( int i = 0 ;i< count ;i++)
 			{
-				SinkEntry helper = (SinkEntry)m_aUsedCookies[i] ;
+				SinkEntry helper = (SinkEntry)m_aEventSinkHelpers[i] ;
 				if ((null!=helper.m_VCChangedDelegate)&&(helper.m_VCChangedDelegate.Equals(removeDelegate)))
 				{
-					m_aUsedCookies.RemoveAt(i) ;
+					m_aEventSinkHelpers.RemoveAt(i) ;
 					m_ConnectionPoint.Unadvise(helper.m_dwCookie) ;
 
 					// If the count was more than one, there's other clients.
@@ -489,7 +489,7 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 					{
 						System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint) ;
 						m_ConnectionPoint=null ;
-						m_aUsedCookies=null ;
+						m_aEventSinkHelpers=null ;
 					}
 					 
 					break ;
@@ -525,7 +525,7 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 			m_ConnectionPoint.Advise(helper ,out cookie);
 			helper.m_dwCookie = cookie;
 			helper.m_ExerciserStatusChangedDelegate = newDelegate ;
-			m_aUsedCookies.Add(helper) ;
+			m_aEventSinkHelpers.Add(helper) ;
 		}
 	}	
 
@@ -545,13 +545,13 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 		// Unadvise runs after the entry leaves the list.
 		lock (this) 
 		{
-			int count = (null == m_aUsedCookies) ? 0 : m_aUsedCookies.Count ;
+			int count = (null == m_aEventSinkHelpers) ? 0 : m_aEventSinkHelpers.Count ;
 			for ( int i = 0 ;i< count ;i++)
 			{
-				SinkEntry helper = (SinkEntry)m_aUsedCookies[i] ;
+				SinkEntry helper = (SinkEntry)m_aEventSinkHelpers[i] ;
 				if ((null!=helper.m_ExerciserStatusChangedDelegate)&&(helper.m_ExerciserStatusChangedDelegate.Equals(removeDelegate)))
 				{
-					m_aUsedCookies.RemoveAt(i) ;
+					m_aEventSinkHelpers.RemoveAt(i) ;
 					m_ConnectionPoint.Unadvise(helper.m_dwCookie) ;
 
 					// If the count was more than one, there's other clients.
@@ -560,7 +560,7 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 					{
 						System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint) ;
 						m_ConnectionPoint=null ;
-						m_aUsedCookies=null ;
+						m_aEventSinkHelpers=null ;
 					}
 					 
 					break ;
@@ -596,7 +596,7 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 			m_ConnectionPoint.Advise(helper ,out cookie);
 			helper.m_dwCookie = cookie;
 			helper.m_DecoderChangedDelegate = newDelegate ;
-			m_aUsedCookies.Add(helper) ;
+			m_aEventSinkHelpers.Add(helper) ;
 		}
 	}	
 
@@ -616,13 +616,13 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 		// Releases the connection point only when count was 1 before removal.
 		lock (this) 
 		{
-			int count = (null == m_aUsedCookies) ? 0 : m_aUsedCookies.Count ;
+			int count = (null == m_aEventSinkHelpers) ? 0 : m_aEventSinkHelpers.Count ;
 			for ( int i = 0 ;i< count ;i++)
 			{
-				SinkEntry helper = (SinkEntry)m_aUsedCookies[i] ;
+				SinkEntry helper = (SinkEntry)m_aEventSinkHelpers[i] ;
 				if ((null!=helper.m_DecoderChangedDelegate)&&(helper.m_DecoderChangedDelegate.Equals(removeDelegate)))
 				{
-					m_aUsedCookies.RemoveAt(i) ;
+					m_aEventSinkHelpers.RemoveAt(i) ;
 					m_ConnectionPoint.Unadvise(helper.m_dwCookie) ;
 
 					// If the count was more than one, there's other clients.
@@ -631,7 +631,7 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 					{
 						System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint) ;
 						m_ConnectionPoint=null ;
-						m_aUsedCookies=null ;
+						m_aEventSinkHelpers=null ;
 					}
 					 
 					break ;
@@ -667,7 +667,7 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 			m_ConnectionPoint.Advise(helper ,out cookie);
 			helper.m_dwCookie = cookie;
 			helper.m_ConfigSpacePropChangedDelegate = newDelegate ;
-			m_aUsedCookies.Add(helper) ;
+			m_aEventSinkHelpers.Add(helper) ;
 		}
 	}	
 
@@ -687,13 +687,13 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 		// Removes one matching entry and stops.
 		lock (this) 
 		{
-			int count = (null == m_aUsedCookies) ? 0 : m_aUsedCookies.Count ;
+			int count = (null == m_aEventSinkHelpers) ? 0 : m_aEventSinkHelpers.Count ;
 			for ( int i = 0 ;i< count ;i++)
 			{
-				SinkEntry helper = (SinkEntry)m_aUsedCookies[i] ;
+				SinkEntry helper = (SinkEntry)m_aEventSinkHelpers[i] ;
 				if ((null!=helper.m_ConfigSpacePropChangedDelegate)&&(helper.m_ConfigSpacePropChangedDelegate.Equals(removeDelegate)))
 				{
-					m_aUsedCookies.RemoveAt(i) ;
+					m_aEventSinkHelpers.RemoveAt(i) ;
 					m_ConnectionPoint.Unadvise(helper.m_dwCookie) ;
 
 					// If the count was more than one, there's other clients.
@@ -702,7 +702,7 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 					{
 						System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint) ;
 						m_ConnectionPoint=null ;
-						m_aUsedCookies=null ;
+						m_aEventSinkHelpers=null ;
 					}
 					 
 					break ;
@@ -739,7 +739,7 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 			m_ConnectionPoint.Advise(helper ,out cookie);
 			helper.m_dwCookie = cookie;
 			helper.m_ConfigSpaceChangedDelegate = newDelegate ;
-			m_aUsedCookies.Add(helper) ;
+			m_aEventSinkHelpers.Add(helper) ;
 		}
 	}	
 
@@ -760,13 +760,13 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 		// other remove_ methods.
 		lock (this) 
 		{
-			int count = (null == m_aUsedCookies) ? 0 : m_aUsedCookies.Count ;
+			int count = (null == m_aEventSinkHelpers) ? 0 : m_aEventSinkHelpers.Count ;
 			for ( int i = 0 ;i< count ;i++)
 			{
-				SinkEntry helper = (SinkEntry)m_aUsedCookies[i] ;
+				SinkEntry helper = (SinkEntry)m_aEventSinkHelpers[i] ;
 				if ((null!=helper.m_ConfigSpaceChangedDelegate)&&(helper.m_ConfigSpaceChangedDelegate.Equals(removeDelegate)))
 				{
-					m_aUsedCookies.RemoveAt(i) ;
+					m_aEventSinkHelpers.RemoveAt(i) ;
 					m_ConnectionPoint.Unadvise(helper.m_dwCookie) ;
 
 					// If the count was more than one, there's other clients.
@@ -775,7 +775,7 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 					{
 						System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint) ;
 						m_ConnectionPoint=null ;
-						m_aUsedCookies=null ;
+						m_aEventSinkHelpers=null ;
 					}
 					 
 					break ;
@@ -816,13 +816,13 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 		{
 			if (null != m_ConnectionPoint)
 			{
-				foreach (SinkEntry helper in m_aUsedCookies)
+				foreach (SinkEntry helper in m_aEventSinkHelpers)
 				{
 					m_ConnectionPoint.Unadvise(helper.m_dwCookie) ;
 				}
 				System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint) ;
 				m_ConnectionPoint=null ;
-				m_aUsedCookies=null ;
+				m_aEventSinkHelpers=null ;
 			}
 		}
 		System.GC.SuppressFinalize(this) ;
@@ -838,7 +838,7 @@ internal sealed class DeviceEventSink : IPcieExerciser,IDisposable
 internal sealed class TrigSeqEventSink : IAnalyzer,IDisposable
 {
 	private System.Runtime.InteropServices.UCOMIConnectionPointContainer m_ConnectionPointContainer;
-	private System.Collections.ArrayList m_aUsedCookies;
+	private System.Collections.ArrayList m_aEventSinkHelpers;
 	private System.Runtime.InteropServices.UCOMIConnectionPoint m_ConnectionPoint;
 
 	/// <summary>
@@ -856,7 +856,7 @@ internal sealed class TrigSeqEventSink : IAnalyzer,IDisposable
 		                                 	});
 		m_ConnectionPointContainer.FindConnectionPoint(ref tmpInterfaceID, out tempConnectionPoint);
 		m_ConnectionPoint = tempConnectionPoint;
-		m_aUsedCookies = new System.Collections.ArrayList() ;
+		m_aEventSinkHelpers = new System.Collections.ArrayList() ;
 	}
 	
 	
@@ -888,7 +888,7 @@ internal sealed class TrigSeqEventSink : IAnalyzer,IDisposable
 			m_ConnectionPoint.Advise(helper ,out cookie);
 			helper.m_dwCookie = cookie;
 			helper.m_TrigSeqChangedDelegate = newDelegate ;
-			m_aUsedCookies.Add(helper) ;
+			m_aEventSinkHelpers.Add(helper) ;
 		}
 	}	
 
@@ -909,14 +909,14 @@ internal sealed class TrigSeqEventSink : IAnalyzer,IDisposable
 		// the connection point when the list empties.
 		lock (this) 
 		{
-			int count = (null == m_aUsedCookies) ? 0 : m_aUsedCookies.Count ;
+			int count = (null == m_aEventSinkHelpers) ? 0 : m_aEventSinkHelpers.Count ;
 			for ( int i = 0 ;i< count ;i++)
 			{
 				// A list item of any other type would make this cast throw InvalidCastException.
-				SequenceSinkEntry helper = (SequenceSinkEntry)m_aUsedCookies[i] ;
+				SequenceSinkEntry helper = (SequenceSinkEntry)m_aEventSinkHelpers[i] ;
 				if ((null!=helper.m_TrigSeqChangedDelegate)&&(helper.m_TrigSeqChangedDelegate.Equals(removeDelegate)))
 				{
-					m_aUsedCookies.RemoveAt(i) ;
+					m_aEventSinkHelpers.RemoveAt(i) ;
 					m_ConnectionPoint.Unadvise(helper.m_dwCookie) ;
 
 					// If the count was more than one, there's other clients.
@@ -925,7 +925,7 @@ internal sealed class TrigSeqEventSink : IAnalyzer,IDisposable
 					{
 						System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint) ;
 						m_ConnectionPoint=null ;
-						m_aUsedCookies=null ;
+						m_aEventSinkHelpers=null ;
 					}
 					 
 					break ;
@@ -961,7 +961,7 @@ internal sealed class TrigSeqEventSink : IAnalyzer,IDisposable
 			m_ConnectionPoint.Advise(helper ,out cookie);
 			helper.m_dwCookie = cookie;
 			helper.m_TrigSeqStateChangedDelegate = newDelegate ;
-			m_aUsedCookies.Add(helper) ;
+			m_aEventSinkHelpers.Add(helper) ;
 		}
 	}	
 
@@ -982,13 +982,13 @@ internal sealed class TrigSeqEventSink : IAnalyzer,IDisposable
 		// the end.
 		lock (this) 
 		{
-			int count = (null == m_aUsedCookies) ? 0 : m_aUsedCookies.Count ;
+			int count = (null == m_aEventSinkHelpers) ? 0 : m_aEventSinkHelpers.Count ;
 			for ( int i = 0 ;i< count ;i++)
 			{
-				SequenceSinkEntry helper = (SequenceSinkEntry)m_aUsedCookies[i] ;
+				SequenceSinkEntry helper = (SequenceSinkEntry)m_aEventSinkHelpers[i] ;
 				if ((null!=helper.m_TrigSeqStateChangedDelegate)&&(helper.m_TrigSeqStateChangedDelegate.Equals(removeDelegate)))
 				{
-					m_aUsedCookies.RemoveAt(i) ;
+					m_aEventSinkHelpers.RemoveAt(i) ;
 					m_ConnectionPoint.Unadvise(helper.m_dwCookie) ;
 
 					// If the count was more than one, there's other clients.
@@ -997,7 +997,7 @@ internal sealed class TrigSeqEventSink : IAnalyzer,IDisposable
 					{
 						System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint) ;
 						m_ConnectionPoint=null ;
-						m_aUsedCookies=null ;
+						m_aEventSinkHelpers=null ;
 					}
 					 
 					break ;
@@ -1033,7 +1033,7 @@ internal sealed class TrigSeqEventSink : IAnalyzer,IDisposable
 			m_ConnectionPoint.Advise(helper ,out cookie);
 			helper.m_dwCookie = cookie;
 			helper.m_StatusChangedDelegate = newDelegate ;
-			m_aUsedCookies.Add(helper) ;
+			m_aEventSinkHelpers.Add(helper) ;
 		}
 	}	
 
@@ -1053,13 +1053,13 @@ internal sealed class TrigSeqEventSink : IAnalyzer,IDisposable
 		// The null test skips entries made for other event kinds.
 		lock (this) 
 		{
-			int count = (null == m_aUsedCookies) ? 0 : m_aUsedCookies.Count ;
+			int count = (null == m_aEventSinkHelpers) ? 0 : m_aEventSinkHelpers.Count ;
 			for ( int i = 0 ;i< count ;i++)
 			{
-				SequenceSinkEntry helper = (SequenceSinkEntry)m_aUsedCookies[i] ;
+				SequenceSinkEntry helper = (SequenceSinkEntry)m_aEventSinkHelpers[i] ;
 				if ((null!=helper.m_StatusChangedDelegate)&&(helper.m_StatusChangedDelegate.Equals(removeDelegate)))
 				{
-					m_aUsedCookies.RemoveAt(i) ;
+					m_aEventSinkHelpers.RemoveAt(i) ;
 					m_ConnectionPoint.Unadvise(helper.m_dwCookie) ;
 
 					// If the count was more than one, there's other clients.
@@ -1068,7 +1068,7 @@ internal sealed class TrigSeqEventSink : IAnalyzer,IDisposable
 					{
 						System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint) ;
 						m_ConnectionPoint=null ;
-						m_aUsedCookies=null ;
+						m_aEventSinkHelpers=null ;
 					}
 					 
 					break ;
@@ -1104,7 +1104,7 @@ internal sealed class TrigSeqEventSink : IAnalyzer,IDisposable
 			m_ConnectionPoint.Advise(helper ,out cookie);
 			helper.m_dwCookie = cookie;
 			helper.m_AnalyzerPropChangedDelegate = newDelegate ;
-			m_aUsedCookies.Add(helper) ;
+			m_aEventSinkHelpers.Add(helper) ;
 		}
 	}	
 
@@ -1124,13 +1124,13 @@ internal sealed class TrigSeqEventSink : IAnalyzer,IDisposable
 		// Releases the connection point only when count was 1 before removal.
 		lock (this) 
 		{
-			int count = (null == m_aUsedCookies) ? 0 : m_aUsedCookies.Count ;
+			int count = (null == m_aEventSinkHelpers) ? 0 : m_aEventSinkHelpers.Count ;
 			for ( int i = 0 ;i< count ;i++)
 			{
-				SequenceSinkEntry helper = (SequenceSinkEntry)m_aUsedCookies[i] ;
+				SequenceSinkEntry helper = (SequenceSinkEntry)m_aEventSinkHelpers[i] ;
 				if ((null!=helper.m_AnalyzerPropChangedDelegate)&&(helper.m_AnalyzerPropChangedDelegate.Equals(removeDelegate)))
 				{
-					m_aUsedCookies.RemoveAt(i) ;
+					m_aEventSinkHelpers.RemoveAt(i) ;
 					m_ConnectionPoint.Unadvise(helper.m_dwCookie) ;
 
 					// If the count was more than one, there's other clients.
@@ -1139,7 +1139,7 @@ internal sealed class TrigSeqEventSink : IAnalyzer,IDisposable
 					{
 						System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint) ;
 						m_ConnectionPoint=null ;
-						m_aUsedCookies=null ;
+						m_aEventSinkHelpers=null ;
 					}
 					 
 					break ;
@@ -1180,13 +1180,13 @@ internal sealed class TrigSeqEventSink : IAnalyzer,IDisposable
 		{
 			if (null != m_ConnectionPoint)
 			{
-				foreach (SequenceSinkEntry helper in m_aUsedCookies)
+				foreach (SequenceSinkEntry helper in m_aEventSinkHelpers)
 				{
 					m_ConnectionPoint.Unadvise(helper.m_dwCookie) ;
 				}
 				System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint) ;
 				m_ConnectionPoint=null ;
-				m_aUsedCookies=null ;
+				m_aEventSinkHelpers=null ;
 			}
 		}
 		System.GC.SuppressFinalize(this) ;

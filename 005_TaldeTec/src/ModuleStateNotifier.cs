@@ -20,7 +20,7 @@ internal sealed class ModuleStateNotifier : IModuleManagerEvents, IDisposable
 		UCOMIConnectionPoint tmp = null;
 		Guid guid_tmp = new Guid(new byte[]{ 115, 172, 77, 153, 233, 72, 210, 17, 138, 223, 0, 96, 176, 103, 165, 124 });
 		m_ConnectionPointContainer.FindConnectionPoint(ref guid_tmp, out tmp);
-		m_ConnectionPoint = (UCOMIConnectionPoint) tmp;
+		m_ConnectionPoint = tmp;
 		m_aEventSinkHelpers = new System.Collections.ArrayList();
 	}
 	#region IModuleManagerEvents Members
@@ -35,7 +35,7 @@ internal sealed class ModuleStateNotifier : IModuleManagerEvents, IDisposable
 			// The cookie is kept on the sink because Unadvise needs exactly this value to detach
 			// it.
 			m_ConnectionPoint.Advise(tmp, out cookie);
-			tmp.NotificationCount = cookie;
+			tmp.Cookie = cookie;
 			tmp.ModuleStateChanged = Handler;
 			m_aEventSinkHelpers.Add(tmp);
 		}
@@ -53,7 +53,7 @@ internal sealed class ModuleStateNotifier : IModuleManagerEvents, IDisposable
 					tmp.ModuleStateChanged.Equals(Handler))
 				{
 					m_aEventSinkHelpers.RemoveAt(helper_index);
-					m_ConnectionPoint.Unadvise(tmp.NotificationCount);
+					m_ConnectionPoint.Unadvise(tmp.Cookie);
 					// helper_count was read before RemoveAt, so 1 here means the list is now
 					// empty.
 					if (helper_count <= 1)
@@ -78,7 +78,7 @@ internal sealed class ModuleStateNotifier : IModuleManagerEvents, IDisposable
 			StateEventRelay tmp = new StateEventRelay();
 			int cookie = 0;
 			m_ConnectionPoint.Advise(tmp, out cookie);
-			tmp.NotificationCount = cookie;
+			tmp.Cookie = cookie;
 			tmp.SystemStateChanged = Handler;
 			m_aEventSinkHelpers.Add(tmp);
 		}
@@ -96,7 +96,7 @@ internal sealed class ModuleStateNotifier : IModuleManagerEvents, IDisposable
 					tmp.SystemStateChanged.Equals(Handler))
 				{
 					m_aEventSinkHelpers.RemoveAt(helper_index);
-					m_ConnectionPoint.Unadvise(tmp.NotificationCount);
+					m_ConnectionPoint.Unadvise(tmp.Cookie);
 					if (helper_count <= 1)
 					{
 						Marshal.ReleaseComObject(m_ConnectionPoint);
@@ -121,7 +121,7 @@ internal sealed class ModuleStateNotifier : IModuleManagerEvents, IDisposable
 			if (m_ConnectionPoint != null)
 			{
 				foreach (StateEventRelay tmp in m_aEventSinkHelpers)
-					m_ConnectionPoint.Unadvise(tmp.NotificationCount);
+					m_ConnectionPoint.Unadvise(tmp.Cookie);
 				Marshal.ReleaseComObject(m_ConnectionPoint);
 				m_ConnectionPoint = null;
 				m_aEventSinkHelpers = null;

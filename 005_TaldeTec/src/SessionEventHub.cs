@@ -19,7 +19,7 @@ public sealed class SessionEventHub : ISessionManagerEvents2
 		this.SessionLabelChangedHandler = null;
 		this.SessionClosedHandler = null;
 		this.SessionOpenedHandler = null;
-		ConnectionTotal = 0;
+		Cookie = 0;
 	}
 
 	public void MaxGuiConnectionsChanged(string name, int maxConnections)
@@ -103,5 +103,5 @@ public sealed class SessionEventHub : ISessionManagerEvents2
 
 	public SessionHandleHandler SessionOpenedHandler;
 
-	public int ConnectionTotal;
+	public int Cookie;
 }

@@ -20,7 +20,7 @@ internal sealed class SessionEventNotifier : ISessionManagerEvents, IDisposable
 		UCOMIConnectionPoint tmp = null;
 		Guid guid_tmp = new Guid(new byte[]{ 27, 242, 222, 167, 161, 81, 210, 17, 138, 226, 0, 96, 176, 103, 165, 124 });
 		m_ConnectionPointContainer.FindConnectionPoint(ref guid_tmp, out tmp);
-		m_ConnectionPoint = (UCOMIConnectionPoint) tmp;
+		m_ConnectionPoint = tmp;
 		m_aEventSinkHelpers = new System.Collections.ArrayList();
 	}
 	#region ISessionManagerEvents Members
@@ -35,9 +35,8 @@ internal sealed class SessionEventNotifier : ISessionManagerEvents, IDisposable
 			SessionEventHub tmp = new SessionEventHub();
 			int cookie = 0;
 			m_ConnectionPoint.Advise(tmp, out cookie);
-			// ConnectionTotal holds the Advise cookie, not a count, and the matching remove passes
-			// it back to Unadvise.
-			tmp.ConnectionTotal = cookie;
+			// The matching remove passes the Advise cookie back to Unadvise.
+			tmp.Cookie = cookie;
 			tmp.MaxGuiConnectionsHandler = Handler;
 			m_aEventSinkHelpers.Add(tmp);
 		}
@@ -61,7 +60,7 @@ internal sealed class SessionEventNotifier : ISessionManagerEvents, IDisposable
 					// The sink leaves the list before Unadvise is called, so an exception from
 					// Unadvise does not leave it listed.
 					m_aEventSinkHelpers.RemoveAt(helper_index);
-					m_ConnectionPoint.Unadvise(tmp.ConnectionTotal);
+					m_ConnectionPoint.Unadvise(tmp.Cookie);
 					// helper_count is the count before RemoveAt. Because the list holds all seven
 					// event kinds, the connection point is released only when no handler of any
 					// kind remains; the next add then calls Init again.
@@ -90,7 +89,7 @@ internal sealed class SessionEventNotifier : ISessionManagerEvents, IDisposable
 			SessionEventHub tmp = new SessionEventHub();
 			int cookie = 0;
 			m_ConnectionPoint.Advise(tmp, out cookie);
-			tmp.ConnectionTotal = cookie;
+			tmp.Cookie = cookie;
 			tmp.SessionDyingHandler = Handler;
 			m_aEventSinkHelpers.Add(tmp);
 		}
@@ -108,7 +107,7 @@ internal sealed class SessionEventNotifier : ISessionManagerEvents, IDisposable
 					tmp.SessionDyingHandler.Equals(Handler))
 				{
 					m_aEventSinkHelpers.RemoveAt(helper_index);
-					m_ConnectionPoint.Unadvise(tmp.ConnectionTotal);
+					m_ConnectionPoint.Unadvise(tmp.Cookie);
 					if (helper_count <= 1)
 					{
 						Marshal.ReleaseComObject(m_ConnectionPoint);
@@ -129,7 +128,7 @@ internal sealed class SessionEventNotifier : ISessionManagerEvents, IDisposable
 			SessionEventHub tmp = new SessionEventHub();
 			int cookie = 0;
 			m_ConnectionPoint.Advise(tmp, out cookie);
-			tmp.ConnectionTotal = cookie;
+			tmp.Cookie = cookie;
 			tmp.ConnectionHandler = Handler;
 			m_aEventSinkHelpers.Add(tmp);
 		}
@@ -147,7 +146,7 @@ internal sealed class SessionEventNotifier : ISessionManagerEvents, IDisposable
 					tmp.ConnectionHandler.Equals(Handler))
 				{
 					m_aEventSinkHelpers.RemoveAt(helper_index);
-					m_ConnectionPoint.Unadvise(tmp.ConnectionTotal);
+					m_ConnectionPoint.Unadvise(tmp.Cookie);
 					if (helper_count <= 1)
 					{
 						Marshal.ReleaseComObject(m_ConnectionPoint);
@@ -169,7 +168,7 @@ internal sealed class SessionEventNotifier : ISessionManagerEvents, IDisposable
 			SessionEventHub tmp = new SessionEventHub();
 			int cookie = 0;
 			m_ConnectionPoint.Advise(tmp, out cookie);
-			tmp.ConnectionTotal = cookie;
+			tmp.Cookie = cookie;
 			tmp.SessionManagerBeingDestroyedHandler = Handler;
 			m_aEventSinkHelpers.Add(tmp);
 		}
@@ -188,7 +187,7 @@ internal sealed class SessionEventNotifier : ISessionManagerEvents, IDisposable
 					tmp.SessionManagerBeingDestroyedHandler.Equals(Handler))
 				{
 					m_aEventSinkHelpers.RemoveAt(helper_index);
-					m_ConnectionPoint.Unadvise(tmp.ConnectionTotal);
+					m_ConnectionPoint.Unadvise(tmp.Cookie);
 					if (helper_count <= 1)
 					{
 						Marshal.ReleaseComObject(m_ConnectionPoint);
@@ -209,7 +208,7 @@ internal sealed class SessionEventNotifier : ISessionManagerEvents, IDisposable
 			SessionEventHub tmp = new SessionEventHub();
 			int cookie = 0;
 			m_ConnectionPoint.Advise(tmp, out cookie);
-			tmp.ConnectionTotal = cookie;
+			tmp.Cookie = cookie;
 			tmp.SessionLabelChangedHandler = Handler;
 			m_aEventSinkHelpers.Add(tmp);
 		}
@@ -227,7 +226,7 @@ internal sealed class SessionEventNotifier : ISessionManagerEvents, IDisposable
 					tmp.SessionLabelChangedHandler.Equals(Handler))
 				{
 					m_aEventSinkHelpers.RemoveAt(helper_index);
-					m_ConnectionPoint.Unadvise(tmp.ConnectionTotal);
+					m_ConnectionPoint.Unadvise(tmp.Cookie);
 					if (helper_count <= 1)
 					{
 						Marshal.ReleaseComObject(m_ConnectionPoint);
@@ -248,7 +247,7 @@ internal sealed class SessionEventNotifier : ISessionManagerEvents, IDisposable
 			SessionEventHub tmp = new SessionEventHub();
 			int cookie = 0;
 			m_ConnectionPoint.Advise(tmp, out cookie);
-			tmp.ConnectionTotal = cookie;
+			tmp.Cookie = cookie;
 			tmp.SessionClosedHandler = Handler;
 			m_aEventSinkHelpers.Add(tmp);
 		}
@@ -266,7 +265,7 @@ internal sealed class SessionEventNotifier : ISessionManagerEvents, IDisposable
 					tmp.SessionClosedHandler.Equals(Handler))
 				{
 					m_aEventSinkHelpers.RemoveAt(helper_index);
-					m_ConnectionPoint.Unadvise(tmp.ConnectionTotal);
+					m_ConnectionPoint.Unadvise(tmp.Cookie);
 					if (helper_count <= 1)
 					{
 						Marshal.ReleaseComObject(m_ConnectionPoint);
@@ -287,7 +286,7 @@ internal sealed class SessionEventNotifier : ISessionManagerEvents, IDisposable
 			SessionEventHub tmp = new SessionEventHub();
 			int cookie = 0;
 			m_ConnectionPoint.Advise(tmp, out cookie);
-			tmp.ConnectionTotal = cookie;
+			tmp.Cookie = cookie;
 			tmp.SessionOpenedHandler = Handler;
 			m_aEventSinkHelpers.Add(tmp);
 		}
@@ -305,7 +304,7 @@ internal sealed class SessionEventNotifier : ISessionManagerEvents, IDisposable
 					tmp.SessionOpenedHandler.Equals(Handler))
 				{
 					m_aEventSinkHelpers.RemoveAt(helper_index);
-					m_ConnectionPoint.Unadvise(tmp.ConnectionTotal);
+					m_ConnectionPoint.Unadvise(tmp.Cookie);
 					if (helper_count <= 1)
 					{
 						Marshal.ReleaseComObject(m_ConnectionPoint);
@@ -333,7 +332,7 @@ internal sealed class SessionEventNotifier : ISessionManagerEvents, IDisposable
 				for (int helper_index = 0; helper_index < helper_count; helper_index ++)
 				{
 					SessionEventHub tmp = (SessionEventHub) m_aEventSinkHelpers[helper_index];
-					m_ConnectionPoint.Unadvise(tmp.ConnectionTotal);
+					m_ConnectionPoint.Unadvise(tmp.Cookie);
 				}
 				Marshal.ReleaseComObject(m_ConnectionPoint);
 				m_ConnectionPoint = null;

@@ -11,7 +11,7 @@ public sealed class StateEventRelay : StateNotifierBase
 	{
 		this.ModuleStateChangedHandler = null;
 		this.SystemStateChangedHandler = null;
-		NotificationCount = 0;
+		Cookie = 0;
 	}
 
 	/// <summary>
@@ -33,5 +33,5 @@ public sealed class StateEventRelay : StateNotifierBase
 		}
 	}
 
-	public int NotificationCount;
+	public int Cookie;
 }

@@ -11,9 +11,9 @@ public sealed partial class ApplicationEventSink : IApplicationEvents
     public PortHandleCallback PortRemovedSink;
     public PortHandleHandler PortAddedSink;
     /// <summary>
-    /// State is set to zero here and is not read anywhere in this class.
+    /// Cookie is set to zero here; the Advise cookie is stored in it by ApplicationEventSink2.
     /// </summary>
-    public int State;
+    public int Cookie;
 
     // Methods
     public void ApplicationStartup(string StartupMessage)
@@ -63,7 +63,7 @@ public sealed partial class ApplicationEventSink : IApplicationEvents
     /// </summary>
     internal ApplicationEventSink()
     {
-        this.State = 0;
+        this.Cookie = 0;
         this.StartupSink = null;
         this.PortRemovedSink = null;
         this.PortAddedSink = null;

@@ -17,7 +17,7 @@ internal sealed partial class ApplicationEventSink2 : IPortSelectorEvents, IDisp
         UCOMIConnectionPoint _icp = null;
         Guid _IID = new Guid(0x3def6ef4, 0x84b2, 0x11d2, 0x98, 0x68, 0, 0x60, 0xb0, 0x87, 0xac, 0x63);
         icpc.FindConnectionPoint(ref _IID, out _icp);
-        icp = (UCOMIConnectionPoint)_icp;
+        icp = _icp;
         al = new ArrayList();
     }
 
@@ -41,8 +41,8 @@ internal sealed partial class ApplicationEventSink2 : IPortSelectorEvents, IDisp
             // The sink is stored only after Advise returns. If Advise throws, the list is
             // unchanged and the finally block still releases the lock.
             icp.Advise(sink, out cookie);
-            // The cookie kept in State is the only way to Unadvise this sink later.
-            sink.State = cookie;
+            // The cookie kept in Cookie is the only way to Unadvise this sink later.
+            sink.Cookie = cookie;
             sink.StartupSink = handler;
             al.Add(sink);
         }
@@ -72,7 +72,7 @@ internal sealed partial class ApplicationEventSink2 : IPortSelectorEvents, IDisp
                     sink.StartupSink.Equals(handler))
                 {
                     al.RemoveAt(i);
-                    icp.Unadvise(sink.State);
+                    icp.Unadvise(sink.Cookie);
                     // For example, with one PortAdded and one PortRemoved sink, the first removal
                     // sees length 2 and keeps the connection. The second sees length 1 and
                     // releases it.
@@ -104,7 +104,7 @@ internal sealed partial class ApplicationEventSink2 : IPortSelectorEvents, IDisp
             ApplicationEventSink sink = new ApplicationEventSink();
             int cookie = 0;
             icp.Advise(sink, out cookie);
-            sink.State = cookie;
+            sink.Cookie = cookie;
             sink.PortRemovedSink = handler;
             al.Add(sink);
         }
@@ -130,7 +130,7 @@ internal sealed partial class ApplicationEventSink2 : IPortSelectorEvents, IDisp
                     sink.PortRemovedSink.Equals(handler))
                 {
                     al.RemoveAt(i);
-                    icp.Unadvise(sink.State);
+                    icp.Unadvise(sink.Cookie);
                     if (length <= 1)
                     {
                         // The COM reference is released and icp is cleared together, so the next
@@ -161,7 +161,7 @@ internal sealed partial class ApplicationEventSink2 : IPortSelectorEvents, IDisp
             ApplicationEventSink sink = new ApplicationEventSink();
             int cookie = 0;
             icp.Advise(sink, out cookie);
-            sink.State = cookie;
+            sink.Cookie = cookie;
             sink.PortAddedSink = handler;
             al.Add(sink);
         }
@@ -185,7 +185,7 @@ internal sealed partial class ApplicationEventSink2 : IPortSelectorEvents, IDisp
                     sink.PortAddedSink.Equals(handler))
                 {
                     al.RemoveAt(i);
-                    icp.Unadvise(sink.State);
+                    icp.Unadvise(sink.Cookie);
                     if (length <= 1)
                     {
                         Marshal.ReleaseComObject(icp);
@@ -214,7 +214,7 @@ internal sealed partial class ApplicationEventSink2 : IPortSelectorEvents, IDisp
             ApplicationEventSink sink = new ApplicationEventSink();
             int cookie = 0;
             icp.Advise(sink, out cookie);
-            sink.State = cookie;
+            sink.Cookie = cookie;
             sink.ModuleStateChanged = handler;
             al.Add(sink);
         }
@@ -238,7 +238,7 @@ internal sealed partial class ApplicationEventSink2 : IPortSelectorEvents, IDisp
                     sink.ModuleStateChanged.Equals(handler))
                 {
                     al.RemoveAt(i);
-                    icp.Unadvise(sink.State);
+                    icp.Unadvise(sink.Cookie);
                     if (length <= 1)
                     {
                         Marshal.ReleaseComObject(icp);
@@ -267,7 +267,7 @@ internal sealed partial class ApplicationEventSink2 : IPortSelectorEvents, IDisp
             ApplicationEventSink sink = new ApplicationEventSink();
             int cookie = 0;
             icp.Advise(sink, out cookie);
-            sink.State = cookie;
+            sink.Cookie = cookie;
             sink.SystemStateChanged = handler;
             al.Add(sink);
         }
@@ -291,7 +291,7 @@ internal sealed partial class ApplicationEventSink2 : IPortSelectorEvents, IDisp
                     sink.SystemStateChanged.Equals(handler))
                 {
                     al.RemoveAt(i);
-                    icp.Unadvise(sink.State);
+                    icp.Unadvise(sink.Cookie);
                     if (length <= 1)
                     {
                         Marshal.ReleaseComObject(icp);
@@ -325,7 +325,7 @@ internal sealed partial class ApplicationEventSink2 : IPortSelectorEvents, IDisp
             {
                 for (int i = 0; i < al.Count; i++)
                 {
-                    icp.Unadvise(((ApplicationEventSink)al[i]).State);
+                    icp.Unadvise(((ApplicationEventSink)al[i]).Cookie);
                 }
                 Marshal.ReleaseComObject(icp);
                 icp = null;

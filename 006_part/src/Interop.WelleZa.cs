@@ -35,9 +35,9 @@ public sealed class RestoreEventSink : IInterfaceRestoreNotifier
     public InterfaceNameNotifyHandler InterfaceDone;
     public InterfaceNameEventHandler InterfaceStarting;
     /// <summary>
-    /// Status is set to zero here and is not read anywhere in this class.
+    /// Cookie is set to zero here; the Advise cookie is stored in it by RestoreEventSink2.
     /// </summary>
-    public int Status;
+    public int Cookie;
 
     // Methods
     public void RestoreInterfaceDone(string interfaceName)
@@ -65,7 +65,7 @@ public sealed class RestoreEventSink : IInterfaceRestoreNotifier
     /// </summary>
     internal RestoreEventSink()
     {
-        this.Status = 0;
+        this.Cookie = 0;
         this.InterfaceDone = null;
         this.InterfaceStarting = null;
     }
@@ -78,12 +78,12 @@ public sealed class RestoreEventSink : IInterfaceRestoreNotifier
 internal sealed class ConnectionPointSink : ConnectionSinkBase, IDisposable
 {
     // Fields
-    private UCOMIConnectionPointContainer userContainer;
+    private UCOMIConnectionPointContainer connectionPointContainer;
     /// <summary>
     /// Holds the SessionClosedSink objects in subscription order; it is null until the first add
     /// and set back to null when the last handler is removed.
     /// </summary>
-    private ArrayList connectionCookies;
+    private ArrayList eventSinks;
     private UCOMIConnectionPoint connectionPoint;
 
     // Methods
@@ -91,7 +91,7 @@ internal sealed class ConnectionPointSink : ConnectionSinkBase, IDisposable
     {
         // The cast throws InvalidCastException at construction if the object does not support
         // connection points.
-        this.userContainer = (UCOMIConnectionPointContainer) unk;
+        this.connectionPointContainer = (UCOMIConnectionPointContainer) unk;
     }
 
     public void Dispose()
@@ -101,13 +101,13 @@ internal sealed class ConnectionPointSink : ConnectionSinkBase, IDisposable
         {
             if (this.connectionPoint != null)
             {
-                foreach (SessionClosedSink sink in this.connectionCookies)
+                foreach (SessionClosedSink sink in this.eventSinks)
                 {
                     this.connectionPoint.Unadvise(sink.Cookie);
                 }
                 Marshal.ReleaseComObject(this.connectionPoint);
                 this.connectionPoint = null;
-                this.connectionCookies = null;
+                this.eventSinks = null;
             }
         }
         GC.SuppressFinalize(this);
@@ -135,11 +135,11 @@ internal sealed class ConnectionPointSink : ConnectionSinkBase, IDisposable
         b[15] = 180;
         // The 16 bytes are the interface ID whose connection point is requested.
         Guid riid = new Guid(b);
-        this.userContainer.FindConnectionPoint(ref riid, out ppCP);
+        this.connectionPointContainer.FindConnectionPoint(ref riid, out ppCP);
         this.connectionPoint = ppCP;
         // The cookie list is created fresh on each connect, so the lazy connect must run before
         // the first add.
-        this.connectionCookies = new ArrayList();
+        this.eventSinks = new ArrayList();
     }
 
     // Properties
@@ -163,25 +163,25 @@ internal sealed class ConnectionPointSink : ConnectionSinkBase, IDisposable
             // handler.
             obj.Cookie = cookie;
             obj.Handler = value;
-            this.connectionCookies.Add(obj);
+            this.eventSinks.Add(obj);
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove
         {
-            if (this.connectionCookies == null)
+            if (this.eventSinks == null)
             {
                 return;
             }
             // The count is captured before removal, so a value of 1 means the list is now empty.
-            int count = this.connectionCookies.Count;
+            int count = this.eventSinks.Count;
             for (int i = 0; i < count; i++)
             {
-                SessionClosedSink sink = (SessionClosedSink) this.connectionCookies[i];
+                SessionClosedSink sink = (SessionClosedSink) this.eventSinks[i];
                 // Only the first sink whose handler equals the given delegate is removed; a
                 // handler added twice needs two removes.
                 if ((sink.Handler != null) && sink.Handler.Equals(value))
                 {
-                    this.connectionCookies.RemoveAt(i);
+                    this.eventSinks.RemoveAt(i);
                     this.connectionPoint.Unadvise(sink.Cookie);
                     // After the last handler goes, the connection point is released and cleared so
                     // the next add reconnects.
@@ -189,7 +189,7 @@ internal sealed class ConnectionPointSink : ConnectionSinkBase, IDisposable
                     {
                         Marshal.ReleaseComObject(this.connectionPoint);
                         this.connectionPoint = null;
-                        this.connectionCookies = null;
+                        this.eventSinks = null;
                     }
                     break;
                 }

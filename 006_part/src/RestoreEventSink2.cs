@@ -18,7 +18,7 @@ internal sealed partial class RestoreEventSink2 : RestoreEvents, IDisposable
         UCOMIConnectionPoint _icp = null;
         Guid _IID = new Guid(0x592b2ef1, 0xcc96, 0x11d4, 0x99, 0xe2, 0, 0x10, 0xb5, 0x56, 0xe5, 0x35);
         icpc.FindConnectionPoint(ref _IID, out _icp);
-        icp = (UCOMIConnectionPoint)_icp;
+        icp = _icp;
         al = new ArrayList();
     }
 
@@ -39,7 +39,7 @@ internal sealed partial class RestoreEventSink2 : RestoreEvents, IDisposable
             RestoreEventSink sink = new RestoreEventSink();
             int cookie = 0;
             icp.Advise(sink, out cookie);
-            sink.Status = cookie;
+            sink.Cookie = cookie;
             sink.InterfaceDone = handler;
             al.Add(sink);
         }
@@ -65,7 +65,7 @@ internal sealed partial class RestoreEventSink2 : RestoreEvents, IDisposable
                     // Only the first sink with an equal handler is removed, so a handler added
                     // twice needs two removals. If nothing matches, nothing changes.
                     al.RemoveAt(i);
-                    icp.Unadvise(sink.Status);
+                    icp.Unadvise(sink.Cookie);
                     // length is the count before RemoveAt, so a value of 1 means the list is now
                     // empty. The connection point is released and the next add reconnects.
                     if (length <= 1)
@@ -96,7 +96,7 @@ internal sealed partial class RestoreEventSink2 : RestoreEvents, IDisposable
             RestoreEventSink sink = new RestoreEventSink();
             int cookie = 0;
             icp.Advise( sink, out cookie );
-            sink.Status = cookie;
+            sink.Cookie = cookie;
             sink.InterfaceStarting = handler;
             al.Add(sink);
         }
@@ -120,7 +120,7 @@ internal sealed partial class RestoreEventSink2 : RestoreEvents, IDisposable
                     sink.InterfaceStarting.Equals(handler))
                 {
                     al.RemoveAt(i);
-                    icp.Unadvise(sink.Status);
+                    icp.Unadvise(sink.Cookie);
                     if (length <= 1)
                     {
                         Marshal.ReleaseComObject(icp);
@@ -150,7 +150,7 @@ internal sealed partial class RestoreEventSink2 : RestoreEvents, IDisposable
             {
                 for (int i = 0; i < al.Count; i++)
                 {
-                    icp.Unadvise(((RestoreEventSink)al[i]).Status);
+                    icp.Unadvise(((RestoreEventSink)al[i]).Cookie);
                 }
                 Marshal.ReleaseComObject(icp);
                 icp = null;

@@ -11,9 +11,9 @@ public sealed partial class TestControllerSink : ITestSessionEvents
     /// </summary>
     public TestParametersChangedHandler ParametersSink;
     /// <summary>
-    /// Interval is set to zero here; this class does not update it from TestIntervalChanged.
+    /// Cookie is set to zero here; the Advise cookie is stored in it by TestEventSink.
     /// </summary>
-    public int Interval;
+    public int Cookie;
 
     // Methods
     public void TestIntervalChanged(int NewInterval)
@@ -46,7 +46,7 @@ public sealed partial class TestControllerSink : ITestSessionEvents
     /// </summary>
     internal TestControllerSink()
     {
-        this.Interval = 0;
+        this.Cookie = 0;
         this.IntervalSink = null;
         this.ParametersSink = null;
         this.TestStateChangedEvent = null;

@@ -17,7 +17,7 @@ internal sealed partial class TestEventSink : ITestControllerCallbacks, IDisposa
         UCOMIConnectionPoint _icp = null;
         Guid _IID = new Guid(0x91e5942a, 0x63be, 0x11d2, 0x80, 0x31, 0, 0x60, 0xb0, 0x67, 0x16, 0x6f);
         icpc.FindConnectionPoint(ref _IID, out _icp);
-        icp = (UCOMIConnectionPoint)_icp;
+        icp = _icp;
         al = new ArrayList();
     }
 
@@ -36,8 +36,8 @@ internal sealed partial class TestEventSink : ITestControllerCallbacks, IDisposa
             TestControllerSink sink = new TestControllerSink();
             int cookie = 0;
             icp.Advise(sink, out cookie);
-            // The Advise cookie is kept in Interval and passed to Unadvise on removal.
-            sink.Interval = cookie;
+            // The Advise cookie is kept in Cookie and passed to Unadvise on removal.
+            sink.Cookie = cookie;
             sink.IntervalSink = handler;
             al.Add(sink);
         }
@@ -63,7 +63,7 @@ internal sealed partial class TestEventSink : ITestControllerCallbacks, IDisposa
                     sink.IntervalSink.Equals(handler))
                 {
                     al.RemoveAt(i);
-                    icp.Unadvise(sink.Interval);
+                    icp.Unadvise(sink.Cookie);
                     // length counts the removed sink too, so 1 means no sinks remain. The
                     // connection point is then released.
                     if (length <= 1)
@@ -94,7 +94,7 @@ internal sealed partial class TestEventSink : ITestControllerCallbacks, IDisposa
             TestControllerSink sink = new TestControllerSink();
             int cookie = 0;
             icp.Advise(sink, out cookie);
-            sink.Interval = cookie;
+            sink.Cookie = cookie;
             sink.ParametersSink = handler;
             al.Add(sink);
         }
@@ -118,7 +118,7 @@ internal sealed partial class TestEventSink : ITestControllerCallbacks, IDisposa
                     sink.ParametersSink.Equals(handler))
                 {
                     al.RemoveAt(i);
-                    icp.Unadvise(sink.Interval);
+                    icp.Unadvise(sink.Cookie);
                     if (length <= 1)
                     {
                         Marshal.ReleaseComObject(icp);
@@ -147,7 +147,7 @@ internal sealed partial class TestEventSink : ITestControllerCallbacks, IDisposa
             TestControllerSink sink = new TestControllerSink();
             int cookie = 0;
             icp.Advise(sink, out cookie);
-            sink.Interval = cookie;
+            sink.Cookie = cookie;
             sink.TestStateChanged = handler;
             al.Add(sink);
         }
@@ -171,7 +171,7 @@ internal sealed partial class TestEventSink : ITestControllerCallbacks, IDisposa
                     sink.TestStateChanged.Equals(handler))
                 {
                     al.RemoveAt(i);
-                    icp.Unadvise(sink.Interval);
+                    icp.Unadvise(sink.Cookie);
                     if (length <= 1)
                     {
                         Marshal.ReleaseComObject(icp);
@@ -211,7 +211,7 @@ internal sealed partial class TestEventSink : ITestControllerCallbacks, IDisposa
             {
                 foreach (TestControllerSink sink in al)
                 {
-                    icp.Unadvise(sink.Interval);
+                    icp.Unadvise(sink.Cookie);
                 }
                 Marshal.ReleaseComObject(icp);
                 icp = null;
