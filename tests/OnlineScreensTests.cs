@@ -239,6 +239,9 @@ public class OnlineScreensTests
 				Get<ComboBox>(setup, "captureModeBox").SelectedItem = "Fast Sync";
 				Get<RadioButton>(setup, "DescramblerOnDown").Checked = true;
 				Call(setup, "Apply_Button_Click");
+				// a module depth the list does not hold leaves none selected: Apply keeps the depth
+				Get<ComboBox>(setup, "memDepthBox").SelectedIndex = -1;
+				Call(setup, "Apply_Button_Click");
 
 				List<string> changes = new List<string>();
 				analyzer.PropertyChanged += (p, prop, value) => changes.Add(prop + "=" + value);

@@ -2586,25 +2586,29 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 settingsKey.SetValue("Scramble", scrambling);
 
                 // Reverses the list text. "4 MB" splits into "4" and "MB" and gives 4 * 1024 *
-                // 1024 = 4194304.
-                int memDepth = 0;
-                string[] tokens = memDepthBox.SelectedItem.ToString().Split(' ');
-                switch(tokens[1])
+                // 1024 = 4194304. With nothing selected (the module's depth is not in the list),
+                // the depth is left as it is.
+                if (memDepthBox.SelectedItem != null)
                 {
-                    case "kB":
-                        memDepth = Int32.Parse(tokens[0]) * 1024;
-                        break;
-                    case "MB":
-                        memDepth = Int32.Parse(tokens[0]) * 1024 * 1024;
-                        break;
-                    case "GB":
-                        memDepth = Int32.Parse(tokens[0]) * 1024 * 1024 * 1024;
-                        break;
+                    int memDepth = 0;
+                    string[] tokens = memDepthBox.SelectedItem.ToString().Split(' ');
+                    switch(tokens[1])
+                    {
+                        case "kB":
+                            memDepth = Int32.Parse(tokens[0]) * 1024;
+                            break;
+                        case "MB":
+                            memDepth = Int32.Parse(tokens[0]) * 1024 * 1024;
+                            break;
+                        case "GB":
+                            memDepth = Int32.Parse(tokens[0]) * 1024 * 1024 * 1024;
+                            break;
 
+                    }
+
+                    Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.TRACEMEMORY_DEPTH, memDepth);
+                    settingsKey.SetValue("TracememoryDepth", memDepth);
                 }
-
-                Analyzer.PropertySet(PortHandle, AnalyzerCOMWrapper.AnalyzerProperty.TRACEMEMORY_DEPTH, memDepth);
-                settingsKey.SetValue("TracememoryDepth", memDepth);
 
                 //clocksource
                 if (ExternalClockButton.Checked)
