@@ -90,13 +90,22 @@ public class MainWindowTests : IDisposable
 	{
 		string file = Path.GetTempFileName() + ".txt";
 		File.WriteAllText(file, ProtocolTestData.Trace);
+		FileMenu("menuImport", "Import", file, "Open");
+		File.Delete(file);
+	}
+
+	/// <summary>
+	/// A File menu command whose file dialog gets a file name typed in and its button pressed.
+	/// </summary>
+	private void FileMenu(string menu, string title, string file, string button)
+	{
 		Timer timer = new Timer();
 		timer.Interval = 100;
 		timer.Tick += delegate
 		{
 			Form dialog = null;
 			foreach (Form f in Application.OpenForms)
-				if (f.Text == "Import" && f.Visible)
+				if (f.Text == title && f.Visible)
 					dialog = f;
 			if (dialog == null)
 				return;
@@ -104,11 +113,35 @@ public class MainWindowTests : IDisposable
 			foreach (Control c in dialog.Controls)
 				if (c is ComboBox && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown)
 					c.Text = file;
-			Find<Button>(dialog, "Open").PerformClick();
+			Find<Button>(dialog, button).PerformClick();
 		};
 		timer.Start();
-		Menu("menuImport").PerformClick();
+		Menu(menu).PerformClick();
 		Application.DoEvents();
+	}
+
+	[Fact]
+	public void ExportWritesAllPacketsAsText()
+	{
+		Import();
+		string file = Path.GetTempFileName() + ".txt";
+		// the range dialog, shown while the export runs, is answered with All
+		Timer timer = new Timer();
+		timer.Interval = 100;
+		timer.Tick += delegate
+		{
+			foreach (Form f in Application.OpenForms)
+				if (f is RangeChooser && f.Visible)
+				{
+					timer.Stop();
+					f.DialogResult = DialogResult.OK;
+					return;
+				}
+		};
+		timer.Start();
+		FileMenu("menuExport", "Export", file, "Save");
+		timer.Stop();
+		Assert.Equal(ProtocolTestData.Trace, File.ReadAllText(file));
 		File.Delete(file);
 	}
 
@@ -256,6 +289,11 @@ public class MainWindowTests : IDisposable
 			Window.Show();
 			timer.Stop();
 			Assert.Equal("Online", ((Control)Get("IsOnlinePanel")).Text);
+			// a second GUI on the session is refused by the controller: that window opens offline
+			MainWindow second = null;
+			Assert.StartsWith("Unable to bind to session. The maximum", OnlineScreensTests.CloseMessageBox(() => second = new MainWindow(new string[] { "localhost", session.ToString() }, new SplashScreen())));
+			Assert.Equal("Offline", ((Control)typeof(MainWindow).GetField("IsOnlinePanel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(second)).Text);
+			second.Dispose();
 			int port = (int)Get("PortHandle");
 			AgtComServers.PCIEAnalyzer module = ((AgtComServers.TestSession)CreateCOMObjects.ConnectSession("localhost", session)).Analyzer;
 

@@ -820,7 +820,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				menuHelpSessionInfo.Enabled = false;
 				IsRunningPanel.Text="";
 				IsTriggeredPanel.Text="";
-
+				return;
 			}
 
 			try
@@ -2350,10 +2350,16 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		private void Export_Start()
 		{
-			// Runs on the export worker thread, yet shows the range dialog from there with this
-			// form as owner.
-			RangeChooser rc=new RangeChooser(Wrapper.GetFirstPacket(), Wrapper.GetLastPacket());
-			if (rc.ShowDialog(this) == DialogResult.OK)
+			// Runs on the export worker thread; the range dialog is shown on the UI thread, which
+			// handles messages while the export runs.
+			RangeChooser rc = null;
+			DialogResult result = DialogResult.Cancel;
+			Invoke((MethodInvoker)delegate
+			{
+				rc=new RangeChooser(Wrapper.GetFirstPacket(), Wrapper.GetLastPacket());
+				result = rc.ShowDialog(this);
+			});
+			if (result == DialogResult.OK)
 			{
 				switch(rc.RangeType)
 				{
