@@ -85,6 +85,7 @@ public class SearchTests
 		Click(Row(f.Window, 1), "RemoveButton");
 		Assert.Single(Get<ArrayList>(f.Window, "Conditions"));
 		f.Window.Dispose();
+		new SearchWindow(false).Dispose();	// closed before it got a trace
 	}
 
 	[Fact]
@@ -114,6 +115,8 @@ public class SearchTests
 		Get<ComboBox>(filter, "linkBox").SelectedItem = "OR";
 		Click(filter, "Next_Button");	// "Apply Filter"
 		Assert.True(filter.IsDisposed);
+		// the disposed dialog's progress handler is gone from the trace
+		Assert.Null(typeof(ProtocolWrapper).GetField("ProcessFeedback", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(w));
 		Assert.Equal(2u, w.NumberOfPackets(0));
 		Assert.Equal("Ack", w.GetField(0, 0, "Type"));
 		Assert.Equal("TS1", w.GetField(1, 0, "Type"));

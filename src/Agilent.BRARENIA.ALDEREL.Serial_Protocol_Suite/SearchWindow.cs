@@ -76,10 +76,12 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		/// </summary>
 		protected override void Dispose( bool disposing )
 		{
-			// Wrapper is only assigned in SetWrapper, so disposing before SetWrapper has been
-			// called throws here.
-			Wrapper.FilteringBeginEvent -= FilterBeginHandler;
-			Wrapper.FilteringCompleteEvent -= FilterCompleteHandler;
+			// Wrapper is only assigned in SetWrapper, so a window disposed before it has none.
+			if (Wrapper != null)
+			{
+				Wrapper.FilteringBeginEvent -= FilterBeginHandler;
+				Wrapper.FilteringCompleteEvent -= FilterCompleteHandler;
+			}
 			if( disposing )
 			{
 				if(components != null)
@@ -431,9 +433,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		private void ApplyFilter()
 		{
-			// A handler is added on every run and never removed.
+			// The handler is added for this run only, as the window is disposed after it.
 			Wrapper.ProcessFeedback += new ProtocolWrapper.processFeedback( FilterProcess );
 			Wrapper.SetFilter(BuildConditions(), ConditionLink, Layer);
+			Wrapper.ProcessFeedback -= new ProtocolWrapper.processFeedback( FilterProcess );
 		}
 
 		private void ResetSearch(object sender, EventArgs e)
