@@ -101,8 +101,11 @@ public class ProtocolTests
 		w.SetFilter(new[] { TypeIs(w, "Skip Ordered Set", true) }, SearchArgumentLink.and, 0);
 		w.PushFilteredStream();
 		Assert.Equal(7u, w.NumberOfPackets(0));
+		FieldInfo files = typeof(ProtocolWrapper).GetField("DataFiles", BindingFlags.NonPublic | BindingFlags.Instance);
+		Stream unfiltered = ((BinaryReader)files.FieldType.GetField("PacketIndexReader").GetValue(files.GetValue(w))).BaseStream;
 		w.PopFilteredStream();
 		Assert.Equal(6u, w.NumberOfPackets(0));
+		Assert.False(unfiltered.CanRead);	// the file the push opened is closed again
 		w.ResetFilter(0);
 
 		// as File, Open does: the views get the wrapper, then one file after another is loaded into it
@@ -122,6 +125,10 @@ public class ProtocolTests
 		Assert.Equal(7u, opened.NumberOfPackets(0));
 		Assert.Equal(100, opened.GetFirstPacket());
 		Assert.Equal(2, opened.GetStatistics().Child[0].Val);
+		// a marker set, then saved back onto the opened file: the rows are read from the new layout
+		opened.MarkerSetTimePosition(opened.MarkerAdd(ProtocolWrapper.EAgtMarkerType.TYPE_GLOBAL, ProtocolWrapper.EAgtMarkerSubType.SUBTYPE_GENERAL, "M5"), 3);
+		opened.Save(all, 0, opened.NumberOfPackets(0));
+		Assert.Equal(w.ExportToString(new uint[] { 0, 6 }), opened.ExportToString(new uint[] { 0, 6 }));
 		File.Delete(all);
 		File.Delete(range);
 
@@ -231,6 +238,11 @@ public class ProtocolTests
 
 		Assert.Equal("UpdateFC-P", w.GetField(0, 0, "Type"));
 		Assert.Equal("XXX", w.GetField(0, w.GetIDforFieldName("VC ID", 0, 0), DisplayTypes.BINARY));
+		Assert.Equal(pattern, w.ExportPatternTerm(0));
+		// the same bits through the overload with X and Y masks as bools: the X bits stay X
+		string bits = pattern.Substring(pattern.IndexOf(',') + 1);
+		w.ImportBitStream(0, Array.ConvertAll(bits.ToCharArray(), c => (byte)((c - '0') & 1)), Array.ConvertAll(bits.ToCharArray(), c => c == '2'),
+			new bool[bits.Length], byte.Parse(pattern.Substring(4, pattern.IndexOf(',') - 4)), "PCI Express", new Hashtable());
 		Assert.Equal(pattern, w.ExportPatternTerm(0));
 
 		w.SetFieldValue("HdrFC", 0, 0, GlobalFunctions.BinStringToBitArray("101", 8), new bool[8], new bool[8]);

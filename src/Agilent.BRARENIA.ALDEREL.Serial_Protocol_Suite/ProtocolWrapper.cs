@@ -395,6 +395,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 				// Copy Indices into datafile
 				protoStart = fs.Position;
+				long packetIndexStart = protoStart + 4;
 				fs.Write(BitConverter.GetBytes((UInt32)(new FileInfo(filterIndexName).Length / 8)), 0, 4);
 				BinaryReader tempIndexReader = new BinaryReader(File.OpenRead(filterIndexName));
 				int rbytes;
@@ -431,6 +432,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 				// Copy Indices into datafile
 				protoStart = fs.Position;
+				long transactionIndexStart = protoStart + 4;
 				fs.Write(BitConverter.GetBytes(TransactionCount), 0, 4);
 				tempIndexReader = new BinaryReader(File.OpenRead(filterIndexName));
 				while ((rbytes = tempIndexReader.Read(buffer, 0, 100)) > 0)
@@ -458,6 +460,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 						DataReader = File.Open(origFilename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 						DataFiles.PacketIndexReader = new BinaryReader(File.Open(origFilename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
 						DataFiles.TransactionIndexReader = new BinaryReader(File.Open(origFilename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
+						// the indices of the rewritten file, as Load reads them
+						DataFiles.PacketIndexStart = DataFiles.UnfilteredPacketIndexStart = packetIndexStart;
+						DataFiles.TransactionIndexStart = DataFiles.UnfilteredTransactionIndexStart = transactionIndexStart;
 					}
 				}
 
@@ -2259,7 +2264,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				Mask = new byte[xMask.Length];
 				for (int i = 0; i < xMask.Length; i++)
 				{
-					Mask[i] = (byte)((xMask[i] ? 0 : 1) + (yMask[i] ? 0 : 2));
+					Mask[i] = (byte)((xMask[i] ? 1 : 0) + (yMask[i] ? 2 : 0));
 				}
 			}
 			this.ImportBitStream(packetIdx, data, Mask, dir, dataSource, variables);
@@ -3181,6 +3186,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			{
 				if (this.DataFiles.PushedFilteredPacketIndexReader != null)
 				{
+					// the reader PushFilteredStream opened on the unfiltered index
+					this.DataFiles.PacketIndexReader.Close();
 					this.DataFiles.PacketIndexName = this.DataFiles.PushedFilteredPacketIndexName;
 					this.DataFiles.PacketIndexStart = this.DataFiles.PushedFilteredPacketIndexStart;
 					this.DataFiles.PacketIndexReader = this.DataFiles.PushedFilteredPacketIndexReader;
