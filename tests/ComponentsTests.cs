@@ -173,6 +173,27 @@ public class ComponentsTests
 		Assert.Equal("1X5", box.Value);
 	}
 
+	[Fact]
+	public void GroupBoxMasksReadBackInTheDisplayCoding()
+	{
+		ValueGroupBox box = new ValueGroupBox();
+		box.SignificantBits = 12;
+		box.UInt32Mask = 0x0F0;
+		BitValueGroupBox bits = new BitValueGroupBox();
+		bits.BitDescription = new[] { "a", "b", "c", "d", "e", "f", "g", "h" };
+		bits.UInt32Mask = 0x3C;
+		// the text read is written back as it was, in every coding
+		foreach (NUMERIC_VALUE_TEXTBOX_CODING coding in new[] { NUMERIC_VALUE_TEXTBOX_CODING.BIN, NUMERIC_VALUE_TEXTBOX_CODING.HEX, NUMERIC_VALUE_TEXTBOX_CODING.DEC })
+		{
+			box.DisplayCoding = bits.DisplayCoding = coding;
+			box.Mask = box.Mask;
+			bits.Mask = bits.Mask;
+			Assert.Equal(0x0F0u, box.UInt32Mask);
+			Assert.Equal(0x3Cu, bits.UInt32Mask);
+		}
+		Assert.Equal("240", box.Mask);
+	}
+
 	static TallalorTableRow Row(string name, string count)
 	{
 		TallalorTableRow row = new TallalorTableRow();

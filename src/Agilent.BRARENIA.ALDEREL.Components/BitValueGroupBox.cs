@@ -112,6 +112,13 @@ namespace Agilent.BRARENIA.ALDEREL.Components {
 		public string Mask
 		{
 			get{
+				// In the value box's DisplayCoding, the coding the setter reads.
+				switch(ncb_value.DisplayCoding){
+					case NUMERIC_VALUE_TEXTBOX_CODING.HEX:
+						return GlobalFunctions.BinStringToHexString(BinMask);
+					case NUMERIC_VALUE_TEXTBOX_CODING.DEC:
+						return GlobalFunctions.BinStringToDecString(BinMask);
+				}
 				return BinMask;
 			}
 			set{

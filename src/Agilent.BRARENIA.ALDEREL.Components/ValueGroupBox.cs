@@ -202,6 +202,14 @@ namespace Agilent.BRARENIA.ALDEREL.Components
 		{
 			get
 			{
+				// In the value's DisplayCoding, the coding the setter reads.
+				switch (ncb_value.DisplayCoding)
+				{
+					case NUMERIC_VALUE_TEXTBOX_CODING.HEX:
+						return GlobalFunctions.BinStringToHexString(BinMask);
+					case NUMERIC_VALUE_TEXTBOX_CODING.DEC:
+						return GlobalFunctions.BinStringToDecString(BinMask);
+				}
 				return BinMask;
 			}
 			set
