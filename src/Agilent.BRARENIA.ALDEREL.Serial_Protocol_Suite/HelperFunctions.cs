@@ -38,9 +38,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
         public static string HelpNamespaceGet()
 		{
-			// Opened writable because a chosen help file is saved here. The key is created when
-			// missing.
-			RegistryKey key = Registry.LocalMachine.OpenSubKey(regkeyname, true);
+			// Opened for reading; a chosen help file is saved through a writable key below. The
+			// key is created when missing.
+			RegistryKey key = Registry.LocalMachine.OpenSubKey(regkeyname, false);
 			if (key == null)
 			{
                 key = Registry.LocalMachine.CreateSubKey(regkeyname);
@@ -61,8 +61,20 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				if (dialog.ShowDialog(Form.ActiveForm) == DialogResult.OK)
 				{
 					helpFile = dialog.FileName;
-					// Only a file the user confirms is stored.
-					key.SetValue("HelpFile", helpFile);
+					// Only a file the user confirms is stored, by a user allowed to write the
+					// machine-wide key; for others it is asked for again next time.
+					try
+					{
+						RegistryKey writableKey = Registry.LocalMachine.OpenSubKey(regkeyname, true);
+						writableKey.SetValue("HelpFile", helpFile);
+						writableKey.Close();
+					}
+					catch (System.Security.SecurityException)
+					{
+					}
+					catch (UnauthorizedAccessException)
+					{
+					}
 				}
 				else 
 				{
