@@ -107,6 +107,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			// section "RESOLUTION"
 			this.Controls.Remove( VScrollBar );
 			VScrollBar.Scroll -= this.PacketViewerScrollEventHandler;
+			VScrollBar.Dispose();
 			VScrollBar = new VScrollBar();
 
 			VScrollBar.Minimum = 0;
@@ -491,7 +492,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		public virtual string GetAllErrors(uint packetIdx, int level)
 		{
-			DataTransport Data = Wrapper.GetPacket(packetIdx, 0);
+			DataTransport Data = Wrapper.GetPacket(packetIdx, level);
 			return GetAllErrors(Data, packetIdx);
 		}
 
@@ -591,16 +592,16 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		public void SetWrapper(ProtocolWrapper wrapper)
 		{
+			if (Wrapper != null)
+			{
+				Wrapper.DataChangedEvent-=new ProtocolWrapper.DataChangedEventHandler(this.DataChangedEventHandler);
+				Wrapper.MarkerChangedEvent -= new ProtocolWrapper.MarkerChangedEventHandler(Wrapper_MarkerChangedEvent);
+				Wrapper.ParsingCompleteEvent-=new ProtocolWrapper.ParsingCompleteEventHandler(this.ParsingCompleteHandler);
+				Wrapper.NumberOfPacketsChanged-=new ProtocolWrapper.NumberOfPacketsChangedHandler(this.NumberOfPacketsChangedHandler);
+				Wrapper.NewProtocolUsedEvent-=new ProtocolWrapper.NewProtocolUsedEventHandler(this.NewProtocolEvent);
+			}
 			if (wrapper != null)
 			{
-				if (Wrapper != null)
-				{
-					Wrapper.DataChangedEvent-=new ProtocolWrapper.DataChangedEventHandler(this.DataChangedEventHandler);
-					Wrapper.MarkerChangedEvent -= new ProtocolWrapper.MarkerChangedEventHandler(Wrapper_MarkerChangedEvent);
-					Wrapper.ParsingCompleteEvent-=new ProtocolWrapper.ParsingCompleteEventHandler(this.ParsingCompleteHandler);
-					Wrapper.NumberOfPacketsChanged-=new ProtocolWrapper.NumberOfPacketsChangedHandler(this.NumberOfPacketsChangedHandler);
-					Wrapper.NewProtocolUsedEvent-=new ProtocolWrapper.NewProtocolUsedEventHandler(this.NewProtocolEvent);
-				}
 				NumberOfPackets = wrapper.NumberOfPackets(Layer);
 				wrapper.DataChangedEvent+=new ProtocolWrapper.DataChangedEventHandler(this.DataChangedEventHandler);
 				selectedPackets = new System.Collections.ArrayList();
@@ -640,6 +641,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			}
 			else
 			{
+				// detached: back to the state before the first wrapper
+				Wrapper = null;
 				NumberOfPackets = 0;
 				VScrollBar.Minimum = 0;
 				if ( this.InvokeRequired )
@@ -659,7 +662,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				{
 					FirstPacket[j] = 0;
 					CursorPacket = 0;
-					SummaryFields[j]=Wrapper.GetGlobalFieldNames(j+1);
+					SummaryFields[j]=Wrapper.GetGlobalFieldNames(j);
 					if(AnalyzerControlEvent != null)
 						AnalyzerControlEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.ConfigurationChanged,"Columns"+j));
 				}
@@ -1114,7 +1117,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					this.BeginInvoke( this.setVScrollBarMax, new object[]{ (int)NumberOfPackets-1 } );
 				else
 					this.setVScrollBarMax( (int)NumberOfPackets-1 );
-				CursorPacket = Math.Min(FirstPacket[0], NumberOfPackets-1);
+				CursorPacket = Math.Min(FirstPacket[Layer], NumberOfPackets-1);
 				selectedPackets.Clear();
 				Invalidate(false);
 			}
@@ -1917,14 +1920,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		public string[] GetSummaryFields(int layer)
 		{
-			return SummaryFields[Layer];
+			return SummaryFields[layer];
 		}
 		public void SetSummaryFields(int layer, string[] summaryFields)
 		{
-			SummaryFields[Layer]=summaryFields;
+			SummaryFields[layer]=summaryFields;
 			Invalidate();
 			if(AnalyzerControlEvent != null)
-				AnalyzerControlEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.ConfigurationChanged,"Columns"+Layer));
+				AnalyzerControlEvent(this, new AnalyzerControlEventArgs(AnalyzerControlEventArgs.AnalyzerControlEventType.ConfigurationChanged,"Columns"+layer));
 		}
 		public event FieldDisplayEventHandler FieldDisplayEvent;
 		public long[] SelectedPackets
