@@ -215,7 +215,7 @@ internal sealed partial class ApplicationEventSink2 : IPortSelectorEvents, IDisp
             int cookie = 0;
             icp.Advise(sink, out cookie);
             sink.Cookie = cookie;
-            sink.ModuleStateChanged = handler;
+            sink.ModuleStateChangedEvent = handler;
             al.Add(sink);
         }
         finally
@@ -234,8 +234,8 @@ internal sealed partial class ApplicationEventSink2 : IPortSelectorEvents, IDisp
             for (; i < length; i++)
             {
                 ApplicationEventSink sink = (ApplicationEventSink)al[i];
-                if (sink.ModuleStateChanged != null &&
-                    sink.ModuleStateChanged.Equals(handler))
+                if (sink.ModuleStateChangedEvent != null &&
+                    sink.ModuleStateChangedEvent.Equals(handler))
                 {
                     al.RemoveAt(i);
                     icp.Unadvise(sink.Cookie);
@@ -268,7 +268,7 @@ internal sealed partial class ApplicationEventSink2 : IPortSelectorEvents, IDisp
             int cookie = 0;
             icp.Advise(sink, out cookie);
             sink.Cookie = cookie;
-            sink.SystemStateChanged = handler;
+            sink.SystemStateChangedEvent = handler;
             al.Add(sink);
         }
         finally
@@ -287,8 +287,8 @@ internal sealed partial class ApplicationEventSink2 : IPortSelectorEvents, IDisp
             for (; i < length; i++)
             {
                 ApplicationEventSink sink = (ApplicationEventSink)al[i];
-                if (sink.SystemStateChanged != null &&
-                    sink.SystemStateChanged.Equals(handler))
+                if (sink.SystemStateChangedEvent != null &&
+                    sink.SystemStateChangedEvent.Equals(handler))
                 {
                     al.RemoveAt(i);
                     icp.Unadvise(sink.Cookie);

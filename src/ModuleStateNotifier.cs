@@ -36,7 +36,7 @@ internal sealed class ModuleStateNotifier : IModuleManagerEvents, IDisposable
 			// it.
 			m_ConnectionPoint.Advise(tmp, out cookie);
 			tmp.Cookie = cookie;
-			tmp.ModuleStateChanged = Handler;
+			tmp.ModuleStateChangedHandler = Handler;
 			m_aEventSinkHelpers.Add(tmp);
 		}
 	}
@@ -49,8 +49,8 @@ internal sealed class ModuleStateNotifier : IModuleManagerEvents, IDisposable
 			for (; helper_index < helper_count; helper_index ++)
 			{
 				StateEventRelay tmp = (StateEventRelay) m_aEventSinkHelpers[helper_index];
-				if (tmp.ModuleStateChanged != null &&
-					tmp.ModuleStateChanged.Equals(Handler))
+				if (tmp.ModuleStateChangedHandler != null &&
+					tmp.ModuleStateChangedHandler.Equals(Handler))
 				{
 					m_aEventSinkHelpers.RemoveAt(helper_index);
 					m_ConnectionPoint.Unadvise(tmp.Cookie);
@@ -79,7 +79,7 @@ internal sealed class ModuleStateNotifier : IModuleManagerEvents, IDisposable
 			int cookie = 0;
 			m_ConnectionPoint.Advise(tmp, out cookie);
 			tmp.Cookie = cookie;
-			tmp.SystemStateChanged = Handler;
+			tmp.SystemStateChangedHandler = Handler;
 			m_aEventSinkHelpers.Add(tmp);
 		}
 	}
@@ -92,8 +92,8 @@ internal sealed class ModuleStateNotifier : IModuleManagerEvents, IDisposable
 			for (; helper_index < helper_count; helper_index ++)
 			{
 				StateEventRelay tmp = (StateEventRelay) m_aEventSinkHelpers[helper_index];
-				if (tmp.SystemStateChanged != null &&
-					tmp.SystemStateChanged.Equals(Handler))
+				if (tmp.SystemStateChangedHandler != null &&
+					tmp.SystemStateChangedHandler.Equals(Handler))
 				{
 					m_aEventSinkHelpers.RemoveAt(helper_index);
 					m_ConnectionPoint.Unadvise(tmp.Cookie);

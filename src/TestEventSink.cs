@@ -148,7 +148,7 @@ internal sealed partial class TestEventSink : ITestControllerCallbacks, IDisposa
             int cookie = 0;
             icp.Advise(sink, out cookie);
             sink.Cookie = cookie;
-            sink.TestStateChanged = handler;
+            sink.TestStateChangedEvent = handler;
             al.Add(sink);
         }
         finally
@@ -167,8 +167,8 @@ internal sealed partial class TestEventSink : ITestControllerCallbacks, IDisposa
             for (; i < length; i++)
             {
                 TestControllerSink sink = (TestControllerSink)al[i];
-                if (sink.TestStateChanged != null &&
-                    sink.TestStateChanged.Equals(handler))
+                if (sink.TestStateChangedEvent != null &&
+                    sink.TestStateChangedEvent.Equals(handler))
                 {
                     al.RemoveAt(i);
                     icp.Unadvise(sink.Cookie);
