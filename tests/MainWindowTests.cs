@@ -90,14 +90,16 @@ public class MainWindowTests : IDisposable
 	{
 		string file = Path.GetTempFileName() + ".txt";
 		File.WriteAllText(file, ProtocolTestData.Trace);
-		FileMenu("menuImport", "Import", file, "Open");
+		AnswerFileDialog("Import", file, "Open");
+		Menu("menuImport").PerformClick();
+		Application.DoEvents();
 		File.Delete(file);
 	}
 
 	/// <summary>
-	/// A File menu command whose file dialog gets a file name typed in and its button pressed.
+	/// The next file dialog with this title gets the file name typed in and its button pressed.
 	/// </summary>
-	private void FileMenu(string menu, string title, string file, string button)
+	private void AnswerFileDialog(string title, string file, string button)
 	{
 		Timer timer = new Timer();
 		timer.Interval = 100;
@@ -116,8 +118,6 @@ public class MainWindowTests : IDisposable
 			Find<Button>(dialog, button).PerformClick();
 		};
 		timer.Start();
-		Menu(menu).PerformClick();
-		Application.DoEvents();
 	}
 
 	[Fact]
@@ -125,22 +125,9 @@ public class MainWindowTests : IDisposable
 	{
 		Import();
 		string file = Path.GetTempFileName() + ".txt";
+		AnswerFileDialog("Export", file, "Save");
 		// the range dialog, shown while the export runs, is answered with All
-		Timer timer = new Timer();
-		timer.Interval = 100;
-		timer.Tick += delegate
-		{
-			foreach (Form f in Application.OpenForms)
-				if (f is RangeChooser && f.Visible)
-				{
-					timer.Stop();
-					f.DialogResult = DialogResult.OK;
-					return;
-				}
-		};
-		timer.Start();
-		FileMenu("menuExport", "Export", file, "Save");
-		timer.Stop();
+		Assert.NotNull(Click<RangeChooser>("menuExport", DialogResult.OK));
 		Assert.Equal(ProtocolTestData.Trace, File.ReadAllText(file));
 		File.Delete(file);
 	}
